@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Decides whether a duration is measured by speed or by time.
+/// </summary>
+public enum DurationTypes : int
+{
+    Speed = 0,
+    Time,
+}

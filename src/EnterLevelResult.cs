@@ -1,0 +1,45 @@
+using UnityEngine;
+using System;
+using System.Collections.Generic;
+
+public class EnterLevelResult : Http.IProcessJsonResult
+{
+    public EnterLevelResult()
+    {
+    }
+
+    public void ProcessResult(JsonHelper jsonData)
+    {
+        // The enter-level state is finished before the error check, so it is released even when
+        // the server rejects the request.
+        UnitySingleton<ServerRequest>.Instance.FinishEnterLevel();
+        object temp1 = jsonData["error"];
+        if (temp1 != null)
+        {
+            if (!string.IsNullOrEmpty(temp1 as string))
+            {
+                Debug.LogError(temp1 as string);
+            }
+
+            return;
+        }
+
+        object fullTime = jsonData["fulltime"];
+        object ap = jsonData["Ap"];
+        DateTime temp;
+        // The scene changes only when "fulltime" parses as a date. Without it the player stays
+        // put, even if Ap is present.
+        if (fullTime != null && DateTime.TryParse(fullTime as string, out temp))
+        {
+            UnitySingleton<GameManager>.Instance.SetAPRestoreTime(temp);
+            if(ap != null)
+                UnitySingleton<GameManager>.Instance.UpdatePlayerData(new Dictionary<string, object>
+                {
+                    {"Ap", ap},
+                });
+            // Resets the begin scene before switching, so the level starts from its start point.
+            UnitySingleton<LevelManager>.Instance.ResetBeginScene();
+            UnitySingleton<GameManager>.Instance.ChangeToScene(UnitySingleton<GameManager>.Instance.StartLevelName);
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Implementers receive the parsed JSON result.
+/// </summary>
+public interface IProcessJsonResult
+{
+    void ProcessResult(JsonHelper jsonData);
+}

@@ -1,0 +1,116 @@
+using UnityEngine;
+using System;
+
+public class LevelCompleteUI : MonoBehaviour 
+{
+    [SerializeField]
+    private UILabel FinalScore;
+    [SerializeField]
+    private UILabel CollectedCoins;
+    [SerializeField]
+    private UILabel GainedExp;
+    [SerializeField]
+    private UILabel RankLabel;
+    [SerializeField]
+    private UILabel NewRecordLabel;
+    [SerializeField]
+    private GameObject NewRankGo;
+    [SerializeField]
+    private GameObject NewRankGoParent;
+
+    [SerializeField]
+    private UILabel GameResultLabel;
+    [SerializeField]
+    private UILabel BonusLabel;
+    [SerializeField]
+    private UILabel GainedCoinsLabel;
+    [SerializeField]
+    private UILabel GainedExpLabel;
+    [SerializeField]
+    private UILabel RankPreLabel;
+    [SerializeField]
+    private UILabel RankPostLabel;
+    [SerializeField]
+    private UILabel ConfirmLabel;
+
+    [SerializeField]
+    private UILabel BragLabel;
+    
+    private const int GameResultStringId = 5119;
+    private const int LevelBonusStringId = 5120;
+    private const int GainedCoinsStringId = 5121;
+    private const int GainedExpStringId = 5122;
+    private const int BragStringId = 5123;
+
+	// Use this for initialization
+	void OnEnable () 
+    {
+        scoreToSendToS = Convert.ToUInt32(PlayerPrefs.GetString("player-score"));
+        coinsToSendToS = Convert.ToUInt32(PlayerPrefs.GetString("player-gainedexp"));
+        expToSendToS = Convert.ToUInt32(PlayerPrefs.GetString("player-collectedcoins"));
+
+        FinalScore.text = scoreToSendToS.ToString();
+        CollectedCoins.text = coinsToSendToS.ToString();
+        GainedExp.text = expToSendToS.ToString();
+
+        GameResultLabel.text = DataTableManager.GetString(GameResultStringId);
+        BonusLabel.text = DataTableManager.GetString(LevelBonusStringId);
+        GainedCoinsLabel.text = DataTableManager.GetString(GainedCoinsStringId);
+        GainedExpLabel.text = DataTableManager.GetString(GainedExpStringId);
+        ConfirmLabel.text = DataTableManager.GetString(5068);
+        BragLabel.text = DataTableManager.GetString(BragStringId);
+
+        PlayerData.RankCompareStruct newRankDetail = UnitySingleton<GameManager>.Instance.CheckPlayerRank(scoreToSendToS);
+
+        NewRankGoParent.SetActive(false);
+        if (scoreToSendToS > UnitySingleton<GameManager>.Instance.Score)
+        {
+            if (newRankDetail.NewRank <= 3 && newRankDetail.NewRank > 0)
+            {
+                NewRankGoParent.SetActive(true);
+                NewRankGo.SetActive(true);
+                RankLabel.text = newRankDetail.NewRank.ToString();
+                NewRecordLabel.gameObject.SetActive(true);
+            }
+            else
+            {
+                NewRankGoParent.SetActive(false);
+                NewRankGo.SetActive(false);
+                NewRecordLabel.gameObject.SetActive(false);
+                RankLabel.text = string.Empty;
+            }            
+        }
+	}
+
+    // Use this for initialization
+    void Start () 
+    {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () 
+    {
+	
+	}
+    public static bool ShareButtonClicked = false; 
+    public void OnComfirmClicked()
+    {
+        // server side request
+        var boosterUse = PlayerPrefs.GetInt("player-useboost") == 1;
+        var relayUse = PlayerPrefs.GetInt("player-userelay") == 1;
+        UnitySingleton<ServerRequest>.Instance.LevelCompleteUpdate(scoreToSendToS, coinsToSendToS, expToSendToS, boosterUse, relayUse);
+    }
+
+    public void OnShareClicked()
+    {
+        ShareButtonClicked = true;
+        var boosterUse = PlayerPrefs.GetInt("player-useboost") == 1;
+        var relayUse = PlayerPrefs.GetInt("player-userelay") == 1;
+        UnitySingleton<ServerRequest>.Instance.LevelCompleteUpdate(scoreToSendToS, coinsToSendToS, expToSendToS, boosterUse, relayUse);
+    }
+
+    uint scoreToSendToS;
+    uint coinsToSendToS;
+    uint expToSendToS;
+}

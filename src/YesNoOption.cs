@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Yes is 0.
+/// </summary>
+public enum YesNoOption
+{
+    Yes,
+    No,
+}
