@@ -15,7 +15,7 @@ namespace FileListInfoGenerator
         public Int64	    Size;
 		public int		    Priority;//0是最高级的；
 
-        public eFileDataState FileState = eFileDataState.None;
+        public eFileDataState FileState = eFileDataState.Common;
 
         public FileInfoData()
         {
