@@ -1,16 +1,82 @@
+using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace SpeedRunning.Host
 {
-    /// <summary>Builds the game's first scene as the Unity scene would hold it; the tests build it through here too.</summary>
+    /// <summary>
+    /// Builds the game's first scene as the Unity scene would hold it; the tests build it through here too.
+    /// The managers sit under the GameManager's object, which keeps itself (and so them) across scene loads.
+    /// </summary>
     public static class FirstScene
     {
+        /// <summary>The screen component that goes on each screen object UIManager holds, by field name.</summary>
+        static readonly Dictionary<string, Type> Screens = new Dictionary<string, Type>
+        {
+            { "MainUI", typeof(MainUI) },
+            { "LevelUI", typeof(LevelUIControl) },
+            { "LevelCompleteUI", typeof(LevelCompleteUI) },
+            { "SkateboardShopUI", typeof(PetShopUI) },
+            { "RelaySelectUI", typeof(RelaySelectUI) },
+            { "DiamondShopUI", typeof(JewelShopUI) },
+            { "PetWikiUI", typeof(PetWikiUI) },
+            { "PetInfoFromWikiUI", typeof(PetInfoFromWikiUI) },
+            { "LanguageSettingUI", typeof(LanguageSettingsUI) },
+        };
+
+        static readonly Type[] Managers =
+        {
+            typeof(ServerRequest), typeof(SceneManager), typeof(LevelManager), typeof(TutorialManager),
+            typeof(BackgroundManager), typeof(RewardNotifyManager), typeof(CollectablesManager), typeof(EffectManager),
+        };
+
         public static void Build()
         {
+            // NGUI's button carries its caption label, as the kit's button template does.
+            EngineLoop.BlankPlaced += blank =>
+            {
+                if (!(blank is UIButton)) return;
+                var label = new GameObject("Label");
+                label.transform.SetParent(blank.transform, false);
+                label.AddComponent<UILabel>();
+            };
+
+            var root = new GameObject("GameManager");
+            root.AddComponent<GameManager>();
+            foreach (Type manager in Managers)
+            {
+                var go = new GameObject(manager.Name);
+                go.transform.SetParent(root.transform, false);
+                go.AddComponent(manager);
+            }
             var camera = new GameObject("Main Camera");
             camera.tag = "MainCamera";
+            camera.transform.SetParent(root.transform, false);
             camera.AddComponent<Camera>();
-            EngineLoop.Place(camera);
+            camera.AddComponent<CameraControl>();
+            EngineLoop.Place(root);
+
+            var shared = new GameObject("SharedMsgUI");
+            shared.AddComponent<SharedMsgUI>();
+            EngineLoop.Place(shared);
+
+            var uiRoot = new GameObject("UIManager");
+            UIManager ui = uiRoot.AddComponent<UIManager>();
+            EngineLoop.Place(uiRoot, false);
+            foreach (var field in typeof(UIManager).GetFields())
+            {
+                object held = field.GetValue(ui);
+                GameObject screen = held as GameObject ?? (held as Component)?.gameObject;
+                if (screen == null) continue;
+                screen.SetActive(false);
+                if (Screens.TryGetValue(field.Name, out Type screenType))
+                {
+                    screen.AddComponent(screenType);
+                    EngineLoop.Place(screen, false);
+                }
+            }
+            uiRoot.SetActive(true);
+            ui.ShowUI(UIType.Login);
         }
     }
 }

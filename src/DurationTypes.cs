@@ -7,4 +7,8 @@ public enum DurationTypes : int
 {
     Speed = 0,
     Time,
+    /// <summary>
+    /// Lasts until it reaches its one target.
+    /// </summary>
+    AlwaysOne,
 }

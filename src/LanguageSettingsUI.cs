@@ -38,7 +38,7 @@ public class LanguageSettingsUI : MonoBehaviour
     public void SetTraditionalChinese()
     {
         gameObject.SetActive(false);
-        StringData.LanguageSettingIndex = 0;
+        StringData.LanguageSettingIndex = 1;
         if (UnitySingleton<SceneManager>.Instance.CurrentSceneName != "LoginScreen")
         {
             UnitySingleton<GameManager>.Instance.ChangeToScene("LoginScreen");
@@ -48,7 +48,7 @@ public class LanguageSettingsUI : MonoBehaviour
     public void SetEnglish()
     {
         gameObject.SetActive(false);
-        StringData.LanguageSettingIndex = 1;
+        StringData.LanguageSettingIndex = 0;
         if (UnitySingleton<SceneManager>.Instance.CurrentSceneName != "LoginScreen")
         {
             UnitySingleton<GameManager>.Instance.ChangeToScene("LoginScreen");

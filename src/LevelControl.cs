@@ -276,17 +276,17 @@ public class LevelControl : MonoBehaviour
 		//action 0 > 0% HP
 		if (UnitySingleton<GameManager>.Instance.GetItemUsing(0))
 		{
-			mainAttribute.AddBuff(new BuffEffect(null, BuffEffectTypes.HPRestore, false, 1, GameSetting.HPBonusItemValue, LastingTypes.Forever));
+			mainAttribute.AddBuff(new BuffEffect(null, BuffEffectTypes.AttributeBonus, false, 1, GameSetting.HPBonusItemValue, LastingTypes.Forever, 0f));
 		}
 		//action 1 > 0s TIME
 		if (UnitySingleton<GameManager>.Instance.GetItemUsing(1))
 		{
-			mainAttribute.AddBuff(new BuffEffect(null, BuffEffectTypes.ExtendSkillTime, false, 2, GameSetting.TimeBonusItemValue, LastingTypes.Forever));
+			mainAttribute.AddBuff(new BuffEffect(null, BuffEffectTypes.ItemTimeBonus, false, 2, GameSetting.TimeBonusItemValue, LastingTypes.Forever, 0f));
 		}
 		//action 2 > +0% Money
 		if (UnitySingleton<GameManager>.Instance.GetItemUsing(2))
 		{
-			mainAttribute.AddBuff(new BuffEffect(null, BuffEffectTypes.ExtendCoinRate, false, 2, GameSetting.EXPBonusItemValue, LastingTypes.Forever));
+			mainAttribute.AddBuff(new BuffEffect(null, BuffEffectTypes.CoinBonus, false, 2, GameSetting.EXPBonusItemValue, LastingTypes.Forever, 0f));
 		}
 		
 		//保存属性设定玩家
@@ -1216,7 +1216,7 @@ public class LevelControl : MonoBehaviour
 					// An effect prefab without a Projectile gets one that expires after 1.5 s.
 					ppsc.duration = 1.5f;
 				}
-				if (ppsc.DurationType == DurationTypes.Distance)
+				if (ppsc.DurationType == DurationTypes.Speed)
 				{
 					// Distance-limited projectiles need a positive speed, or they would never
 					// travel their distance and end.

@@ -349,7 +349,7 @@ public class LevelUIControl : MonoBehaviour
             DataTableManager.GetString(LevelUIControl.LeaveGameHint), 
             DataTableManager.GetString(5068), 
             DataTableManager.GetString(5067), 
-            LeaveComfirm);
+            LeaveComfirm, null);
     }
 
     private void LeaveComfirm()

@@ -415,8 +415,8 @@ public class PlayerAttribute
 		// CharacterLife buffs expire and the change triggers fire while currentCharacter still
 		// refers to the old character.
 		UpdateBuff(LastingTypes.CharacterLife, 1f);
-		UpdateBuffTrigger(BuffTriggerTypes.ChangeCharacter, 1f);
-		UpdateBuffTrigger(BuffTriggerTypes.CharaSkill, 1f);
+		UpdateBuffTrigger(BuffTriggerTypes.TriggerRelay, 1f);
+		UpdateBuffTrigger(BuffTriggerTypes.Relay, 1f);
 		currentCharacter = character;
 		CharaCastEffect = new string[3] { character.HumanWindeffects, character.HumanWatereffects, character.Humanfireeffects };
 		CharaAttackEffect = new string[3] { character.HumanWindFlyeffects, character.HumanWaterFlyeffects, character.HumanfireFlyeffects };
@@ -643,19 +643,19 @@ public class PlayerAttribute
 			{
 				case BuffEffectTypes.Sprint:
 					UpdateBuffTrigger(BuffTriggerTypes.TriggerSprint, 1f);
-					UpdateBuffTrigger(BuffTriggerTypes.IsInSprint, true);
+					UpdateBuffTrigger(BuffTriggerTypes.Sprint, true);
 					break;
 				case BuffEffectTypes.Enlarge:
 					UpdateBuffTrigger(BuffTriggerTypes.TriggerEnlarge, 1f);
-					UpdateBuffTrigger(BuffTriggerTypes.IsInEnlarge, true);
+					UpdateBuffTrigger(BuffTriggerTypes.Enlarge, true);
 					break;
 				case BuffEffectTypes.Magnet:
 					UpdateBuffTrigger(BuffTriggerTypes.TriggerMegnet, 1f);
-					UpdateBuffTrigger(BuffTriggerTypes.IsmagnetOpen, true);
+					UpdateBuffTrigger(BuffTriggerTypes.Megnet, true);
 					break;
 				case BuffEffectTypes.Transform:
 					UpdateBuffTrigger(BuffTriggerTypes.TriggerTransform, 1f);
-					UpdateBuffTrigger(BuffTriggerTypes.IsInTransform, true);
+					UpdateBuffTrigger(BuffTriggerTypes.Transform, true);
 					break;
 			}
 		}
@@ -755,16 +755,16 @@ public class PlayerAttribute
 				switch (effectType)
 				{
 					case BuffEffectTypes.Sprint:
-						UpdateBuffTrigger(BuffTriggerTypes.IsInSprint, false);
+						UpdateBuffTrigger(BuffTriggerTypes.Sprint, false);
 						break;
 					case BuffEffectTypes.Enlarge:
-						UpdateBuffTrigger(BuffTriggerTypes.IsInEnlarge, false);
+						UpdateBuffTrigger(BuffTriggerTypes.Enlarge, false);
 						break;
 					case BuffEffectTypes.Magnet:
-						UpdateBuffTrigger(BuffTriggerTypes.IsmagnetOpen, false);
+						UpdateBuffTrigger(BuffTriggerTypes.Megnet, false);
 						break;
 					case BuffEffectTypes.Transform:
-						UpdateBuffTrigger(BuffTriggerTypes.IsInTransform, false);
+						UpdateBuffTrigger(BuffTriggerTypes.Transform, false);
 						break;
 				}
 			}

@@ -213,18 +213,18 @@ public class PlayerControl : MonoBehaviour
         switch(moveType)
         {
         case PlatformerCharacter2D.MoveTypes.Jump:
-            Attribute.UpdateBuffTrigger(BuffTriggerTypes.Jump, 1);
+            Attribute.UpdateBuffTrigger(BuffTriggerTypes.TriggerJump, 1);
             break;
         case PlatformerCharacter2D.MoveTypes.DoubleJump:
             Attribute.UpdateBuffTrigger(BuffTriggerTypes.DoubleJump, 1);
-            // Only a double jump marks the InAir trigger. JustGround clears it on landing.
-            Attribute.UpdateBuffTrigger(BuffTriggerTypes.InAir, true);
+            // Only a double jump marks the DoubleJump state. JustGround clears it on landing.
+            Attribute.UpdateBuffTrigger(BuffTriggerTypes.DoubleJump, true);
             break;
         }
         if(moveType == PlatformerCharacter2D.MoveTypes.Slide)
         {
             Attribute.UpdateBuffTrigger(BuffTriggerTypes.Slide, true);
-            Attribute.UpdateBuffTrigger(BuffTriggerTypes.SlideSec, Time.deltaTime);
+            Attribute.UpdateBuffTrigger(BuffTriggerTypes.TriggerSlide, Time.deltaTime);
         }
         else
             Attribute.UpdateBuffTrigger(BuffTriggerTypes.Slide, false);
@@ -486,7 +486,7 @@ public class PlayerControl : MonoBehaviour
     public void Bumped(GameObject target)
     {
         //玩家撞到障礙物時
-        Attribute.UpdateBuffTrigger(BuffTriggerTypes.HitAction, 1f);
+        Attribute.UpdateBuffTrigger(BuffTriggerTypes.HitObstacle, 1f);
         //玩家扣血處理
         float Eng = 0;
         if(UnitySingleton<GameManager>.Instance.MainLevelControl && UnitySingleton<GameManager>.Instance.MainLevelControl.npc != null)
@@ -499,7 +499,7 @@ public class PlayerControl : MonoBehaviour
         BumpedResultType bumps = Attribute.Bumped(ref Eng);
         switch(bumps)
         {
-        case BumpedResultType.Bump:
+        case BumpedResultType.Damage:
             character.Damaged();
             if(UnitySingleton<GameManager>.Instance.MainLevelControl)
             {
@@ -555,7 +555,7 @@ public class PlayerControl : MonoBehaviour
         {
             UnitySingleton<GameManager>.Instance.MainLevelControl.LevelCamera.Shake();
         }
-        Attribute.UpdateBuffTrigger(BuffTriggerTypes.InAir, false);
+        Attribute.UpdateBuffTrigger(BuffTriggerTypes.DoubleJump, false);
 
         if(UnitySingleton<TutorialManager>.Instance.IsInTutorial &&
             UnitySingleton<TutorialManager>.Instance.CurrentState.StateName == "TutorialStep_1")	//教學：第一步－金幣收集
@@ -585,7 +585,7 @@ public class PlayerControl : MonoBehaviour
         Projectile projectile = pet_attack.GetComponent<Projectile>();
         if(!projectile)
             projectile = pet_attack.AddComponent<Projectile>();
-        if(projectile.DurationType == Projectile.DurationTypes.AlwaysOne)
+        if(projectile.DurationType == DurationTypes.AlwaysOne)
         {
             // A projectile with the AlwaysOne duration type must move at least 2 faster than the
             // player, or it would fall behind the runner.

@@ -311,9 +311,8 @@ public class PlayerData
                 PlayerPrefs.SetString(KEY_RELAYCHARACTER, _currentRelayCharacter.ID.ToString());
             }
 
-            // Relay changes are published under KEY_CURRENTCHARACTER, so a watcher on that key
-            // receives both selected and relay characters.
-            SendValueChange(KEY_CURRENTCHARACTER, CurrentRelayCharacter);
+            // Relay changes are published under KEY_RELAYCHARACTER, apart from the main choice.
+            SendValueChange(KEY_RELAYCHARACTER, CurrentRelayCharacter);
         }
     }
 

@@ -45,6 +45,9 @@ public class UIWidget : MonoBehaviour
     public int height = 100;
 
     public float alpha { get { return color.a; } set { color.a = value; } }
+
+    /// <summary>Sizes the widget to its art; blank art has no size of its own.</summary>
+    public void MakePixelPerfect() { }
 }
 
 public class UILabel : UIWidget
@@ -147,6 +150,30 @@ public class UIGrid : UIWidget
     public Sorting sorting = Sorting.None;
     public float cellHeight = 200f;
 
+    /// <summary>Set to lay the children out again on the next frame.</summary>
+    public bool repositionNow;
+
+    void Update()
+    {
+        if (!repositionNow) return;
+        repositionNow = false;
+        Reposition();
+    }
+
+    public void AddChild(Transform t)
+    {
+        t.SetParent(transform, false);
+        Reposition();
+    }
+
+    public bool RemoveChild(Transform t)
+    {
+        if (t.parent != transform) return false;
+        t.SetParent(null, true);
+        Reposition();
+        return true;
+    }
+
     /// <summary>Lays the active children out in a column, in name order when sorted.</summary>
     public void Reposition()
     {
@@ -157,9 +184,16 @@ public class UIGrid : UIWidget
     }
 }
 
+/// <summary>The scroll position is kept as drag amounts from 0 to 1.</summary>
 public class UIScrollView : MonoBehaviour
 {
-    public void ResetPosition() { }
+    public Vector2 dragAmount;
+
+    public void ResetPosition() { dragAmount = Vector2.zero; }
+
+    public void InvalidateBounds() { }
+
+    public void SetDragAmount(float x, float y, bool updateScrollbars) { dragAmount = new Vector2(Mathf.Clamp01(x), Mathf.Clamp01(y)); }
 }
 
 public class UIWrapContent : MonoBehaviour
@@ -183,8 +217,11 @@ public class UIWrapContent : MonoBehaviour
     }
 }
 
+/// <summary>A tween waits until it is played (Play, PlayForward, UIPlayTween).</summary>
 public abstract class UITweener : MonoBehaviour
 {
+    protected UITweener() { enabled = false; }
+
     public float duration = 1f;
     public float delay;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
@@ -253,6 +290,7 @@ public class UIPlayTween : MonoBehaviour
 {
     public GameObject tweenTarget;
     public bool includeChildren;
+    public AnimationOrTween.DisableCondition disableWhenFinished = AnimationOrTween.DisableCondition.DoNotDisable;
 
     /// <summary>Plays every tween on the target (or this object) from its start.</summary>
     public void Play(bool forward)
@@ -265,6 +303,20 @@ public class UIPlayTween : MonoBehaviour
             tw.Play(forward);
             tw.ResetToBeginning();
         }
+        m_playing = tweens;
+        m_forward = forward;
+    }
+
+    UITweener[] m_playing;
+    bool m_forward;
+
+    // Once every tween played has finished, the target is disabled if disableWhenFinished says so.
+    void Update()
+    {
+        if (m_playing == null) return;
+        foreach (UITweener tw in m_playing) if (tw && tw.enabled) return;
+        m_playing = null;
+        if ((int)disableWhenFinished == (m_forward ? 1 : -1)) (tweenTarget ? tweenTarget : gameObject).SetActive(false);
     }
 }
 

@@ -261,11 +261,15 @@ namespace UnityEngine
         public ContextMenu(string itemName) { }
     }
 
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    /// <summary>AddComponent adds the required component first, as in Unity.</summary>
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
     public class RequireComponent : Attribute
     {
-        public RequireComponent(Type type) { }
+        public readonly Type m_Type0;
+        public RequireComponent(Type type) { m_Type0 = type; }
     }
+
+    public enum Space { World, Self }
 
     public struct LayerMask
     {

@@ -31,8 +31,11 @@ namespace UnityEngine
         /// <summary>Raised after a scene has loaded, with its name.</summary>
         public static event Action<string> SceneLoaded;
 
+        /// <summary>Raised for each blank component that Place creates, before anything wakes.</summary>
+        public static event Action<Component> BlankPlaced;
+
         /// <summary>A scene's content is not written: a scene loads blank unless a builder is registered for it.</summary>
-        public static void RegisterScene(string name, Action builder) { s_sceneBuilders[name] = builder; }
+        public static void RegisterScene(string name, Action builder) { s_sceneBuilders[name.ToLower()] = builder; }
 
         /// <summary>Places a scene object: wires its empty serialized references with blank children, then activates it.</summary>
         public static GameObject Place(GameObject go, bool active = true)
@@ -79,7 +82,8 @@ namespace UnityEngine
             go.transform.SetParent(owner.transform, false);
             if (type == typeof(GameObject)) return go;
             Component added = go.AddComponent(type);
-            Wire(added, path);
+            foreach (Component c in go.GetComponents<Component>()) Wire(c, path);
+            BlankPlaced?.Invoke(added);
             return added;
         }
 
@@ -94,6 +98,7 @@ namespace UnityEngine
             s_loads.Clear();
             s_sceneBuilders.Clear();
             SceneLoaded = null;
+            BlankPlaced = null;
             Time.Reset();
             Application.loadedLevelName = "";
         }
@@ -222,7 +227,7 @@ namespace UnityEngine
                 }
                 Application.loadedLevelName = name;
             }
-            if (s_sceneBuilders.TryGetValue(name, out Action builder)) builder();
+            if (s_sceneBuilders.TryGetValue(name.ToLower(), out Action builder)) builder();
             SceneLoaded?.Invoke(name);
         }
     }

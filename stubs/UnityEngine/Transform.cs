@@ -102,6 +102,28 @@ namespace UnityEngine
             set { localRotation = Quaternion.Euler(value); }
         }
 
+        public Vector3 TransformPoint(Vector3 p) { return position + Vector3.Scale(lossyScale, p); }
+
+        public Vector3 InverseTransformPoint(Vector3 p)
+        {
+            Vector3 s = lossyScale;
+            Vector3 d = p - position;
+            return new Vector3(Div(d.x, s.x), Div(d.y, s.y), Div(d.z, s.z));
+        }
+
+        // Directions follow the rotation about z only (the game is 2D).
+        public Vector3 right
+        {
+            get { float a = eulerAngles.z * Mathf.PI / 180f; return new Vector3((float)System.Math.Cos(a), (float)System.Math.Sin(a), 0f); }
+            set { eulerAngles = new Vector3(0f, 0f, (float)(System.Math.Atan2(value.y, value.x) * 180.0 / System.Math.PI)); }
+        }
+
+        public Vector3 up
+        {
+            get { float a = eulerAngles.z * Mathf.PI / 180f; return new Vector3(-(float)System.Math.Sin(a), (float)System.Math.Cos(a), 0f); }
+            set { eulerAngles = new Vector3(0f, 0f, (float)(System.Math.Atan2(-value.x, value.y) * 180.0 / System.Math.PI)); }
+        }
+
         public void Translate(Vector3 translation) { position += translation; }
 
         public void Translate(float x, float y, float z) { position += new Vector3(x, y, z); }
