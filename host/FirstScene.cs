@@ -26,19 +26,34 @@ namespace SpeedRunning.Host
 
         static readonly Type[] Managers =
         {
-            typeof(ServerRequest), typeof(SceneManager), typeof(LevelManager), typeof(TutorialManager),
+            typeof(ServerRequest), typeof(ReplyDispatcher), typeof(SceneManager), typeof(LevelManager), typeof(TutorialManager),
             typeof(BackgroundManager), typeof(RewardNotifyManager), typeof(CollectablesManager), typeof(EffectManager),
+        };
+
+        /// <summary>The screen each scene shows; every other scene, a level, shows neither the login screen nor the menu.</summary>
+        static readonly Dictionary<string, UIType> SceneScreens = new Dictionary<string, UIType>(StringComparer.OrdinalIgnoreCase)
+        {
+            { "LoginScreen", UIType.Login },
+            { "StartScreen", UIType.Main },
         };
 
         public static void Build()
         {
-            // NGUI's button carries its caption label, as the kit's button template does.
+            // NGUI's templates: a button carries its caption label, and a grid sits in a scroll view that
+            // springs back when let go.
             EngineLoop.BlankPlaced += blank =>
             {
-                if (!(blank is UIButton)) return;
-                var label = new GameObject("Label");
-                label.transform.SetParent(blank.transform, false);
-                label.AddComponent<UILabel>();
+                if (blank is UIButton)
+                {
+                    var label = new GameObject("Label");
+                    label.transform.SetParent(blank.transform, false);
+                    label.AddComponent<UILabel>();
+                }
+                else if (blank is UIGrid)
+                {
+                    blank.gameObject.AddComponent<UIScrollView>();
+                    blank.gameObject.AddComponent<SpringPanelExtend>();
+                }
             };
 
             var root = new GameObject("GameManager");
@@ -77,6 +92,13 @@ namespace SpeedRunning.Host
             }
             uiRoot.SetActive(true);
             ui.ShowUI(UIType.Login);
+
+            EngineLoop.SceneLoaded += scene =>
+            {
+                ui.HideUI(UIType.Login);
+                ui.HideUI(UIType.Main);
+                if (SceneScreens.TryGetValue(scene, out UIType shown)) ui.ShowUI(shown);
+            };
         }
     }
 }

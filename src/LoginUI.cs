@@ -19,6 +19,7 @@ public class LoginUI : MonoBehaviour
 
     public void FacebookLoginOnClick()
     {
+        UnitySingleton<ServerRequest>.Instance.FBLogin();
     }
 
     public void GuestLoginOnClick()

@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Threading;
+using Cynelor.Treenet;
+using SpeedRunning.GameServer;
 using SpeedRunning.Host;
 using UnityEngine;
 using Xunit;
@@ -9,11 +12,27 @@ using Xunit;
 /// <summary>Starts the game as the host does, on a fresh engine, and runs its frames.</summary>
 public static class Game
 {
-    public static void Start()
+    /// <summary>The server stand-in, in this process on a free port, with the given settings.</summary>
+    public static Server StartServer(Settings settings = null)
     {
+        settings = settings ?? new Settings();
+        settings.Port = 0;
+        var server = new Server(settings);
+        server.Start();
+        TreenetService.Instance.Port = server.Port;
+        return server;
+    }
+
+    /// <summary>A fresh start of the game; with keepSavedData, the device keeps what the last start saved.</summary>
+    public static void Start(bool keepSavedData = false)
+    {
+        TreenetService.Instance.DisConnect();
         Environment.SetEnvironmentVariable("SPEEDRUNNING_DATA_PATH", Path.Combine(Path.GetTempPath(), "speedrunning-tests"));
         EngineLoop.Reset();
-        PlayerPrefs.DeleteAll();
+        if (!keepSavedData)
+        {
+            PlayerPrefs.DeleteAll();
+        }
         StringData.LanguageSettingIndex = 0;
         FirstScene.Build();
         Frames(1);
@@ -25,6 +44,23 @@ public static class Game
         {
             EngineLoop.Step(deltaTime);
         }
+    }
+
+    /// <summary>Runs frames, as real time passes, until the condition holds (or fails after 10 s).</summary>
+    public static void FramesUntil(Func<bool> condition)
+    {
+        DateTime end = DateTime.Now.AddSeconds(10);
+        while (!condition())
+        {
+            Assert.True(DateTime.Now < end, "timed out");
+            Thread.Sleep(2);
+            EngineLoop.Step(0.05f);
+        }
+    }
+
+    public static UIManager UI
+    {
+        get { return UnitySingleton<UIManager>.Instance; }
     }
 
     public static GameManager Manager

@@ -74,9 +74,10 @@ namespace Cynelor.Treenet
             }
         }
 
-        /// <summary>Connects in the background; observers hear the outcome from that thread.</summary>
+        /// <summary>Connects in the background, closing any connection there was; observers hear the outcome from that thread.</summary>
         public void Connect()
         {
+            DisConnect();
             ClientConfig config = m_config ?? new ClientConfig { Address = Address, Port = Port, BufferSize = BufferSize };
             new Thread(() => Run(config)) { IsBackground = true }.Start();
         }
@@ -121,7 +122,15 @@ namespace Cynelor.Treenet
             if (wasCurrent) Notify(false);
         }
 
-        IConnectionObserver[] Observers() { lock (m_lock) return m_observers.ToArray(); }
+        // An observer that is a destroyed scene object hears nothing more.
+        IConnectionObserver[] Observers()
+        {
+            lock (m_lock)
+            {
+                m_observers.RemoveAll(o => o is UnityEngine.Object u && u == null);
+                return m_observers.ToArray();
+            }
+        }
 
         void Notify(bool connected)
         {

@@ -1,0 +1,82 @@
+// Plain stand-in for the game server: one player's account, kept in memory.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json.Nodes;
+
+namespace SpeedRunning.GameServer
+{
+    public class Account
+    {
+        public const string TimeFormat = "yyyy-MM-dd HH:mm:ss";
+
+        public string Guid;
+        public string FbId = "";
+        public string AccessToken;
+        public DateTime TokenIssued;
+        public string QuickId;
+        public uint Jewel = 50;
+        public uint GoldCoin = 1000;
+        public uint GiftPoint;
+        public int Ap = 5;
+        public DateTime ApFullTime = DateTime.Now;
+        public uint Exp;
+        public int Level = 1;
+        public uint Score;
+        public int HpBonusLevel;
+        public int BallonBonusLevel;
+        public int CoinBonusLevel;
+        public int InviteReward;
+        public DateTime LastDailyReward = DateTime.MinValue;
+        public ushort LastPlayCharacter = 1;
+        public SortedDictionary<int, int> Characters = new SortedDictionary<int, int> { { 1, 1 } };
+        public SortedDictionary<int, int> SkateBoards = new SortedDictionary<int, int> { { 1, 1 } };
+        public SortedDictionary<int, int> Treasures = new SortedDictionary<int, int>();
+        public int[] Items = new int[6];
+        public int TreasureBoxCapacity = 10;
+        public int[] TreasureUseSlots = { 1, 0, 0 };
+
+        static JsonArray IdLevels(IEnumerable<KeyValuePair<int, int>> pairs)
+        {
+            var list = new JsonArray();
+            foreach (var pair in pairs) list.Add(new JsonObject { ["Id"] = pair.Key, ["Level"] = pair.Value });
+            return list;
+        }
+
+        /// <summary>The account as PlayerData reads it (its keys, in an order it can apply).</summary>
+        public JsonObject ToUser()
+        {
+            return new JsonObject
+            {
+                ["Guid"] = Guid,
+                ["FbId"] = FbId,
+                ["AccessToken"] = AccessToken,
+                ["QuickId"] = QuickId,
+                ["Jewel"] = Jewel,
+                ["GoldCoin"] = GoldCoin,
+                ["GiftPoint"] = GiftPoint,
+                ["Ap"] = Ap,
+                ["ApFullTime"] = ApFullTime.ToString(TimeFormat),
+                ["Exp"] = Exp,
+                ["Level"] = Level,
+                ["Score"] = Score,
+                ["HpBonusLevel"] = HpBonusLevel,
+                ["BallonBonusLevel"] = BallonBonusLevel,
+                ["CoinBonusLevel"] = CoinBonusLevel,
+                ["InviteReward"] = InviteReward,
+                ["Characters"] = IdLevels(Characters),
+                ["SkateBoards"] = IdLevels(SkateBoards),
+                ["Treasures"] = IdLevels(Treasures),
+                ["Items"] = IdLevels(Items.Select((amount, id) => new KeyValuePair<int, int>(id, amount))),
+                ["InvitedFriends"] = new JsonArray(),
+                ["MailBox"] = new JsonArray(),
+                ["MailSendMark"] = new JsonObject(),
+                ["TreasureBoxCapacity"] = TreasureBoxCapacity,
+                ["TreasureUseSlot1"] = TreasureUseSlots[0],
+                ["TreasureUseSlot2"] = TreasureUseSlots[1],
+                ["TreasureUseSlot3"] = TreasureUseSlots[2],
+                ["LastPlayCharacter"] = LastPlayCharacter,
+            };
+        }
+    }
+}
