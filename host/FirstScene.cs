@@ -40,10 +40,14 @@ namespace SpeedRunning.Host
         public static void Build()
         {
             // NGUI's templates: a button carries its caption label, and a grid sits in a scroll view that
-            // springs back when let go.
+            // springs back when let go. The reward pop-up is hidden until shown, as in the scene.
             EngineLoop.BlankPlaced += blank =>
             {
-                if (blank is UIButton)
+                if (blank is RewardNotifyUI)
+                {
+                    blank.gameObject.SetActive(false);
+                }
+                else if (blank is UIButton)
                 {
                     var label = new GameObject("Label");
                     label.transform.SetParent(blank.transform, false);

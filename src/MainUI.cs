@@ -393,9 +393,8 @@ public class MainUI : MonoBehaviour {
 				Items[i].ObserverSelection(Selected);
 			}
 		}
-		// Items[0] must be assigned, or this call passes null and the initial selection is
-		// skipped.
-		Selected(Items[0]);
+		// Items[0] starts as the current selection; its use is toggled only by a tap.
+		curSelection = Items[0];
 
 		if (StartButton) {
 			EventDelegate.Add(StartButton.onClick, StartClick);
@@ -508,7 +507,7 @@ public class MainUI : MonoBehaviour {
                     // until the next point rather than until full. With 20 minutes left it shows
                     // 20 % 8 = 4 minutes.
                     minute = (int)(ts.Minutes % perAPRestoreMin);
-                    ActionPointRecoverTimeLabel.text = string.Format(DataTableManager.GetString(AP_RECOVER_REST_TIME), minute, ts.TotalSeconds % 60D);
+                    ActionPointRecoverTimeLabel.text = string.Format(DataTableManager.GetString(AP_RECOVER_REST_TIME), minute, ts.Seconds);
 
                     // Energy shown is derived from the time left until full: five points each take
                     // perAPRestoreMin minutes, 40 minutes in all. With 20 minutes left, (40 - 20)

@@ -58,6 +58,13 @@ public static class Game
         }
     }
 
+    /// <summary>Runs frames until the scene has loaded and faded in.</summary>
+    public static void UntilScene(string scene)
+    {
+        var scenes = UnitySingleton<SceneManager>.Instance;
+        FramesUntil(() => scenes.CurrentSceneName == scene && scenes.CurrentLoadSceneState == SceneManager.LoadSceneState.Normal);
+    }
+
     public static UIManager UI
     {
         get { return UnitySingleton<UIManager>.Instance; }

@@ -21,7 +21,7 @@ public class LoginTests : IDisposable
 
     private static void AtStartScreen()
     {
-        Game.FramesUntil(() => Game.UI.IsUIShow(UIType.Main));
+        Game.UntilScene("StartScreen");
     }
 
     [Fact]
@@ -112,7 +112,7 @@ public class LoginTests : IDisposable
         Assert.Equal(StringIdConst.PreDefinedMsgs[0][3], shared.YesNo.TextLabel.text);
         shared.YesNo.YesOnlyButton.OnClick();
 
-        Game.FramesUntil(() => Game.UI.IsUIShow(UIType.Login));
+        Game.UntilScene("LoginScreen");
         Assert.Equal("", PlayerPrefs.GetString("token-access"));
     }
 

@@ -13,11 +13,15 @@ namespace SpeedRunning.GameServer
         const int TokenExpired = 2;
         const int GuidInvalid = 6;
         const int DailyRewardCoins = 100;
+        const int MaxLevel = 30;
+        const int RandomEffectItem = 5;
+        const int RandomEffectCount = 11;
 
         readonly Settings m_settings;
         readonly List<Account> m_accounts = new List<Account>();
         readonly object m_lock = new object();
         int m_nextId = 1;
+        readonly Random m_random = new Random();
 
         public Game(Settings settings)
         {
@@ -35,6 +39,16 @@ namespace SpeedRunning.GameServer
                 switch (function)
                 {
                     case "login": return Login(param);
+                }
+                Account account = m_accounts.FirstOrDefault(a => a.AccessToken != null && a.AccessToken == Text(param, "access"));
+                if (account == null)
+                {
+                    return new[] { Error("invalid access token") };
+                }
+                switch (function)
+                {
+                    case "strengthenattributes": return new[] { Strengthen(account, (int)param["kind"]) };
+                    case "buyrandomeffectitem": return new[] { BuyRandomEffectItem(account) };
                     default: return new[] { Error("unknown function " + function) };
                 }
             }
@@ -62,6 +76,46 @@ namespace SpeedRunning.GameServer
         {
             account.AccessToken = System.Guid.NewGuid().ToString("N");
             account.TokenIssued = DateTime.Now;
+        }
+
+        /// <summary>Raises one of the three bonus levels (0 HP, 1 balloon, 2 coin) by one, for its Ability row's coins.</summary>
+        JsonObject Strengthen(Account account, int kind)
+        {
+            int[] firstAbilityId = { 1, 501, 1001 };
+            if (kind < 0 || kind > 2)
+            {
+                return Error("unknown kind");
+            }
+            int level = kind == 0 ? account.HpBonusLevel : kind == 1 ? account.BallonBonusLevel : account.CoinBonusLevel;
+            if (level >= MaxLevel)
+            {
+                return Error("level cap");
+            }
+            JsonObject ability = Tables.Row("AbilityLv_C", "ID", firstAbilityId[kind] + level);
+            uint cost = ability == null ? 0 : (uint)ability["Goldcast"];
+            if (account.GoldCoin < cost)
+            {
+                return Error("not enough coins");
+            }
+            account.GoldCoin -= cost;
+            level++;
+            if (kind == 0) account.HpBonusLevel = level;
+            else if (kind == 1) account.BallonBonusLevel = level;
+            else account.CoinBonusLevel = level;
+            return new JsonObject { ["kind"] = kind, ["GoldCoin"] = account.GoldCoin, ["level"] = level };
+        }
+
+        /// <summary>Draws a random effect (1 to 11) for 1200 coins, or 600 to draw again while one is held.</summary>
+        JsonObject BuyRandomEffectItem(Account account)
+        {
+            uint cost = account.Items[RandomEffectItem] > 0 ? 600u : 1200u;
+            if (account.GoldCoin < cost)
+            {
+                return Error("not enough coins");
+            }
+            account.GoldCoin -= cost;
+            account.Items[RandomEffectItem] = m_random.Next(1, RandomEffectCount + 1);
+            return new JsonObject { ["GoldCoin"] = account.GoldCoin, ["newEffect"] = account.Items[RandomEffectItem] };
         }
 
         /// <summary>
