@@ -16,7 +16,12 @@ namespace SpeedRunning.Host
             { "MainUI", typeof(MainUI) },
             { "LevelUI", typeof(LevelUIControl) },
             { "LevelCompleteUI", typeof(LevelCompleteUI) },
+            { "CharacterInfoUI", typeof(CharacterBorder) },
+            { "SkateboardUI", typeof(PetUI) },
             { "SkateboardShopUI", typeof(PetShopUI) },
+            { "SkateboardInfoUI", typeof(PetInfoUI) },
+            { "GetNewPetUI", typeof(GetNetPetUI) },
+            { "GetUpgradePetUI", typeof(GetUpgradePetUI) },
             { "RelaySelectUI", typeof(RelaySelectUI) },
             { "DiamondShopUI", typeof(JewelShopUI) },
             { "PetWikiUI", typeof(PetWikiUI) },
@@ -27,7 +32,8 @@ namespace SpeedRunning.Host
         static readonly Type[] Managers =
         {
             typeof(ServerRequest), typeof(ReplyDispatcher), typeof(SceneManager), typeof(LevelManager), typeof(TutorialManager),
-            typeof(BackgroundManager), typeof(RewardNotifyManager), typeof(CollectablesManager), typeof(EffectManager),
+            typeof(BackgroundManager), typeof(RewardNotifyManager), typeof(SummonAniPlayer), typeof(CollectablesManager),
+            typeof(EffectManager),
         };
 
         /// <summary>The screen each scene shows; every other scene, a level, shows neither the login screen nor the menu.</summary>

@@ -90,6 +90,16 @@ public class GameManager : UnitySingleton<GameManager>
         get { return playerData.CurrentSelectSkateboard; }
     }
 
+    public void SelectCharacter(ushort characterId)
+    {
+        playerData.SelectCharacter(characterId);
+    }
+
+    public void SelectSkateboard(ushort skateboardId)
+    {
+        playerData.SelectSkateboard(skateboardId);
+    }
+
     public void SelectRelayCharacter(ushort characterId)
     {
         playerData.SelectRelayCharacter(characterId);
@@ -129,6 +139,8 @@ public class GameManager : UnitySingleton<GameManager>
     }
 
     public uint Money { get { return playerData.GoldCoin; } }
+    public uint Jewel { get { return playerData.Jewel; } }
+    public uint GiftPoint { get { return playerData.GiftPoint; } }
     public byte Level { get { return playerData.Level; } }
     public uint Exp { get { return playerData.Exp; } }
     public byte Ap { get { return playerData.Ap; } }
@@ -149,6 +161,29 @@ public class GameManager : UnitySingleton<GameManager>
     public bool HasNewMail
     {
         get { return playerData.MailBox.Values.Any(mail => mail.NewMail && !mail.IsDelete()); }
+    }
+
+    /// <summary>
+    /// Whether the player meets a character's unlock condition (a threshold met at or above).
+    /// </summary>
+    public bool MeetsCondition(HumanConditionType condition, uint value)
+    {
+        switch (condition)
+        {
+            case HumanConditionType.Score: return playerData.Score >= value;
+            case HumanConditionType.FriendNum: return playerData.FriendCount >= value;
+            case HumanConditionType.Level: return playerData.Level >= value;
+            case HumanConditionType.HpLv: return playerData.HpBonusLevel >= value;
+            case HumanConditionType.BallonLv: return playerData.BallonBonusLevel >= value;
+            case HumanConditionType.CoinLv: return playerData.CoinBonusLevel >= value;
+            case HumanConditionType.CharacterNum: return playerData.CharacterCount >= value;
+            case HumanConditionType.SkateboardNum: return playerData.SkateboardCount >= value;
+            case HumanConditionType.TreasureNum: return playerData.TreasureCount >= value;
+            case HumanConditionType.FullCharacterNum: return playerData.FullCharacterCount >= value;
+            case HumanConditionType.FullSkateboardNum: return playerData.FullSkateboardCount >= value;
+            case HumanConditionType.FullTreasureNum: return playerData.FullTreasureCount >= value;
+            default: return true;
+        }
     }
 
     public ushort GetItemAmount(int index)

@@ -145,7 +145,7 @@ public class PetInfoUI : MonoBehaviour
         if (holder != null)
         {
             // The same button closes the panel at the cap instead of asking for experience.
-            holder.Purpose = maxLevel ? BtnPurposeType.CloseUI : BtnPurposeType.GainSikatboardExp;
+            holder.Purpose = maxLevel ? BtnPurposeType.ClosePetInfoUI : BtnPurposeType.LevelUpPet;
         }
     }
 }

@@ -19,6 +19,9 @@ public class ReplyDispatcher : UnitySingleton<ReplyDispatcher>, IConnectionObser
     {
         { "login", () => new LoginResult() },
         { "playgame", () => new EnterLevelResult() },
+        { "buy", () => new BuyResult() },
+        { "updateplayerdata", () => new UpdatePlayerDataResult() },
+        { "treasureslotunlock", () => new UpdatePlayerDataResult() },
         { "strengthenattributes", () => new StrengthenAttributeResult() },
         { "buyrandomeffectitem", () => new BuyRandomEffectItemResult() },
         { "iap", () => new IapValidateResult() },

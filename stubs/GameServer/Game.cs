@@ -48,6 +48,8 @@ namespace SpeedRunning.GameServer
                 switch (function)
                 {
                     case "strengthenattributes": return new[] { Strengthen(account, (int)param["kind"]) };
+                    case "buy": return new[] { Buy(account, param) };
+                    case "updateplayerdata": return new[] { UpdatePlayerData(account, param) };
                     case "buyrandomeffectitem": return new[] { BuyRandomEffectItem(account) };
                     default: return new[] { Error("unknown function " + function) };
                 }
@@ -76,6 +78,93 @@ namespace SpeedRunning.GameServer
         {
             account.AccessToken = System.Guid.NewGuid().ToString("N");
             account.TokenIssued = DateTime.Now;
+        }
+
+        static JsonObject Charge(Account account, uint price, bool withJewels)
+        {
+            if (withJewels ? account.Jewel < price : account.GoldCoin < price)
+            {
+                return Error(withJewels ? "not enough jewels" : "not enough coins");
+            }
+            if (withJewels) account.Jewel -= price; else account.GoldCoin -= price;
+            return null;
+        }
+
+        /// <summary>What a buy reply carries of the account (lists as BuyResult reads them: JSON text).</summary>
+        static JsonObject Bought(Account account, string type)
+        {
+            JsonObject user = account.ToUser();
+            return new JsonObject
+            {
+                ["type"] = type,
+                ["Jewel"] = account.Jewel,
+                ["GoldCoin"] = account.GoldCoin,
+                ["GiftPoint"] = account.GiftPoint,
+                ["Characters"] = user["Characters"].ToJsonString(),
+                ["SkateBoards"] = user["SkateBoards"].ToJsonString(),
+                ["Treasures"] = user["Treasures"].ToJsonString(),
+            };
+        }
+
+        JsonObject Buy(Account account, JsonObject param)
+        {
+            string type = Text(param, "type");
+            switch (type)
+            {
+                case "character":
+                {
+                    int id = (int)param["character"];
+                    JsonObject row = Tables.Row("Human_C", "ID", id);
+                    if (row == null || account.Characters.ContainsKey(id)) return Error("cannot buy character " + id);
+                    bool withJewels = (uint)row["HumanDiamond"] > 0;
+                    JsonObject refused = Charge(account, withJewels ? (uint)row["HumanDiamond"] : (uint)row["HumanGold"], withJewels);
+                    if (refused != null) return refused;
+                    account.Characters[id] = 1;
+                    return Bought(account, type);
+                }
+                case "skateboard":
+                {
+                    // A pet egg of the pet shop (Store rows of StoreType 4), drawn as BuyResult reads a draw.
+                    int group = (int)param["group"];
+                    JsonObject egg = Tables.Rows("Store_C").FirstOrDefault(r => (int)r["StoreType"] == 4 && (int)r["StoreEggs"] == group);
+                    if (egg == null) return Error("no egg " + group);
+                    JsonObject refused = Charge(account, (uint)egg["DiamondPrice01"], (int)egg["moneyType"] == 1);
+                    if (refused != null) return refused;
+                    var boards = Tables.Rows("Skateboard_C");
+                    int id = (int)boards[m_random.Next(boards.Count)]["ID"];
+                    account.SkateBoards[id] = account.SkateBoards.TryGetValue(id, out int level) ? Math.Min(level + 1, MaxLevel) : 1;
+                    JsonObject reply = Bought(account, "skateboard");
+                    reply["egg"] = "skateboard";
+                    reply["new"] = id.ToString();
+                    return reply;
+                }
+                default:
+                    return Error("unknown buy type " + type);
+            }
+        }
+
+        /// <summary>Levels up a character or a pet for its next level's coins (the *LevelNNCost column), up to level 30.</summary>
+        JsonObject UpdatePlayerData(Account account, JsonObject param)
+        {
+            string type = Text(param, "type");
+            switch (type)
+            {
+                case "levelupchar":
+                    return LevelUp(account, account.Characters, (int)param["charid"], "Human_C", "HumanLevel{0:D2}Cost", "Characters");
+                case "levelupskateboard":
+                    return LevelUp(account, account.SkateBoards, (int)param["skateid"], "Skateboard_C", "SkateboardLevel{0:D2}Cost", "SkateBoards");
+                default:
+                    return Error("unknown update type " + type);
+            }
+        }
+
+        JsonObject LevelUp(Account account, SortedDictionary<int, int> owned, int id, string table, string costColumn, string key)
+        {
+            if (!owned.TryGetValue(id, out int level) || level >= MaxLevel) return Error("cannot level up " + id);
+            JsonObject refused = Charge(account, (uint)Tables.Row(table, "ID", id)[string.Format(costColumn, level + 1)], false);
+            if (refused != null) return refused;
+            owned[id] = level + 1;
+            return new JsonObject { [key] = account.ToUser()[key].DeepClone(), ["GoldCoin"] = account.GoldCoin };
         }
 
         /// <summary>Raises one of the three bonus levels (0 HP, 1 balloon, 2 coin) by one, for its Ability row's coins.</summary>
