@@ -65,6 +65,57 @@ public static class Game
         FramesUntil(() => scenes.CurrentSceneName == scene && scenes.CurrentLoadSceneState == SceneManager.LoadSceneState.Normal);
     }
 
+    /// <summary>A guest who played before logs in and reaches the main menu.</summary>
+    public static void LoginToMenu(Server server)
+    {
+        Start();
+        UI.LoginGUI.GuestLoginOnClick();
+        FramesUntil(() => server.Game.Accounts.Count == 1 && PlayerPrefs.GetString("token-access") != "");
+        Relogin();
+    }
+
+    /// <summary>The game starts again on this device and logs in to the main menu.</summary>
+    public static void Relogin()
+    {
+        Start(keepSavedData: true);
+        UI.LoginGUI.GuestLoginOnClick();
+        UntilScene("StartScreen");
+        Shared.Closed();
+    }
+
+    /// <summary>Clicks a button that carries the purpose (and the tag), placed under the row as its screen would.</summary>
+    public static UIButton Click(BtnPurposeType purpose, Component row = null, string tag = null)
+    {
+        var go = new GameObject(purpose.ToString());
+        if (row != null) go.transform.SetParent(row.transform, false);
+        if (tag != null) go.tag = tag;
+        go.AddComponent<BtnPurposeDataHolder>().Purpose = purpose;
+        UIButton button = go.GetComponent<UIButton>();
+        button.OnClick();
+        return button;
+    }
+
+    /// <summary>A row component on a new object, wired and active as its screen would make it.</summary>
+    public static T Row<T>() where T : Component
+    {
+        var go = new GameObject(typeof(T).Name);
+        T row = go.AddComponent<T>();
+        EngineLoop.Place(go);
+        return row;
+    }
+
+    public static SharedMsgUI Shared
+    {
+        get { return UnitySingleton<SharedMsgUI>.Instance; }
+    }
+
+    /// <summary>Answers the shown two-button question with yes.</summary>
+    public static void Yes()
+    {
+        Assert.True(Shared.YesNo.YesButton.gameObject.activeSelf, "no question shown");
+        Shared.YesNo.YesButton.OnClick();
+    }
+
     public static UIManager UI
     {
         get { return UnitySingleton<UIManager>.Instance; }

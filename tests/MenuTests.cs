@@ -13,12 +13,7 @@ public class MenuTests : IDisposable
     public MenuTests()
     {
         server = Game.StartServer();
-        Game.Start();
-        Game.UI.LoginGUI.GuestLoginOnClick();
-        Game.FramesUntil(() => server.Game.Accounts.Count == 1 && PlayerPrefs.GetString("token-access") != "");
-        Game.Start(keepSavedData: true);
-        Game.UI.LoginGUI.GuestLoginOnClick();
-        Game.UntilScene("StartScreen");
+        Game.LoginToMenu(server);
     }
 
     public void Dispose()
@@ -38,7 +33,7 @@ public class MenuTests : IDisposable
 
     private static SharedMsgUI Shared
     {
-        get { return UnitySingleton<SharedMsgUI>.Instance; }
+        get { return Game.Shared; }
     }
 
     private Account Account

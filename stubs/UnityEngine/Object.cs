@@ -129,30 +129,48 @@ namespace UnityEngine
             return go;
         }
 
+        // Copies what Unity serializes (public or [SerializeField], not readonly, not [NonSerialized]), pointing
+        // references inside the cloned hierarchy at the clones; other fields keep their initial values.
         static void CopyFields(Object from, Object to, Dictionary<Object, Object> map)
         {
             for (Type t = from.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    object value = f.GetValue(from);
-                    if (value is Object o && map.TryGetValue(o, out Object mapped))
-                    {
-                        value = mapped;
-                    }
-                    else if (value is Array array && typeof(Object).IsAssignableFrom(array.GetType().GetElementType()))
-                    {
-                        var copy = (Array)array.Clone();
-                        for (int i = 0; i < copy.Length; i++)
-                        {
-                            if (copy.GetValue(i) is Object e && map.TryGetValue(e, out Object m)) copy.SetValue(m, i);
-                        }
-                        value = copy;
-                    }
-                    f.SetValue(to, value);
+                    if (f.IsInitOnly || f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField)))) continue;
+                    if (TryCopy(f.GetValue(from), f.FieldType, map, out object value)) f.SetValue(to, value);
                 }
             }
             if (from is Behaviour b) ((Behaviour)to).m_enabled = b.m_enabled;
+        }
+
+        static object Remap(object value, Dictionary<Object, Object> map)
+        {
+            return value is Object o && map.TryGetValue(o, out Object mapped) ? mapped : value;
+        }
+
+        static bool IsPlain(Type t) { return t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t); }
+
+        static bool TryCopy(object value, Type type, Dictionary<Object, Object> map, out object copy)
+        {
+            copy = value;
+            if (value == null || IsPlain(type)) { copy = Remap(value, map); return true; }
+            if (typeof(Delegate).IsAssignableFrom(type)) return false;
+            if (value is Array array)
+            {
+                var items = (Array)array.Clone();
+                for (int i = 0; i < items.Length; i++) items.SetValue(Remap(items.GetValue(i), map), i);
+                copy = items;
+                return true;
+            }
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                var list = (IList)Activator.CreateInstance(type);
+                if (IsPlain(type.GetGenericArguments()[0])) foreach (object item in (IList)value) list.Add(Remap(item, map));
+                copy = list;
+                return true;
+            }
+            return type.IsSerializable && !(value is IDictionary);
         }
     }
 }

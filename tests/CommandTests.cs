@@ -1,0 +1,234 @@
+using System;
+using System.Linq;
+using SpeedRunning.GameServer;
+using UnityEngine;
+using Xunit;
+
+public class CommandTests : IDisposable
+{
+    private readonly Server server;
+
+    public CommandTests()
+    {
+        server = Game.StartServer();
+        Game.LoginToMenu(server);
+    }
+
+    public void Dispose()
+    {
+        server.Dispose();
+    }
+
+    private Account Account
+    {
+        get { return server.Game.Accounts[0]; }
+    }
+
+    private static CharacterBorder BorderOf(ushort id, int level)
+    {
+        var border = Game.Row<CharacterBorder>();
+        border.SetCharacterData(new Character(id, level));
+        return border;
+    }
+
+    private void SetCoins(uint coins)
+    {
+        Account.GoldCoin = coins;
+        Game.Manager.UpdatePlayerData(new System.Collections.Generic.Dictionary<string, object> { { "GoldCoin", (long)coins } });
+    }
+
+    [Fact]
+    public void ScreensOpenAndClose()
+    {
+        Game.Click(BtnPurposeType.OpenPetShopUI);
+        Assert.True(Game.UI.IsUIShow(UIType.SkateboardShop));
+        Game.Click(BtnPurposeType.ClosePetShopUI);
+        Assert.False(Game.UI.IsUIShow(UIType.SkateboardShop));
+
+        Game.Click(BtnPurposeType.OpenGameSettingUI);
+        Assert.True(Game.UI.IsUIShow(UIType.GameSettings));
+        Game.Click(BtnPurposeType.OpenRankUI);
+        Assert.False(Game.UI.IsUIShow(UIType.GameSettings));
+        Assert.True(Game.UI.MainUI.GetComponent<MainUI>().Page1.activeSelf);
+    }
+
+    [Fact]
+    public void SelectingSetsTheCharacterAndThePet()
+    {
+        Account.Characters[2] = 1;
+        Account.SkateBoards[2] = 1;
+        Game.Relogin();
+
+        Game.Click(BtnPurposeType.SelectCharacter, BorderOf(2, 1));
+        var pet = Game.Row<PetUIModel>();
+        pet.SetSkateboardData(Game.Manager.GetSkateboard(2));
+        Game.Click(BtnPurposeType.SelectPet, pet);
+
+        Assert.Equal(2, Game.Manager.CurrentCharacter.ID);
+        Assert.Equal(2, Game.Manager.CurrentSkateboard.ID);
+        Assert.Equal(1, Game.Manager.CurrentRelayCharacter.ID);
+    }
+
+    [Fact]
+    public void BuyingACharacterChecksItsConditionAndPrice()
+    {
+        Game.Click(BtnPurposeType.BuyCharacter, BorderOf(2, 1));
+        Assert.Equal("Reach account level 2", Game.Shared.YesNo.TextLabel.text);
+        Game.Shared.Closed();
+
+        Game.Manager.UpdatePlayerData(new System.Collections.Generic.Dictionary<string, object> { { "Level", 2L } });
+        SetCoins(100);
+        Game.Click(BtnPurposeType.BuyCharacter, BorderOf(2, 1));
+        Assert.Equal("Not enough coins.", Game.Shared.YesNo.TextLabel.text);
+        Game.Shared.Closed();
+
+        SetCoins(2500);
+        Game.Click(BtnPurposeType.BuyCharacter, BorderOf(2, 1));
+        Game.Yes();
+        Game.FramesUntil(() => Game.Manager.GetCharacter(2) != null);
+        Assert.Equal(500u, Game.Manager.Money);
+    }
+
+    [Fact]
+    public void LevellingUpACharacterCostsItsNextLevelUpToTheCap()
+    {
+        Game.Click(BtnPurposeType.LevelUpCharacter, BorderOf(1, 1));
+        Game.Yes();
+        Game.FramesUntil(() => Game.Manager.GetCharacter(1).Level == 2);
+        Assert.Equal(Account.GoldCoin, Game.Manager.Money);
+
+        Account.Characters[1] = 30;
+        Game.Relogin();
+        Game.Click(BtnPurposeType.LevelUpCharacter, BorderOf(1, 30));
+        Assert.Equal("Max level", Game.Shared.YesNo.TextLabel.text);
+    }
+
+    [Fact]
+    public void CharacterInfoShowsTheClickedCharacter()
+    {
+        Game.Click(BtnPurposeType.OpenCharacterInfoUI, BorderOf(2, 3));
+        Assert.True(Game.UI.IsUIShow(UIType.CharacterInfo));
+        Assert.Equal(2, Game.UI.CharacterInfoUI.GetComponent<CharacterBorder>().Character.ID);
+    }
+
+    [Fact]
+    public void RelayChoiceRefreshesTheRelayList()
+    {
+        Account.Characters[2] = 1;
+        Account.Characters[3] = 1;
+        Game.Relogin();
+        var screen = Game.UI.RelaySelectUI.GetComponent<RelaySelectUI>();
+        var original = Field<RelayCharacterBorder>(screen, "original");
+        original.transform.SetParent(Field<UIWrapContent>(screen, "WrapContent").transform, false);
+        Game.Click(BtnPurposeType.OpenRelaySettingUI);
+        Assert.True(Game.UI.IsUIShow(UIType.RelaySelectUI));
+
+        var rows = Field<System.Collections.Generic.List<RelayCharacterBorder>>(screen, "characters");
+        RelayCharacterBorder third = rows.Single(r => r.Character.ID == 3);
+        RelayCharacterBorder second = rows.Single(r => r.Character.ID == 2);
+        Assert.True(Field<UISprite>(second, "selectedIcon").enabled);
+        Field<UIButton>(third, "setButton").OnClick();
+
+        Assert.Equal(3, Game.Manager.CurrentRelayCharacter.ID);
+        Assert.True(Field<UISprite>(third, "selectedIcon").enabled);
+        Assert.False(Field<UISprite>(second, "selectedIcon").enabled);
+    }
+
+    private static T Field<T>(object owner, string name)
+    {
+        return (T)owner.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).GetValue(owner);
+    }
+
+    private static PetUIModel PetRow(Skateboard skateboard)
+    {
+        var row = Game.Row<PetUIModel>();
+        row.SetSkateboardData(skateboard);
+        return row;
+    }
+
+    [Fact]
+    public void PetListShowsTheOwnedPets()
+    {
+        Account.SkateBoards[2] = 4;
+        Game.Relogin();
+        var screen = Game.UI.SkateboardUI.GetComponent<PetUI>();
+        screen.SkateboardPrefab = Game.Row<PetUIModel>().gameObject;
+        var list = new GameObject("List");
+        list.transform.SetParent(screen.transform, false);
+        list.AddComponent<UIWrapContent>();
+
+        Game.Click(BtnPurposeType.OpenPetUI);
+
+        var rows = list.GetComponentsInChildren<PetUIModel>();
+        Assert.Equal(new[] { "Lv.1", "Lv.4" }, rows.Select(r => r.LevelLabel.text));
+        Assert.Equal(new[] { 1, 2 }, rows.Select(r => (int)r.Skateboard.ID));
+    }
+
+    [Fact]
+    public void EggPurchaseSummonsThenShowsThePet()
+    {
+        Game.Click(BtnPurposeType.OpenPetShopUI);
+        Game.Click(BtnPurposeType.BuyPet, null, TagConst.SkateboardShopGroup1);
+        Game.Yes();
+        Game.FramesUntil(() => Game.UI.IsUIShow(UIType.GetNewPetUI) || Game.UI.IsUIShow(UIType.GetUpgradePetUI));
+
+        Assert.Equal(40u, Game.Manager.Jewel);
+        GetNetPetUI shown = Game.UI.IsUIShow(UIType.GetNewPetUI) ? Game.UI.GetNewPetUI.GetComponent<GetNetPetUI>() : Game.UI.GetUpgradePetUI.GetComponent<GetUpgradePetUI>();
+        Assert.Equal(Account.SkateBoards[shown.Skateboard.ID], shown.Skateboard.Level);
+    }
+
+    [Fact]
+    public void PetInfoShowsThePetAndLevelsItUp()
+    {
+        var info = Game.UI.SkateboardInfoUI.GetComponent<PetInfoUI>();
+        info.LevelUpButton.gameObject.AddComponent<BtnPurposeDataHolder>();
+        Game.Click(BtnPurposeType.OpenPetInfoUI, PetRow(Game.Manager.GetSkateboard(1)));
+        Assert.True(Game.UI.IsUIShow(UIType.SkateboardInfo));
+        Assert.Equal("1", info.LevelLabel.text);
+
+        info.LevelUpButton.OnClick();
+        Game.Yes();
+        Game.FramesUntil(() => info.LevelLabel.text == "2");
+        Assert.Equal(Account.GoldCoin, Game.Manager.Money);
+    }
+
+    [Fact]
+    public void PetWikiListsThePetsAndOpensAnEntry()
+    {
+        var wiki = Game.UI.PetWikiUI.GetComponent<PetWikiUI>();
+        wiki.WikiModelPrefab = Game.Row<PetWikiModel>().gameObject;
+        var grid = new GameObject("Grid");
+        grid.transform.SetParent(wiki.transform, false);
+        grid.AddComponent<UIGrid>();
+
+        Game.Click(BtnPurposeType.OpenPetWikiUI);
+        PetWikiModel[] entries = grid.GetComponentsInChildren<PetWikiModel>();
+        Assert.Equal(new[] { "Dog", "Cat" }, entries.Select(e => e.PetNameLabel.text));
+
+        Game.Click(BtnPurposeType.OpenPetInfoFromWikiUI, entries[1]);
+        Assert.True(Game.UI.IsUIShow(UIType.PetInfoFromWiki));
+        Assert.Equal("Cat", Game.UI.PetInfoFromWikiUI.GetComponent<PetInfoFromWikiUI>().PetNameLabel.text);
+    }
+
+    [Fact]
+    public void NoticeAndFaqPagesOpenAndUnmadeScreensSaySo()
+    {
+        var log = new System.IO.StringWriter();
+        var console = Console.Out;
+        Console.SetOut(log);
+        try
+        {
+            Game.Click(BtnPurposeType.OpenGameNoticeWebView);
+            Game.Click(BtnPurposeType.OpenGameFAQWebView);
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        Assert.Contains("OpenURL: http://localhost/notice", log.ToString());
+        Assert.Contains("OpenURL: http://localhost/faq", log.ToString());
+
+        Game.Click(BtnPurposeType.Constucting);
+        Assert.Equal("Coming soon!", Game.Shared.YesNo.TextLabel.text);
+    }
+}
