@@ -29,6 +29,9 @@ namespace SpeedRunning.Host
             { "LanguageSettingUI", typeof(LanguageSettingsUI) },
         };
 
+        /// <summary>Screens the scene holds shown: their Start hides them.</summary>
+        static readonly HashSet<string> ShownAtStart = new HashSet<string> { "DiamondShopUI" };
+
         static readonly Type[] Managers =
         {
             typeof(ServerRequest), typeof(ReplyDispatcher), typeof(SceneManager), typeof(LevelManager), typeof(TutorialManager),
@@ -97,7 +100,7 @@ namespace SpeedRunning.Host
                 if (Screens.TryGetValue(field.Name, out Type screenType))
                 {
                     screen.AddComponent(screenType);
-                    EngineLoop.Place(screen, false);
+                    EngineLoop.Place(screen, ShownAtStart.Contains(field.Name));
                 }
             }
             uiRoot.SetActive(true);

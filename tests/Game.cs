@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Threading;
+using Cynelor.Store;
 using Cynelor.Treenet;
 using SpeedRunning.GameServer;
 using SpeedRunning.Host;
@@ -24,8 +25,13 @@ public static class Game
     }
 
     /// <summary>A fresh start of the game; with keepSavedData, the device keeps what the last start saved.</summary>
-    public static void Start(bool keepSavedData = false)
+    public static void Start(bool keepSavedData = false, Action scene = null)
     {
+        StoreEvents.OnMarketPurchase = (product, receipt, token) => { };
+        StoreEvents.OnMarketPurchaseCancelled = product => { };
+        StoreEvents.OnMarketItemsRefreshFinished = text => { };
+        StoreEvents.OnUnexpectedErrorInStore = message => { };
+        StoreEvents.OnCynelorStoreInitialized = () => { };
         TreenetService.Instance.DisConnect();
         Environment.SetEnvironmentVariable("SPEEDRUNNING_DATA_PATH", Path.Combine(Path.GetTempPath(), "speedrunning-tests"));
         EngineLoop.Reset();
@@ -35,6 +41,10 @@ public static class Game
         }
         StringData.LanguageSettingIndex = 0;
         FirstScene.Build();
+        if (scene != null)
+        {
+            scene();
+        }
         Frames(1);
     }
 
@@ -75,9 +85,9 @@ public static class Game
     }
 
     /// <summary>The game starts again on this device and logs in to the main menu.</summary>
-    public static void Relogin()
+    public static void Relogin(Action scene = null)
     {
-        Start(keepSavedData: true);
+        Start(keepSavedData: true, scene: scene);
         UI.LoginGUI.GuestLoginOnClick();
         UntilScene("StartScreen");
         Shared.Closed();

@@ -34,7 +34,35 @@ namespace SpeedRunning.GameServer
         public SortedDictionary<int, int> Treasures = new SortedDictionary<int, int>();
         public int[] Items = new int[6];
         public int TreasureBoxCapacity = 10;
+        public int BoxExpansions;
         public int[] TreasureUseSlots = { 1, 0, 0 };
+
+        /// <summary>Seconds for one AP to come back; AP comes back up to five.</summary>
+        public const int ApSeconds = 480;
+        public const int ApRestoreMax = 5;
+
+        /// <summary>The AP now: the AP held, or while coming back, five less one per ApSeconds still to wait.</summary>
+        public int CurrentAp()
+        {
+            double wait = (ApFullTime - DateTime.Now).TotalSeconds;
+            return wait <= 0 ? Math.Max(Ap, ApRestoreMax) : ApRestoreMax - (int)Math.Ceiling(wait / ApSeconds);
+        }
+
+        public void GainAp(int amount)
+        {
+            Ap = CurrentAp() + amount;
+            ApFullTime = Ap >= ApRestoreMax ? DateTime.Now : ApFullTime.AddSeconds(-ApSeconds * amount);
+        }
+
+        /// <summary>Spends one AP; false when there is none.</summary>
+        public bool SpendAp()
+        {
+            int ap = CurrentAp();
+            if (ap <= 0) return false;
+            Ap = ap - 1;
+            if (Ap < ApRestoreMax) ApFullTime = (ApFullTime > DateTime.Now ? ApFullTime : DateTime.Now).AddSeconds(ApSeconds);
+            return true;
+        }
 
         static JsonArray IdLevels(IEnumerable<KeyValuePair<int, int>> pairs)
         {
@@ -55,7 +83,7 @@ namespace SpeedRunning.GameServer
                 ["Jewel"] = Jewel,
                 ["GoldCoin"] = GoldCoin,
                 ["GiftPoint"] = GiftPoint,
-                ["Ap"] = Ap,
+                ["Ap"] = CurrentAp(),
                 ["ApFullTime"] = ApFullTime.ToString(TimeFormat),
                 ["Exp"] = Exp,
                 ["Level"] = Level,

@@ -16,6 +16,7 @@ namespace SpeedRunning.GameServer
         const int MaxLevel = 30;
         const int RandomEffectItem = 5;
         const int RandomEffectCount = 11;
+        const uint GiftCost = 100;
 
         readonly Settings m_settings;
         readonly List<Account> m_accounts = new List<Account>();
@@ -39,6 +40,8 @@ namespace SpeedRunning.GameServer
                 switch (function)
                 {
                     case "login": return Login(param);
+                    case "iap": return new[] { ReceiptRefused("google") };
+                    case "upointiapvalidate": return new[] { ReceiptRefused("upoint") };
                 }
                 Account account = m_accounts.FirstOrDefault(a => a.AccessToken != null && a.AccessToken == Text(param, "access"));
                 if (account == null)
@@ -50,6 +53,9 @@ namespace SpeedRunning.GameServer
                     case "strengthenattributes": return new[] { Strengthen(account, (int)param["kind"]) };
                     case "buy": return new[] { Buy(account, param) };
                     case "updateplayerdata": return new[] { UpdatePlayerData(account, param) };
+                    case "treasureslotunlock": return new[] { UnlockSlot(account, (int)param["unlocktype"], (int)param["unlockslot"]) };
+                    case "upointqueryprice":
+                    case "upointcanceltransaction": return new[] { new JsonObject() };
                     case "buyrandomeffectitem": return new[] { BuyRandomEffectItem(account) };
                     default: return new[] { Error("unknown function " + function) };
                 }
@@ -78,6 +84,12 @@ namespace SpeedRunning.GameServer
         {
             account.AccessToken = System.Guid.NewGuid().ToString("N");
             account.TokenIssued = DateTime.Now;
+        }
+
+        /// <summary>No payment can be checked here, so every receipt is refused (ServerResult.ERR_INVALID_RECEIPT).</summary>
+        static JsonObject ReceiptRefused(string platform)
+        {
+            return new JsonObject { ["error"] = new JsonObject { ["platform"] = platform, ["errorid"] = -20 } };
         }
 
         static JsonObject Charge(Account account, uint price, bool withJewels)
@@ -138,9 +150,83 @@ namespace SpeedRunning.GameServer
                     reply["new"] = id.ToString();
                     return reply;
                 }
+                case "coin":
+                case "ap":
+                {
+                    // Coins (StoreType 2) or AP (StoreType 3) for the row's jewels, with its gift points.
+                    JsonObject row = Tables.Row("Store_C", "ID", (int)param["storeid"]);
+                    if (row == null || (int)row["StoreType"] != (type == "coin" ? 2 : 3)) return Error("no store item");
+                    JsonObject refused = Charge(account, (uint)row["DiamondPrice"], true);
+                    if (refused != null) return refused;
+                    account.GiftPoint += (uint)row["GiftPoints"];
+                    if (type == "coin") account.GoldCoin += (uint)row["Goods"]; else account.GainAp((int)row["Goods"]);
+                    JsonObject reply = Bought(account, type);
+                    reply["Ap"] = account.CurrentAp();
+                    reply["ApFullTime"] = account.ApFullTime.ToString(Account.TimeFormat);
+                    return reply;
+                }
+                case "treasure":
+                {
+                    // A treasure chest (StoreType 5) of the group: a treasure of that rarity, drawn as BuyResult reads a draw.
+                    int group = (int)param["group"];
+                    JsonObject chest = Tables.Rows("Store_C").FirstOrDefault(r => (int)r["StoreType"] == 5 && (int)r["StoreEggs"] == group);
+                    if (chest == null) return Error("no chest " + group);
+                    JsonObject refused = Charge(account, (uint)chest["DiamondPrice01"], (int)chest["moneyType"] == 1);
+                    if (refused != null) return refused;
+                    var treasures = Tables.Rows("Treasure_C").Where(r => (int)r["TreasureRare"] == group).ToList();
+                    int id = (int)treasures[m_random.Next(treasures.Count)]["ID"];
+                    GainTreasure(account, id);
+                    JsonObject reply = Bought(account, "skateboard");
+                    reply["egg"] = "treasure";
+                    reply["new"] = id;
+                    return reply;
+                }
+                case "gift":
+                {
+                    // The gift lottery: GameSetting.BuyGiftCost (100) gift points for jewels, coins, AP or a treasure.
+                    if (account.GiftPoint < GiftCost) return Error("not enough gift points");
+                    account.GiftPoint -= GiftCost;
+                    string[] prizes = { "jewel", "goldcoin", "ap", "treasure" };
+                    string prize = prizes[m_random.Next(prizes.Length)];
+                    string won;
+                    switch (prize)
+                    {
+                        case "jewel": account.Jewel += 5; won = "5"; break;
+                        case "goldcoin": account.GoldCoin += 500; won = "500"; break;
+                        case "ap": account.GainAp(1); won = "1"; break;
+                        default:
+                            var rows = Tables.Rows("Treasure_C");
+                            int id = (int)rows[m_random.Next(rows.Count)]["ID"];
+                            GainTreasure(account, id);
+                            won = id.ToString();
+                            break;
+                    }
+                    JsonObject reply = Bought(account, "skateboard");
+                    reply["egg"] = prize;
+                    reply["new"] = won;
+                    reply["Ap"] = account.CurrentAp();
+                    reply["ApFullTime"] = account.ApFullTime.ToString(Account.TimeFormat);
+                    return reply;
+                }
                 default:
                     return Error("unknown buy type " + type);
             }
+        }
+
+        static void GainTreasure(Account account, int id)
+        {
+            account.Treasures[id] = account.Treasures.TryGetValue(id, out int level) ? Math.Min(level + 1, MaxLevel) : 1;
+        }
+
+        /// <summary>Opens treasure slot 2 or 3: its Unlock row's coins (unlocktype 0) or jewels (1).</summary>
+        JsonObject UnlockSlot(Account account, int unlockType, int slot)
+        {
+            JsonObject row = Tables.Row("Unlock_C", "ID", slot);
+            if (row == null || slot < 1 || slot > 3 || account.TreasureUseSlots[slot - 1] != 0) return Error("cannot unlock slot " + slot);
+            JsonObject refused = Charge(account, unlockType == 1 ? (uint)row["UnlockDiamond"] : (uint)row["Unlockcost"], unlockType == 1);
+            if (refused != null) return refused;
+            account.TreasureUseSlots[slot - 1] = 1;
+            return new JsonObject { ["TreasureUseSlot" + slot] = 1, ["GoldCoin"] = account.GoldCoin, ["Jewel"] = account.Jewel };
         }
 
         /// <summary>Levels up a character or a pet for its next level's coins (the *LevelNNCost column), up to level 30.</summary>
@@ -153,9 +239,46 @@ namespace SpeedRunning.GameServer
                     return LevelUp(account, account.Characters, (int)param["charid"], "Human_C", "HumanLevel{0:D2}Cost", "Characters");
                 case "levelupskateboard":
                     return LevelUp(account, account.SkateBoards, (int)param["skateid"], "Skateboard_C", "SkateboardLevel{0:D2}Cost", "SkateBoards");
+                case "leveluptreasure":
+                {
+                    // Treasure.NextGoldCost / NextDiamondCost: the Strong row of the treasure's level, in its rarity's column.
+                    int id = (int)param["treasureid"];
+                    if (!account.Treasures.TryGetValue(id, out int level) || level >= MaxLevel) return Error("cannot level up treasure " + id);
+                    bool withJewels = (int)param["treasureupgradetype"] == 1;
+                    string rarity = "CBAS".Substring((int)Tables.Row("Treasure_C", "ID", id)["TreasureRare"] - 1, 1);
+                    JsonObject strong = Tables.Row("Strong_C", "StrongLv", level);
+                    JsonObject refused = Charge(account, (uint)strong[rarity + (withJewels ? "DiamondCost" : "GoldCost")], withJewels);
+                    if (refused != null) return refused;
+                    account.Treasures[id] = level + 1;
+                    return Treasures(account);
+                }
+                case "selltreasure":
+                {
+                    // A sold treasure gives the coins of its Treasuresend column.
+                    int id = (int)param["treasureid"];
+                    if (!account.Treasures.Remove(id)) return Error("no treasure " + id);
+                    account.GoldCoin += (uint)Tables.Row("Treasure_C", "ID", id)["Treasuresend"];
+                    return Treasures(account);
+                }
+                case "expandtreasurebox":
+                {
+                    // The n-th expansion costs the jewels of Unlock row n and adds its UnlockBoxs places.
+                    JsonObject row = Tables.Row("Unlock_C", "ID", account.BoxExpansions + 1);
+                    if (row == null) return Error("the box is at its largest");
+                    JsonObject refused = Charge(account, (uint)row["UnlockDiamond"], true);
+                    if (refused != null) return refused;
+                    account.BoxExpansions++;
+                    account.TreasureBoxCapacity += (int)row["UnlockBoxs"];
+                    return new JsonObject { ["TreasureBoxCapacity"] = account.TreasureBoxCapacity, ["Jewel"] = account.Jewel };
+                }
                 default:
                     return Error("unknown update type " + type);
             }
+        }
+
+        static JsonObject Treasures(Account account)
+        {
+            return new JsonObject { ["Treasures"] = account.ToUser()["Treasures"].DeepClone(), ["GoldCoin"] = account.GoldCoin, ["Jewel"] = account.Jewel };
         }
 
         JsonObject LevelUp(Account account, SortedDictionary<int, int> owned, int id, string table, string costColumn, string key)
