@@ -1064,8 +1064,7 @@ public class LevelControl : MonoBehaviour
 			if ( intTag > 0 && intTag <= 3 )
 			{
 				atkValue = mainAttribute.PetAtk;
-				// Pet attacks compare against MobElement - 1, and character attacks against
-				// MobElement unshifted.
+				// Pet and character attacks both compare against MobElement - 1.
 				atkValue += Mathf.CeilToInt(mainAttribute.PetAtk * GameFormula.GetElementAttackBonus(eleIndex, npc.MobElement - 1));
 				atkValue += Mathf.CeilToInt(mainAttribute.PetAtk * mainAttribute.PetEleBonus[eleIndex]);
 				atkValue += Mathf.CeilToInt(mainAttribute.PetAtk * comboBonus);
@@ -1078,7 +1077,7 @@ public class LevelControl : MonoBehaviour
 			{
 				eleIndex = intTag - 4;
 				atkValue = mainAttribute.CharaAtk;
-				atkValue += Mathf.CeilToInt(mainAttribute.CharaAtk * GameFormula.GetElementAttackBonus(eleIndex, npc.MobElement));
+				atkValue += Mathf.CeilToInt(mainAttribute.CharaAtk * GameFormula.GetElementAttackBonus(eleIndex, npc.MobElement - 1));
 				atkValue += Mathf.CeilToInt(mainAttribute.CharaAtk * mainAttribute.CharaEleBonus[eleIndex]);
 				atkValue += Mathf.CeilToInt(mainAttribute.CharaAtk * comboBonus);
 				atkValue = GameFormula.DamagValue(mainAttribute.CharaLV, atkValue, npc.MobLV, npc.Def);

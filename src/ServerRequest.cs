@@ -203,6 +203,7 @@ public class ServerRequest : UnitySingleton<ServerRequest>, IConnectionObserver
 
         Dictionary<string, object> jsonData = RequestFactory.CreateRequestDictionary(tag, _data);
         SendToServer(jsonData);
+        PlayerPrefs.SetInt(PlayingResultConst.HasCachedResult, 0);
     }
 
     /// <summary>

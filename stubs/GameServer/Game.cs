@@ -53,6 +53,7 @@ namespace SpeedRunning.GameServer
                     case "strengthenattributes": return new[] { Strengthen(account, (int)param["kind"]) };
                     case "buy": return new[] { Buy(account, param) };
                     case "updateplayerdata": return new[] { UpdatePlayerData(account, param) };
+                    case "playgame": return new[] { PlayGame(account) };
                     case "treasureslotunlock": return new[] { UnlockSlot(account, (int)param["unlocktype"], (int)param["unlockslot"]) };
                     case "upointqueryprice":
                     case "upointcanceltransaction": return new[] { new JsonObject() };
@@ -218,6 +219,16 @@ namespace SpeedRunning.GameServer
             account.Treasures[id] = account.Treasures.TryGetValue(id, out int level) ? Math.Min(level + 1, MaxLevel) : 1;
         }
 
+        /// <summary>Entering a level spends one AP.</summary>
+        static JsonObject PlayGame(Account account)
+        {
+            if (!account.SpendAp())
+            {
+                return Error("not enough AP");
+            }
+            return new JsonObject { ["fulltime"] = account.ApFullTime.ToString(Account.TimeFormat), ["Ap"] = account.Ap };
+        }
+
         /// <summary>Opens treasure slot 2 or 3: its Unlock row's coins (unlocktype 0) or jewels (1).</summary>
         JsonObject UnlockSlot(Account account, int unlockType, int slot)
         {
@@ -239,6 +250,19 @@ namespace SpeedRunning.GameServer
                     return LevelUp(account, account.Characters, (int)param["charid"], "Human_C", "HumanLevel{0:D2}Cost", "Characters");
                 case "levelupskateboard":
                     return LevelUp(account, account.SkateBoards, (int)param["skateid"], "Skateboard_C", "SkateboardLevel{0:D2}Cost", "SkateBoards");
+                case "levelcompleteupdate":
+                {
+                    // The run's coins and EXP are added, the best score kept, and the level follows the LV table.
+                    account.GoldCoin += (uint)param["goldcoin"];
+                    account.Exp += (uint)param["exp"];
+                    account.Score = Math.Max(account.Score, (uint)param["score"]);
+                    JsonObject lv;
+                    while (account.Level < MaxLevel && (lv = Tables.Row("LV_C", "lv", account.Level)) != null && account.Exp >= (uint)lv["PlayerExp"])
+                    {
+                        account.Level++;
+                    }
+                    return new JsonObject { ["GoldCoin"] = account.GoldCoin, ["Exp"] = account.Exp, ["Level"] = account.Level, ["Score"] = account.Score };
+                }
                 case "leveluptreasure":
                 {
                     // Treasure.NextGoldCost / NextDiamondCost: the Strong row of the treasure's level, in its rarity's column.

@@ -1,0 +1,229 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using SpeedRunning.GameServer;
+using UnityEngine;
+using Xunit;
+
+public class RunTests : IDisposable
+{
+    private readonly Server server;
+
+    public RunTests()
+    {
+        server = Game.StartServer();
+        Game.LoginToMenu(server);
+    }
+
+    public void Dispose()
+    {
+        server.Dispose();
+    }
+
+    private Account Account
+    {
+        get { return server.Game.Accounts[0]; }
+    }
+
+    private static LevelControl Level
+    {
+        get { return Game.Manager.MainLevelControl; }
+    }
+
+    private static LevelUIControl Hud
+    {
+        get { return Game.UI.LevelUI.GetComponent<LevelUIControl>(); }
+    }
+
+    private static T Field<T>(object owner, string name)
+    {
+        return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
+    }
+
+    private static void EnterLevel()
+    {
+        Game.Click(BtnPurposeType.StartRun);
+        Game.UntilScene(GameSetting.StartLevelName);
+        Game.Frames(1);
+    }
+
+    [Fact]
+    public void StartWithApEntersTheLevelAndTheRunBegins()
+    {
+        Account.Treasures[4] = 1;
+        Game.Relogin();
+        PlayerPrefs.SetInt(PlayerData.KEY_TREASURE1, 4);
+
+        EnterLevel();
+
+        Assert.Equal(4, Account.CurrentAp());
+        Assert.Equal(4, Game.Manager.Ap);
+        Assert.True(Game.UI.IsUIShow(UIType.Level));
+        Assert.InRange(Level.CurrentEnergy, Level.MaxEnergy * 0.99f, Level.MaxEnergy);
+        Assert.True(Field<UISprite[]>(Hud, "equipTreasure")[0].enabled);
+        Assert.Equal("treasure_4", Field<UISprite[]>(Hud, "equipTreasure")[0].spriteName);
+        Assert.False(Field<UISprite[]>(Hud, "equipTreasure")[1].enabled);
+    }
+
+    [Fact]
+    public void StartWithNoApShowsNotEnoughHearts()
+    {
+        Game.Manager.SetAPRestoreTime(Game.Manager.ServerNowTime.AddMinutes(39));
+        Game.Click(BtnPurposeType.StartRun);
+
+        Assert.Equal("Not enough AP.", Game.Shared.YesNo.TextLabel.text);
+        Assert.Equal(5, Account.CurrentAp());
+    }
+
+    [Fact]
+    public void JumpAndSlideTapsReachTheRunner()
+    {
+        EnterLevel();
+        var jump = Game.Row<Input_Jump_Receiver>();
+        var slide = Game.Row<Input_Slider_Receiver>();
+        Game.Frames(1);
+
+        UICamera.Press(jump.gameObject, true);
+        UICamera.Press(slide.gameObject, true);
+        Assert.True(Field<bool>(Level.PlayerControl, "jump"));
+        Assert.True(Field<bool>(Level.PlayerControl, "slide"));
+        UICamera.Press(slide.gameObject, false);
+        Assert.False(Field<bool>(Level.PlayerControl, "slide"));
+    }
+
+    [Fact]
+    public void BoostItemSprintsOnceAndTheChargedSkillFires()
+    {
+        Account.Items[3] = 1;
+        Game.Relogin();
+        Assert.True(Game.Manager.SetItemUsing(3, true));
+        EnterLevel();
+        PlayerAttribute attribute = Level.PlayerControl.Attribute;
+
+        Hud.SendMessage("UseItem");
+        Assert.True(attribute.HasBuff(BuffEffectTypes.HighSprint));
+
+        attribute.charaSkill.CurrentChargeValue = 10f;
+        Game.Click(BtnPurposeType.UseCharacterSkill);
+        Assert.Equal(10f, attribute.charaSkill.CurrentChargeValue);
+        attribute.charaSkill.CurrentChargeValue = attribute.charaSkill.SkillChargeValue;
+        Game.Click(BtnPurposeType.UseCharacterSkill);
+        Assert.True(attribute.charaSkill.CurrentChargeValue <= 0f);
+    }
+
+    private static void Hit(int tag)
+    {
+        var shot = new GameObject("Shot");
+        shot.AddComponent<BoxCollider2D>().isTrigger = true;
+        shot.AddComponent<Projectile>().intTag = tag;
+        shot.transform.position = Level.Enemy.transform.position;
+        Game.Frames(2);
+        UnityEngine.Object.Destroy(shot);
+        Game.Frames(1);
+    }
+
+    [Fact]
+    public void EnemySpawnsFromTheTableAndHitsDamageThenKillIt()
+    {
+        EnterLevel();
+        Game.FramesUntil(() => Level.Enemy != null);
+        NPC enemy = Level.npc;
+        Assert.Equal("slime_wind", enemy.MobModel);
+        uint score = Level.CurrentScore;
+
+        Hit(1);
+        Assert.InRange(enemy.CurrentHP, 1, enemy.MaxHP - 1);
+        Assert.True(Level.CurrentScore > score);
+        Assert.Equal(enemy.CurrentHP, Field<MultiSpriteProgressBar>(Hud, "enemyHPBar").Value);
+
+        for (int i = 0; i < 50 && Level.npc == enemy; i++)
+        {
+            Hit(4);
+        }
+        Assert.Equal(0, enemy.CurrentHP);
+        Assert.NotSame(enemy, Level.npc);
+    }
+
+    [Fact]
+    public void BigAttackUsesTheSameElementRuleAsThePet()
+    {
+        EnterLevel();
+        Game.FramesUntil(() => Level.Enemy != null);
+        NPC enemy = Level.npc;
+        PlayerAttribute attribute = Level.PlayerControl.Attribute;
+
+        Hit(4);
+        int bonus = Mathf.CeilToInt(attribute.CharaAtk * GameFormula.GetElementAttackBonus(0, enemy.MobElement - 1));
+        int expected = GameFormula.DamagValue(attribute.CharaLV, attribute.CharaAtk + bonus, enemy.MobLV, enemy.Def);
+        Assert.Equal(enemy.MaxHP - expected, enemy.CurrentHP);
+    }
+
+    [Fact]
+    public void PauseResumesAfterTheCountdownAndLeaveEndsTheRun()
+    {
+        EnterLevel();
+        Hud.PauseButtonClick();
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(Field<GameObject>(Hud, "pauseUI").activeSelf);
+
+        Hud.UnpauseButtonClick();
+        Game.FramesUntil(() => !Game.Manager.gameIsPause);
+        Assert.Equal(1f, Time.timeScale);
+
+        Hud.PauseButtonClick();
+        Hud.LeaveButtonClick();
+        Game.Yes();
+        Game.UntilScene("StartScreen");
+        Assert.Equal(1, PlayerPrefs.GetInt(PlayingResultConst.HasCachedResult));
+        Assert.True(Game.UI.IsUIShow(UIType.LevelComplete));
+    }
+
+    [Fact]
+    public void EnergyDrainsToDeath()
+    {
+        EnterLevel();
+        Level.CurrentEnergy = 0.01f;
+        Game.FramesUntil(() => !Level.IsAlive);
+        Game.UntilScene("StartScreen");
+        Assert.True(Game.UI.IsUIShow(UIType.LevelComplete));
+    }
+
+    [Fact]
+    public void RelayItemHandsTheRunToTheSecondCharacter()
+    {
+        Account.Characters[2] = 1;
+        Account.Items[4] = 1;
+        Game.Relogin();
+        Assert.True(Game.Manager.SetItemUsing(4, true));
+        EnterLevel();
+        GameObject first = Level.Player;
+
+        Level.CurrentEnergy = 0f;
+        Assert.True(Field<GameObject>(Hud, "useItemHintObject").activeSelf);
+        var errors = new List<string>();
+        Debug.ErrorLogged += errors.Add;
+        Hud.SendMessage("UseItem");
+
+        // The relay character takes over; moving the first one off needs the PlayerSetting
+        // prefab's Rigidbody2D, which is not rebuilt, so that step is logged as Unity would.
+        Assert.Equal(2, Field<Character>(Level.PlayerControl.Attribute, "currentCharacter").ID);
+        Assert.Contains(errors, e => e.Contains("IniRelayCharacter"));
+    }
+
+    [Fact]
+    public void ResultIsShownThenSubmittedAndTheDataUpdated()
+    {
+        EnterLevel();
+        Level.CurrentScore = 1234;
+        Level.LeaveStage(0f);
+        Game.UntilScene("StartScreen");
+        var complete = Game.UI.LevelCompleteUI.GetComponent<LevelCompleteUI>();
+        Assert.Equal("1234", Field<UILabel>(complete, "FinalScore").text);
+
+        complete.OnComfirmClicked();
+        Game.FramesUntil(() => Game.Manager.Score == 1234);
+        Assert.Equal(0, PlayerPrefs.GetInt(PlayingResultConst.HasCachedResult));
+        Assert.Equal(1234u, Account.Score);
+    }
+}
