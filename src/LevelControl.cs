@@ -276,7 +276,7 @@ public class LevelControl : MonoBehaviour
 		//action 0 > 0% HP
 		if (UnitySingleton<GameManager>.Instance.GetItemUsing(0))
 		{
-			mainAttribute.AddBuff(new BuffEffect(null, BuffEffectTypes.AttributeBonus, false, 1, GameSetting.HPBonusItemValue, LastingTypes.Forever, 0f));
+			mainAttribute.AddBuff(new BuffEffect(null, BuffEffectTypes.RegenBonus, false, 1, GameSetting.HPBonusItemValue, LastingTypes.Forever, 0f));
 		}
 		//action 1 > 0s TIME
 		if (UnitySingleton<GameManager>.Instance.GetItemUsing(1))
