@@ -658,6 +658,7 @@ public class MainUI : MonoBehaviour {
     /// </summary>
 	public void RefreshRankPage() 
     {
+        StartCoroutine(RefreshRankPageAsync(GameManager.Instance.GetRankData()));
     }
 
     /// <summary>

@@ -109,6 +109,7 @@ public static class Game
     public static T Row<T>() where T : Component
     {
         var go = new GameObject(typeof(T).Name);
+        go.SetActive(false);
         T row = go.AddComponent<T>();
         EngineLoop.Place(go);
         return row;

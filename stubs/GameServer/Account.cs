@@ -33,6 +33,11 @@ namespace SpeedRunning.GameServer
         public SortedDictionary<int, int> SkateBoards = new SortedDictionary<int, int> { { 1, 1 } };
         public SortedDictionary<int, int> Treasures = new SortedDictionary<int, int>();
         public int[] Items = new int[6];
+        public List<string> InvitedFriends = new List<string>();
+        /// <summary>Gift mails by sender (the client keys its mail box by sender_fbid).</summary>
+        public SortedDictionary<string, Mail> MailBox = new SortedDictionary<string, Mail>();
+        /// <summary>By friend: the UTC time until which no gift can be sent to that friend again.</summary>
+        public SortedDictionary<string, DateTime> MailSendMark = new SortedDictionary<string, DateTime>();
         public int TreasureBoxCapacity = 10;
         public int BoxExpansions;
         public int[] TreasureUseSlots = { 1, 0, 0 };
@@ -62,6 +67,18 @@ namespace SpeedRunning.GameServer
             Ap = ap - 1;
             if (Ap < ApRestoreMax) ApFullTime = (ApFullTime > DateTime.Now ? ApFullTime : DateTime.Now).AddSeconds(ApSeconds);
             return true;
+        }
+
+        public JsonArray MailBoxJson()
+        {
+            return new JsonArray(MailBox.Values.Select(m => (JsonNode)m.ToJson()).ToArray());
+        }
+
+        public JsonObject SendMarkJson()
+        {
+            var marks = new JsonObject();
+            foreach (var mark in MailSendMark) marks[mark.Key] = mark.Value.ToString(TimeFormat);
+            return marks;
         }
 
         static JsonArray IdLevels(IEnumerable<KeyValuePair<int, int>> pairs)
@@ -96,14 +113,38 @@ namespace SpeedRunning.GameServer
                 ["SkateBoards"] = IdLevels(SkateBoards),
                 ["Treasures"] = IdLevels(Treasures),
                 ["Items"] = IdLevels(Items.Select((amount, id) => new KeyValuePair<int, int>(id, amount))),
-                ["InvitedFriends"] = new JsonArray(),
-                ["MailBox"] = new JsonArray(),
-                ["MailSendMark"] = new JsonObject(),
+                ["InvitedFriends"] = new JsonArray(InvitedFriends.Select(f => (JsonNode)f).ToArray()),
+                ["MailBox"] = MailBoxJson(),
+                ["MailSendMark"] = SendMarkJson(),
                 ["TreasureBoxCapacity"] = TreasureBoxCapacity,
                 ["TreasureUseSlot1"] = TreasureUseSlots[0],
                 ["TreasureUseSlot2"] = TreasureUseSlots[1],
                 ["TreasureUseSlot3"] = TreasureUseSlots[2],
                 ["LastPlayCharacter"] = LastPlayCharacter,
+            };
+        }
+    }
+
+    /// <summary>A gift mail: item1 AP, item2 gift points, valid until ValidDate (UTC).</summary>
+    public class Mail
+    {
+        public string Sender;
+        public int Ap;
+        public int GiftPoints;
+        public DateTime ValidDate;
+
+        public JsonObject ToJson()
+        {
+            return new JsonObject
+            {
+                ["MailType"] = 0,
+                ["NewMail"] = true,
+                ["sender_fbid"] = Sender,
+                ["valid_date"] = ValidDate.ToString(Account.TimeFormat),
+                ["item1"] = Ap,
+                ["item2"] = GiftPoints,
+                ["delete"] = false,
+                ["dataID"] = 0,
             };
         }
     }

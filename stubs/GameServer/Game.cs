@@ -17,6 +17,8 @@ namespace SpeedRunning.GameServer
         const int RandomEffectItem = 5;
         const int RandomEffectCount = 11;
         const uint GiftCost = 100;
+        const int MailDays = 7;
+        const uint MailGiftPoints = 10;
 
         readonly Settings m_settings;
         readonly List<Account> m_accounts = new List<Account>();
@@ -54,6 +56,10 @@ namespace SpeedRunning.GameServer
                     case "buy": return new[] { Buy(account, param) };
                     case "updateplayerdata": return new[] { UpdatePlayerData(account, param) };
                     case "playgame": return new[] { PlayGame(account) };
+                    case "sendmail": return new[] { SendMail(account, Text(param, "receiver")) };
+                    case "receivemail": return new[] { ReceiveMail(account, Text(param, "senderfbid"), (bool)param["sendback"]) };
+                    case "receiveallmail": return new[] { ReceiveAllMail(account) };
+                    case "invitefriend": return new[] { InviteFriend(account, Text(param, "friendfbid")) };
                     case "treasureslotunlock": return new[] { UnlockSlot(account, (int)param["unlocktype"], (int)param["unlockslot"]) };
                     case "upointqueryprice":
                     case "upointcanceltransaction": return new[] { new JsonObject() };
@@ -217,6 +223,103 @@ namespace SpeedRunning.GameServer
         static void GainTreasure(Account account, int id)
         {
             account.Treasures[id] = account.Treasures.TryGetValue(id, out int level) ? Math.Min(level + 1, MaxLevel) : 1;
+        }
+
+        /// <summary>
+        /// A gift to a friend (an account with that Facebook id): one AP in the friend's mail box, and gift
+        /// points for the sender, once a day per friend.
+        /// </summary>
+        JsonObject SendMail(Account sender, string receiver)
+        {
+            Account friend = m_accounts.FirstOrDefault(a => a.FbId != "" && a.FbId == receiver);
+            if (friend == null || sender.FbId == "") return Error("no friend " + receiver);
+            if (sender.MailSendMark.TryGetValue(receiver, out DateTime mark) && mark > DateTime.UtcNow) return Error("sent already");
+            if (!friend.MailBox.TryGetValue(sender.FbId, out Mail mail))
+            {
+                mail = new Mail { Sender = sender.FbId };
+                friend.MailBox[sender.FbId] = mail;
+            }
+            mail.Ap += 1;
+            mail.ValidDate = DateTime.UtcNow.AddDays(MailDays);
+            sender.GiftPoint += MailGiftPoints;
+            sender.MailSendMark[receiver] = DateTime.UtcNow.AddDays(1);
+            return new JsonObject { ["GiftPoint"] = sender.GiftPoint, ["receiver"] = receiver, ["sendmark"] = sender.MailSendMark[receiver].ToString(Account.TimeFormat) };
+        }
+
+        static void Claim(Account account, Mail mail)
+        {
+            account.MailBox.Remove(mail.Sender);
+            if (mail.ValidDate < DateTime.UtcNow) return;
+            account.GainAp(mail.Ap);
+            account.GiftPoint += (uint)mail.GiftPoints;
+        }
+
+        /// <summary>Claims the mail of one sender, and sends one back when asked. The reply names the mail by its sender, as the client keys it.</summary>
+        JsonObject ReceiveMail(Account account, string sender, bool sendBack)
+        {
+            if (!account.MailBox.TryGetValue(sender, out Mail mail)) return Error("no mail from " + sender);
+            Claim(account, mail);
+            if (sendBack) SendMail(account, sender);
+            account.MailSendMark.TryGetValue(sender, out DateTime mark);
+            return new JsonObject
+            {
+                ["GiftPoint"] = account.GiftPoint, ["Ap"] = account.CurrentAp(), ["fulltime"] = account.ApFullTime.ToString(Account.TimeFormat),
+                ["mailguid"] = sender, ["sendmark"] = mark.ToString(Account.TimeFormat),
+            };
+        }
+
+        JsonObject ReceiveAllMail(Account account)
+        {
+            foreach (Mail mail in account.MailBox.Values.ToArray()) Claim(account, mail);
+            return new JsonObject
+            {
+                ["GiftPoint"] = account.GiftPoint, ["Ap"] = account.CurrentAp(), ["fulltime"] = account.ApFullTime.ToString(Account.TimeFormat),
+                ["mailbox"] = account.MailBoxJson().ToJsonString(), ["sendmark"] = account.SendMarkJson().ToJsonString(),
+            };
+        }
+
+        /// <summary>Records an invited friend; the first and the third invitation earn a FriendGift reward (AP, then coins).</summary>
+        JsonObject InviteFriend(Account account, string friend)
+        {
+            if (friend == "" || account.InvitedFriends.Contains(friend)) return new JsonObject { ["result"] = false };
+            account.InvitedFriends.Add(friend);
+            int rewardId = -1;
+            var rewards = new JsonObject();
+            if (account.InvitedFriends.Count == 1 || account.InvitedFriends.Count == 3)
+            {
+                rewardId = account.InvitedFriends.Count == 1 ? 1 : 2;
+                JsonObject gift = Tables.Row("FriendGift_C", "ID", rewardId);
+                if (rewardId == 1)
+                {
+                    account.GainAp((int)(uint)gift["FriendGiftNumber"]);
+                    rewards["key_ap"] = account.CurrentAp();
+                }
+                else
+                {
+                    account.GoldCoin += (uint)gift["FriendGiftNumber"];
+                    rewards["key_goldcoin"] = account.GoldCoin;
+                }
+                account.InviteReward++;
+            }
+            return new JsonObject
+            {
+                ["result"] = true,
+                ["invitedfriendslist"] = new JsonArray(account.InvitedFriends.Select(f => (JsonNode)f).ToArray()).ToJsonString(),
+                ["rewardlist"] = rewards.ToJsonString(),
+                ["rewardid"] = rewardId,
+                ["rewardgot"] = account.InviteReward,
+            };
+        }
+
+        /// <summary>The scores of the player's friends: every other account signed in to Facebook.</summary>
+        JsonObject FriendScores(Account account)
+        {
+            var friends = new JsonObject();
+            foreach (Account friend in m_accounts.Where(a => a != account && a.FbId != ""))
+            {
+                friends[friend.FbId] = new JsonObject { ["score"] = friend.Score, ["lastusecharacter"] = friend.LastPlayCharacter };
+            }
+            return new JsonObject { ["function"] = "friendscore", ["friends"] = friends.ToJsonString() };
         }
 
         /// <summary>Entering a level spends one AP.</summary>
@@ -406,7 +509,7 @@ namespace SpeedRunning.GameServer
                 account.LastDailyReward = DateTime.Now;
                 account.GoldCoin += DailyRewardCoins;
             }
-            return new[]
+            var replies = new List<JsonObject>
             {
                 new JsonObject
                 {
@@ -417,6 +520,11 @@ namespace SpeedRunning.GameServer
                     ["pitem"] = new JsonArray("jewel_1", "jewel_2", "jewel_3", "jewel_4", "jewel_5"),
                 },
             };
+            if (account.FbId != "")
+            {
+                replies.Add(FriendScores(account));
+            }
+            return replies;
         }
     }
 }

@@ -1,0 +1,169 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using SpeedRunning.GameServer;
+using UnityEngine;
+using Xunit;
+
+public class MailTests : IDisposable
+{
+    private readonly Server server;
+    private readonly Account friend;
+    private readonly Account other;
+    private readonly Account player;
+
+    public MailTests()
+    {
+        server = Game.StartServer();
+        friend = FacebookAccount(500);
+        other = FacebookAccount(100);
+        player = FacebookAccount(0);
+    }
+
+    public void Dispose()
+    {
+        server.Dispose();
+    }
+
+    /// <summary>A new device's guest signs in to Facebook and reaches the menu.</summary>
+    private Account FacebookAccount(uint score)
+    {
+        Game.Start();
+        Game.UI.LoginGUI.GuestLoginOnClick();
+        Game.FramesUntil(() => PlayerPrefs.GetString("token-access") != "");
+        Account account = server.Game.Accounts.Last();
+        account.Score = score;
+        Game.Start(keepSavedData: true);
+        Game.UI.LoginGUI.FacebookLoginOnClick();
+        Game.UntilScene("StartScreen");
+        Game.Shared.Closed();
+        return account;
+    }
+
+    private void MailFrom(params Account[] senders)
+    {
+        foreach (Account sender in senders)
+        {
+            player.MailBox[sender.FbId] = new Mail { Sender = sender.FbId, Ap = 1, GiftPoints = 5, ValidDate = DateTime.UtcNow.AddDays(1) };
+        }
+        Game.Relogin();
+    }
+
+    private static MainUI Menu
+    {
+        get { return Game.UI.MainUI.GetComponent<MainUI>(); }
+    }
+
+    private static T Field<T>(object owner, string name)
+    {
+        return (T)owner.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(owner);
+    }
+
+    [Fact]
+    public void OneMailIsClaimedWithOrWithoutAGiftSentBack()
+    {
+        MailFrom(friend, other);
+        var request = UnitySingleton<ServerRequest>.Instance;
+
+        MailData fromFriend = Game.Manager.MailBox[friend.FbId];
+        request.ReceiveMail(fromFriend);
+        Game.Yes();
+        Game.FramesUntil(() => fromFriend.delete);
+        Assert.True(other.MailBox.Count == 0 && friend.MailBox.ContainsKey(player.FbId));
+        Assert.True(Game.Manager.MailSendMark[friend.FbId] > DateTime.UtcNow);
+
+        MailData fromOther = Game.Manager.MailBox[other.FbId];
+        request.ReceiveMail(fromOther);
+        Game.Shared.YesNo.NoButton.OnClick();
+        Game.FramesUntil(() => fromOther.delete);
+        Assert.Empty(other.MailBox);
+        Assert.Equal(10u + 10u, Game.Manager.GiftPoint);
+    }
+
+    [Fact]
+    public void AllMailIsClaimedAndTheBadgeClears()
+    {
+        MailFrom(friend, other);
+        Assert.True(Field<UISprite>(Menu, "NewMailNotice").enabled);
+        player.Ap = 2;
+        player.ApFullTime = DateTime.Now.AddMinutes(20);
+
+        Game.Click(BtnPurposeType.ReceiverAllMail);
+        Game.FramesUntil(() => Game.Manager.GiftPoint == 10);
+
+        Assert.Equal(4, Game.Manager.Ap);
+        Assert.False(Game.Manager.HasNewMail);
+        Assert.False(Field<UISprite>(Menu, "NewMailNotice").enabled);
+    }
+
+    [Fact]
+    public void AGiftMailGoesToAFriend()
+    {
+        UnitySingleton<ServerRequest>.Instance.SendMail(friend.FbId);
+        Game.FramesUntil(() => Game.Manager.MailSendMark.ContainsKey(friend.FbId));
+
+        Assert.Equal(10u, Game.Manager.GiftPoint);
+        Assert.Equal(1, friend.MailBox[player.FbId].Ap);
+    }
+
+    [Fact]
+    public void InvitingAFriendDisablesTheButtonAndShowsTheReward()
+    {
+        var row = Game.Row<FriendInviteDisplayer>();
+        row.SetData(new FriendInviteData("fb-new-friend", "New friend", ""));
+        var invite = Field<UIButton>(row, "inviteButton");
+
+        invite.OnClick();
+        Game.FramesUntil(() => !invite.isEnabled);
+
+        Assert.Equal(new[] { "fb-new-friend" }, player.InvitedFriends);
+        Game.FramesUntil(() => UnityEngine.Object.FindObjectOfType<RewardNotifyUI>() != null);
+        Assert.Equal("AP X 1", UnityEngine.Object.FindObjectOfType<RewardNotifyUI>().TextLabel.text);
+    }
+
+    [Fact]
+    public void RankingListsFriendsByScoreAndARunThatPassesOneShowsTheBadge()
+    {
+        List<RankData> ranks = Game.Manager.GetRankData();
+        Assert.Equal(new[] { friend.FbId, other.FbId }, ranks.Select(r => r.Fbid));
+        Assert.Equal(new uint[] { 1, 2 }, ranks.Select(r => r.Rank));
+        var rows = Field<FriendRankDisplayer[]>(Menu, "FriendDisplayer");
+        Assert.Equal("500", Field<UILabel>(rows[0], "scoreLabel").text);
+
+        PlayerPrefs.SetString("player-score", "300");
+        PlayerPrefs.SetString("player-gainedexp", "0");
+        PlayerPrefs.SetString("player-collectedcoins", "0");
+        Game.UI.ShowUI(UIType.LevelComplete);
+        var complete = Game.UI.LevelCompleteUI.GetComponent<LevelCompleteUI>();
+        Assert.True(Field<GameObject>(complete, "NewRankGoParent").activeSelf);
+        Assert.Equal("2", Field<UILabel>(complete, "RankLabel").text);
+    }
+}
+
+public class MailRuleTests
+{
+    public MailRuleTests()
+    {
+        Game.Start();
+    }
+
+    [Fact]
+    public void MailIsGoneOnceDeletedOrExpired()
+    {
+        Assert.False(new MailData { valid_date = DateTime.UtcNow.AddMinutes(1) }.IsDelete());
+        Assert.True(new MailData { valid_date = DateTime.UtcNow.AddMinutes(-1) }.IsDelete());
+        Assert.True(new MailData { valid_date = DateTime.UtcNow.AddMinutes(1), delete = true }.IsDelete());
+    }
+
+    [Fact]
+    public void WhileASendMarkHoldsTheMailIsClaimedWithoutAsking()
+    {
+        Game.Manager.MailSendMark["fb1"] = DateTime.UtcNow.AddHours(1);
+        UnitySingleton<ServerRequest>.Instance.ReceiveMail(new MailData { sender_fbid = "fb1" });
+        Assert.False(Game.Shared.YesNo.gameObject.activeSelf);
+
+        Game.Manager.MailSendMark["fb1"] = DateTime.UtcNow.AddHours(-1);
+        UnitySingleton<ServerRequest>.Instance.ReceiveMail(new MailData { sender_fbid = "fb1" });
+        Assert.True(Game.Shared.YesNo.NoButton.gameObject.activeSelf);
+    }
+}
