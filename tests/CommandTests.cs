@@ -4,26 +4,8 @@ using SpeedRunning.GameServer;
 using UnityEngine;
 using Xunit;
 
-public class CommandTests : IDisposable
+public class CommandTests : PlayerTest
 {
-    private readonly Server server;
-
-    public CommandTests()
-    {
-        server = Game.StartServer();
-        Game.LoginToMenu(server);
-    }
-
-    public void Dispose()
-    {
-        server.Dispose();
-    }
-
-    private Account Account
-    {
-        get { return server.Game.Accounts[0]; }
-    }
-
     private static CharacterBorder BorderOf(ushort id, int level)
     {
         var border = Game.Row<CharacterBorder>();
@@ -118,26 +100,22 @@ public class CommandTests : IDisposable
         Account.Characters[3] = 1;
         Game.Relogin();
         var screen = Game.UI.RelaySelectUI.GetComponent<RelaySelectUI>();
-        var original = Field<RelayCharacterBorder>(screen, "original");
-        original.transform.SetParent(Field<UIWrapContent>(screen, "WrapContent").transform, false);
+        var original = Game.Field<RelayCharacterBorder>(screen, "original");
+        original.transform.SetParent(Game.Field<UIWrapContent>(screen, "WrapContent").transform, false);
         Game.Click(BtnPurposeType.OpenRelaySettingUI);
         Assert.True(Game.UI.IsUIShow(UIType.RelaySelectUI));
 
-        var rows = Field<System.Collections.Generic.List<RelayCharacterBorder>>(screen, "characters");
+        var rows = Game.Field<System.Collections.Generic.List<RelayCharacterBorder>>(screen, "characters");
         RelayCharacterBorder third = rows.Single(r => r.Character.ID == 3);
         RelayCharacterBorder second = rows.Single(r => r.Character.ID == 2);
-        Assert.True(Field<UISprite>(second, "selectedIcon").enabled);
-        Field<UIButton>(third, "setButton").OnClick();
+        Assert.True(Game.Field<UISprite>(second, "selectedIcon").enabled);
+        Game.Field<UIButton>(third, "setButton").OnClick();
 
         Assert.Equal(3, Game.Manager.CurrentRelayCharacter.ID);
-        Assert.True(Field<UISprite>(third, "selectedIcon").enabled);
-        Assert.False(Field<UISprite>(second, "selectedIcon").enabled);
+        Assert.True(Game.Field<UISprite>(third, "selectedIcon").enabled);
+        Assert.False(Game.Field<UISprite>(second, "selectedIcon").enabled);
     }
 
-    private static T Field<T>(object owner, string name)
-    {
-        return (T)owner.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).GetValue(owner);
-    }
 
     private static PetUIModel PetRow(Skateboard skateboard)
     {

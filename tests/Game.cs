@@ -115,6 +115,17 @@ public static class Game
         return row;
     }
 
+    /// <summary>A field of the object, private ones included, as the scene would have set it.</summary>
+    public static T Field<T>(object owner, string name)
+    {
+        for (Type t = owner.GetType(); t != null; t = t.BaseType)
+        {
+            var field = t.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.DeclaredOnly);
+            if (field != null) return (T)field.GetValue(owner);
+        }
+        throw new ArgumentException(name);
+    }
+
     public static SharedMsgUI Shared
     {
         get { return UnitySingleton<SharedMsgUI>.Instance; }
@@ -135,5 +146,27 @@ public static class Game
     public static GameManager Manager
     {
         get { return UnitySingleton<GameManager>.Instance; }
+    }
+}
+
+/// <summary>A player who has played before, at the main menu, with the server stand-in in this process.</summary>
+public abstract class PlayerTest : IDisposable
+{
+    protected readonly Server server;
+
+    protected PlayerTest()
+    {
+        server = Game.StartServer();
+        Game.LoginToMenu(server);
+    }
+
+    public void Dispose()
+    {
+        server.Dispose();
+    }
+
+    protected Account Account
+    {
+        get { return server.Game.Accounts[0]; }
     }
 }

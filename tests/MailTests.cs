@@ -54,10 +54,6 @@ public class MailTests : IDisposable
         get { return Game.UI.MainUI.GetComponent<MainUI>(); }
     }
 
-    private static T Field<T>(object owner, string name)
-    {
-        return (T)owner.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(owner);
-    }
 
     [Fact]
     public void OneMailIsClaimedWithOrWithoutAGiftSentBack()
@@ -84,7 +80,7 @@ public class MailTests : IDisposable
     public void AllMailIsClaimedAndTheBadgeClears()
     {
         MailFrom(friend, other);
-        Assert.True(Field<UISprite>(Menu, "NewMailNotice").enabled);
+        Assert.True(Game.Field<UISprite>(Menu, "NewMailNotice").enabled);
         player.Ap = 2;
         player.ApFullTime = DateTime.Now.AddMinutes(20);
 
@@ -93,7 +89,7 @@ public class MailTests : IDisposable
 
         Assert.Equal(4, Game.Manager.Ap);
         Assert.False(Game.Manager.HasNewMail);
-        Assert.False(Field<UISprite>(Menu, "NewMailNotice").enabled);
+        Assert.False(Game.Field<UISprite>(Menu, "NewMailNotice").enabled);
     }
 
     [Fact]
@@ -111,7 +107,7 @@ public class MailTests : IDisposable
     {
         var row = Game.Row<FriendInviteDisplayer>();
         row.SetData(new FriendInviteData("fb-new-friend", "New friend", ""));
-        var invite = Field<UIButton>(row, "inviteButton");
+        var invite = Game.Field<UIButton>(row, "inviteButton");
 
         invite.OnClick();
         Game.FramesUntil(() => !invite.isEnabled);
@@ -127,16 +123,16 @@ public class MailTests : IDisposable
         List<RankData> ranks = Game.Manager.GetRankData();
         Assert.Equal(new[] { friend.FbId, other.FbId }, ranks.Select(r => r.Fbid));
         Assert.Equal(new uint[] { 1, 2 }, ranks.Select(r => r.Rank));
-        var rows = Field<FriendRankDisplayer[]>(Menu, "FriendDisplayer");
-        Assert.Equal("500", Field<UILabel>(rows[0], "scoreLabel").text);
+        var rows = Game.Field<FriendRankDisplayer[]>(Menu, "FriendDisplayer");
+        Assert.Equal("500", Game.Field<UILabel>(rows[0], "scoreLabel").text);
 
         PlayerPrefs.SetString("player-score", "300");
         PlayerPrefs.SetString("player-gainedexp", "0");
         PlayerPrefs.SetString("player-collectedcoins", "0");
         Game.UI.ShowUI(UIType.LevelComplete);
         var complete = Game.UI.LevelCompleteUI.GetComponent<LevelCompleteUI>();
-        Assert.True(Field<GameObject>(complete, "NewRankGoParent").activeSelf);
-        Assert.Equal("2", Field<UILabel>(complete, "RankLabel").text);
+        Assert.True(Game.Field<GameObject>(complete, "NewRankGoParent").activeSelf);
+        Assert.Equal("2", Game.Field<UILabel>(complete, "RankLabel").text);
     }
 }
 

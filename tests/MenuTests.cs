@@ -6,55 +6,33 @@ using SpeedRunning.GameServer;
 using UnityEngine;
 using Xunit;
 
-public class MenuTests : IDisposable
+public class MenuTests : PlayerTest
 {
-    private readonly Server server;
-
-    public MenuTests()
-    {
-        server = Game.StartServer();
-        Game.LoginToMenu(server);
-    }
-
-    public void Dispose()
-    {
-        server.Dispose();
-    }
-
     private static MainUI Menu
     {
         get { return Game.UI.MainUI.GetComponent<MainUI>(); }
     }
 
-    private static T Field<T>(object owner, string name)
-    {
-        return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
-    }
 
     private static SharedMsgUI Shared
     {
         get { return Game.Shared; }
     }
 
-    private Account Account
-    {
-        get { return server.Game.Accounts[0]; }
-    }
-
     [Fact]
     public void MenuShowsThePlayersState()
     {
         Game.Frames(1);
-        Assert.Equal("ID: " + Account.QuickId, Field<UILabel>(Menu, "QuickIdLabel").text);
-        Assert.Equal(Account.GoldCoin, Field<NumberUI_UInt>(Menu, "CoinLabel").Value);
-        Assert.Equal(5, Field<SpriteCounter>(Menu, "ActionPoint").Value);
-        Assert.Equal("0%", Field<UILabel>(Menu, "EXPLabel").text);
-        Assert.False(Field<UISprite>(Menu, "NewMailNotice").enabled);
+        Assert.Equal("ID: " + Account.QuickId, Game.Field<UILabel>(Menu, "QuickIdLabel").text);
+        Assert.Equal(Account.GoldCoin, Game.Field<NumberUI_UInt>(Menu, "CoinLabel").Value);
+        Assert.Equal(5, Game.Field<SpriteCounter>(Menu, "ActionPoint").Value);
+        Assert.Equal("0%", Game.Field<UILabel>(Menu, "EXPLabel").text);
+        Assert.False(Game.Field<UISprite>(Menu, "NewMailNotice").enabled);
 
         Game.Manager.UpdatePlayerData(new Dictionary<string, object> { { "ApFullTime", Game.Manager.ServerNowTime.AddMinutes(12).AddSeconds(30).ToString("yyyy-MM-dd HH:mm:ss") } });
         Game.Frames(1);
-        Assert.Equal(3, Field<SpriteCounter>(Menu, "ActionPoint").Value);
-        Assert.Matches(@"^4M (29|30)S$", Field<UILabel>(Menu, "ActionPointRecoverTimeLabel").text);
+        Assert.Equal(3, Game.Field<SpriteCounter>(Menu, "ActionPoint").Value);
+        Assert.Matches(@"^4M (29|30)S$", Game.Field<UILabel>(Menu, "ActionPointRecoverTimeLabel").text);
     }
 
     [Fact]
@@ -81,19 +59,19 @@ public class MenuTests : IDisposable
     {
         Game.Manager.UpdatePlayerData(new Dictionary<string, object> { { "GoldCoin", 777L }, { "Exp", 333L }, { "Ap", 3L } });
 
-        Assert.Equal(777u, Field<NumberUI_UInt>(Menu, "CoinLabel").Value);
-        Assert.Equal(3, Field<SpriteCounter>(Menu, "ActionPoint").Value);
-        Assert.Equal("33%", Field<UILabel>(Menu, "EXPLabel").text);
+        Assert.Equal(777u, Game.Field<NumberUI_UInt>(Menu, "CoinLabel").Value);
+        Assert.Equal(3, Game.Field<SpriteCounter>(Menu, "ActionPoint").Value);
+        Assert.Equal("33%", Game.Field<UILabel>(Menu, "EXPLabel").text);
     }
 
     [Fact]
     public void PickedItemsComeOffTheCoinsShownAndUnpaidOnesAreRefused()
     {
         Menu.GotoPage2();
-        var items = Field<ItemSelection[]>(Menu, "Items");
-        var coins = Field<NumberUI_UInt>(Menu, "CoinLabel");
+        var items = Game.Field<ItemSelection[]>(Menu, "Items");
+        var coins = Game.Field<NumberUI_UInt>(Menu, "CoinLabel");
         uint money = Game.Manager.Money;
-        Func<int, UIEventListener> listener = i => Field<UIEventListener>(items[i], "eventListener");
+        Func<int, UIEventListener> listener = i => Game.Field<UIEventListener>(items[i], "eventListener");
 
         UICamera.Press(listener(4).gameObject, true);
         Assert.True(items[4].Selected);
@@ -115,7 +93,7 @@ public class MenuTests : IDisposable
         Menu.AttributeButtonClick();
         Game.FramesUntil(() => Game.Manager.CoinBonusLevel == 1);
         Assert.Equal(Account.GoldCoin, Game.Manager.Money);
-        Assert.Equal("LV. 1", Field<UILabel>(Menu, "AttributeLV").text);
+        Assert.Equal("LV. 1", Game.Field<UILabel>(Menu, "AttributeLV").text);
 
         Account.GoldCoin = 10;
         Game.Manager.UpdatePlayerData(new Dictionary<string, object> { { "GoldCoin", 10L } });
@@ -125,16 +103,16 @@ public class MenuTests : IDisposable
 
         Game.Manager.UpdatePlayerData(new Dictionary<string, object> { { "CoinBonusLevel", 30L }, { "GoldCoin", 999999L } });
         Menu.GotoPage2();
-        Assert.False(Field<UIButton>(Menu, "AttributeButton").isEnabled);
-        Assert.Equal("Max", Field<UILabel>(Menu, "AttributeButtonLabel").text);
+        Assert.False(Game.Field<UIButton>(Menu, "AttributeButton").isEnabled);
+        Assert.Equal("Max", Game.Field<UILabel>(Menu, "AttributeButtonLabel").text);
     }
 
     [Fact]
     public void RandomEffectItemIsBoughtThenRefreshed()
     {
         Menu.GotoPage2();
-        var items = Field<ItemSelection[]>(Menu, "Items");
-        UICamera.Press(Field<UIEventListener>(items[5], "eventListener").gameObject, true);
+        var items = Game.Field<ItemSelection[]>(Menu, "Items");
+        UICamera.Press(Game.Field<UIEventListener>(items[5], "eventListener").gameObject, true);
         Account.GoldCoin = 5000;
         Game.Manager.UpdatePlayerData(new Dictionary<string, object> { { "GoldCoin", 5000L } });
         uint money = Game.Manager.Money;
@@ -166,7 +144,7 @@ public class MenuTests : IDisposable
     public void RewardNoticesShowOneAfterTheOther()
     {
         var notices = RewardNotifyManager.Instance;
-        var ui = Field<RewardNotifyUI>(notices, "mNotifyUI");
+        var ui = Game.Field<RewardNotifyUI>(notices, "mNotifyUI");
         notices.Show("first", RewardNotifyUI.IconType.Gift, 0, "gift_ap", "one", null);
         notices.Show("second", RewardNotifyUI.IconType.Treasure, 2, "treasure_3", "two", null);
         Game.Frames(1);

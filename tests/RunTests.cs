@@ -6,26 +6,8 @@ using SpeedRunning.GameServer;
 using UnityEngine;
 using Xunit;
 
-public class RunTests : IDisposable
+public class RunTests : PlayerTest
 {
-    private readonly Server server;
-
-    public RunTests()
-    {
-        server = Game.StartServer();
-        Game.LoginToMenu(server);
-    }
-
-    public void Dispose()
-    {
-        server.Dispose();
-    }
-
-    private Account Account
-    {
-        get { return server.Game.Accounts[0]; }
-    }
-
     private static LevelControl Level
     {
         get { return Game.Manager.MainLevelControl; }
@@ -36,10 +18,6 @@ public class RunTests : IDisposable
         get { return Game.UI.LevelUI.GetComponent<LevelUIControl>(); }
     }
 
-    private static T Field<T>(object owner, string name)
-    {
-        return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
-    }
 
     private static void EnterLevel()
     {
@@ -61,9 +39,9 @@ public class RunTests : IDisposable
         Assert.Equal(4, Game.Manager.Ap);
         Assert.True(Game.UI.IsUIShow(UIType.Level));
         Assert.InRange(Level.CurrentEnergy, Level.MaxEnergy * 0.99f, Level.MaxEnergy);
-        Assert.True(Field<UISprite[]>(Hud, "equipTreasure")[0].enabled);
-        Assert.Equal("treasure_4", Field<UISprite[]>(Hud, "equipTreasure")[0].spriteName);
-        Assert.False(Field<UISprite[]>(Hud, "equipTreasure")[1].enabled);
+        Assert.True(Game.Field<UISprite[]>(Hud, "equipTreasure")[0].enabled);
+        Assert.Equal("treasure_4", Game.Field<UISprite[]>(Hud, "equipTreasure")[0].spriteName);
+        Assert.False(Game.Field<UISprite[]>(Hud, "equipTreasure")[1].enabled);
     }
 
     [Fact]
@@ -86,10 +64,10 @@ public class RunTests : IDisposable
 
         UICamera.Press(jump.gameObject, true);
         UICamera.Press(slide.gameObject, true);
-        Assert.True(Field<bool>(Level.PlayerControl, "jump"));
-        Assert.True(Field<bool>(Level.PlayerControl, "slide"));
+        Assert.True(Game.Field<bool>(Level.PlayerControl, "jump"));
+        Assert.True(Game.Field<bool>(Level.PlayerControl, "slide"));
         UICamera.Press(slide.gameObject, false);
-        Assert.False(Field<bool>(Level.PlayerControl, "slide"));
+        Assert.False(Game.Field<bool>(Level.PlayerControl, "slide"));
     }
 
     [Fact]
@@ -135,7 +113,7 @@ public class RunTests : IDisposable
         Hit(1);
         Assert.InRange(enemy.CurrentHP, 1, enemy.MaxHP - 1);
         Assert.True(Level.CurrentScore > score);
-        Assert.Equal(enemy.CurrentHP, Field<MultiSpriteProgressBar>(Hud, "enemyHPBar").Value);
+        Assert.Equal(enemy.CurrentHP, Game.Field<MultiSpriteProgressBar>(Hud, "enemyHPBar").Value);
 
         for (int i = 0; i < 50 && Level.npc == enemy; i++)
         {
@@ -165,7 +143,7 @@ public class RunTests : IDisposable
         EnterLevel();
         Hud.PauseButtonClick();
         Assert.Equal(0f, Time.timeScale);
-        Assert.True(Field<GameObject>(Hud, "pauseUI").activeSelf);
+        Assert.True(Game.Field<GameObject>(Hud, "pauseUI").activeSelf);
 
         Hud.UnpauseButtonClick();
         Game.FramesUntil(() => !Game.Manager.gameIsPause);
@@ -200,14 +178,14 @@ public class RunTests : IDisposable
         GameObject first = Level.Player;
 
         Level.CurrentEnergy = 0f;
-        Assert.True(Field<GameObject>(Hud, "useItemHintObject").activeSelf);
+        Assert.True(Game.Field<GameObject>(Hud, "useItemHintObject").activeSelf);
         var errors = new List<string>();
         Debug.ErrorLogged += errors.Add;
         Hud.SendMessage("UseItem");
 
         // The relay character takes over; moving the first one off needs the PlayerSetting
         // prefab's Rigidbody2D, which is not rebuilt, so that step is logged as Unity would.
-        Assert.Equal(2, Field<Character>(Level.PlayerControl.Attribute, "currentCharacter").ID);
+        Assert.Equal(2, Game.Field<Character>(Level.PlayerControl.Attribute, "currentCharacter").ID);
         Assert.Contains(errors, e => e.Contains("IniRelayCharacter"));
     }
 
@@ -219,7 +197,7 @@ public class RunTests : IDisposable
         Level.LeaveStage(0f);
         Game.UntilScene("StartScreen");
         var complete = Game.UI.LevelCompleteUI.GetComponent<LevelCompleteUI>();
-        Assert.Equal("1234", Field<UILabel>(complete, "FinalScore").text);
+        Assert.Equal("1234", Game.Field<UILabel>(complete, "FinalScore").text);
 
         complete.OnComfirmClicked();
         Game.FramesUntil(() => Game.Manager.Score == 1234);

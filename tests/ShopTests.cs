@@ -6,26 +6,8 @@ using SpeedRunning.GameServer;
 using UnityEngine;
 using Xunit;
 
-public class ShopTests : IDisposable
+public class ShopTests : PlayerTest
 {
-    private readonly Server server;
-
-    public ShopTests()
-    {
-        server = Game.StartServer();
-        Game.LoginToMenu(server);
-    }
-
-    public void Dispose()
-    {
-        server.Dispose();
-    }
-
-    private Account Account
-    {
-        get { return server.Game.Accounts[0]; }
-    }
-
     private void SetJewels(uint jewels)
     {
         Account.Jewel = jewels;

@@ -28,10 +28,6 @@ public class TutorialTests : IDisposable
         get { return UnitySingleton<TutorialManager>.Instance; }
     }
 
-    private static T Field<T>(object owner, string name)
-    {
-        return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
-    }
 
     private static class Tutorial
     {
@@ -51,7 +47,7 @@ public class TutorialTests : IDisposable
     {
         Game.Manager.MainLevelControl.PlayerControl.JustGround();
         Assert.Equal("TutorialStep_2", Manager.CurrentState.StateName);
-        var skip = Field<UIButton>(Game.UI.TutorialDialogueUI, "skipButton");
+        var skip = Game.Field<UIButton>(Game.UI.TutorialDialogueUI, "skipButton");
 
         skip.OnClick();
         Assert.Equal("TutorialStep_2", Manager.CurrentState.StateName);
@@ -78,7 +74,7 @@ public class TutorialTests : IDisposable
         Manager.PauseTime();
         Manager.PauseButtonClick();
         Assert.Equal(0f, Time.timeScale);
-        Assert.True(Field<GameObject>(Manager, "pauseUI").activeSelf);
+        Assert.True(Game.Field<GameObject>(Manager, "pauseUI").activeSelf);
 
         Manager.LeaveButtonClick();
         Game.Yes();

@@ -27,46 +27,53 @@ namespace Assets.Scripts.Button_Commands
     }
 
     /// <summary>
-    /// Buys coins with jewels.
+    /// Buys a shop entry for its jewels.
     /// </summary>
-    public class CheckBuyCoinCmd : ICommand
+    public abstract class BuyWithJewelsCmd : ICommand
     {
         private readonly StoreData entry;
 
-        public CheckBuyCoinCmd(UIButton button)
+        protected BuyWithJewelsCmd(UIButton button, System.Collections.Generic.List<string> tags, byte storeType)
         {
-            entry = ShopEntry.Of(button, TagConst.CoinShopItems, ShopEntry.CoinShop);
+            entry = ShopEntry.Of(button, tags, storeType);
         }
+
+        protected abstract void Buy(ushort storeId);
 
         public void Do()
         {
             if (entry != null)
             {
                 ushort id = entry.ID;
-                Purchase.Ask(entry.DiamondPrice, true, () => UnitySingleton<ServerRequest>.Instance.BuyCoin(id));
+                Purchase.Ask(entry.DiamondPrice, true, () => Buy(id));
             }
         }
     }
 
-    /// <summary>
-    /// Buys AP ("hearts") with jewels.
-    /// </summary>
-    public class CheckBuyHeartCmd : ICommand
+    public class CheckBuyCoinCmd : BuyWithJewelsCmd
     {
-        private readonly StoreData entry;
-
-        public CheckBuyHeartCmd(UIButton button)
+        public CheckBuyCoinCmd(UIButton button) : base(button, TagConst.CoinShopItems, ShopEntry.CoinShop)
         {
-            entry = ShopEntry.Of(button, TagConst.HeartShopItems, ShopEntry.HeartShop);
         }
 
-        public void Do()
+        protected override void Buy(ushort storeId)
         {
-            if (entry != null)
-            {
-                ushort id = entry.ID;
-                Purchase.Ask(entry.DiamondPrice, true, () => UnitySingleton<ServerRequest>.Instance.BuyHeart(id));
-            }
+            UnitySingleton<ServerRequest>.Instance.BuyCoin(storeId);
+        }
+    }
+
+    /// <summary>
+    /// Buys AP ("hearts").
+    /// </summary>
+    public class CheckBuyHeartCmd : BuyWithJewelsCmd
+    {
+        public CheckBuyHeartCmd(UIButton button) : base(button, TagConst.HeartShopItems, ShopEntry.HeartShop)
+        {
+        }
+
+        protected override void Buy(ushort storeId)
+        {
+            UnitySingleton<ServerRequest>.Instance.BuyHeart(storeId);
         }
     }
 
