@@ -48,3 +48,16 @@ public class RulesTests
         Assert.Equal(1, GameFormula.DamagValue(10, 5, 10, 50));
     }
 }
+
+public class ResourceCenterTests
+{
+    [Fact]
+    public void CacheIsKeyedByTheFileNameAloneAndTextComesFromResources()
+    {
+        Game.Start();
+        UnityEngine.Object first = ResourceCenter.Load("Json/String_C");
+        Assert.Same(first, ResourceCenter.Load("Elsewhere/string_c"));
+        Assert.StartsWith("[", ResourceCenter.LoadText("Json/Link_C"));
+        Assert.Equal("", ResourceCenter.LoadText("Json/Missing_C"));
+    }
+}
