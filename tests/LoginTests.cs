@@ -155,7 +155,9 @@ public class ReplyDispatcherTests : IDisposable
         var param = new System.Text.Json.Nodes.JsonObject { ["guid"] = "", ["access"] = "", ["aver"] = GLOBALCONST.APP_VERSION };
         string reply = server.Game.Handle("login", param).Single().ToJsonString();
         dispatcher.Await("login");
-        System.Threading.Tasks.Task.Run(() => dispatcher.GetReceiveEvent(null, 6, System.Text.Encoding.UTF8.GetBytes(reply))).Wait();
+        var network = new System.Threading.Thread(() => dispatcher.GetReceiveEvent(null, 6, System.Text.Encoding.UTF8.GetBytes(reply)));
+        network.Start();
+        network.Join();
         Assert.Equal("", PlayerPrefs.GetString("token-guest"));
 
         Game.Frames(1);

@@ -137,7 +137,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsInitOnly || f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField)))) continue;
+                    if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute)) || !(f.IsPublic || f.IsDefined(typeof(SerializeField)))) continue;
                     if (TryCopy(f.GetValue(from), f.FieldType, map, out object value)) f.SetValue(to, value);
                 }
             }
@@ -170,7 +170,7 @@ namespace UnityEngine
                 copy = list;
                 return true;
             }
-            return type.IsSerializable && !(value is IDictionary);
+            return type.IsDefined(typeof(SerializableAttribute), false) && !(value is IDictionary);
         }
     }
 }
