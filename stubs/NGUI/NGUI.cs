@@ -19,17 +19,6 @@ public class EventDelegate
         return d;
     }
 
-    public static void Set(List<EventDelegate> list, Callback callback)
-    {
-        list.Clear();
-        Add(list, callback);
-    }
-
-    public static bool Remove(List<EventDelegate> list, Callback callback)
-    {
-        return list.RemoveAll(d => d.m_callback == callback) > 0;
-    }
-
     // A callback may clear or change the list while it runs.
     public static void Execute(List<EventDelegate> list)
     {
@@ -41,7 +30,6 @@ public class UIWidget : MonoBehaviour
 {
     public Color color = Color.white;
     public int depth;
-    public int width = 100;
     public int height = 100;
 
     public float alpha { get { return color.a; } set { color.a = value; } }
@@ -61,7 +49,6 @@ public class UISprite : UIWidget
 {
     public string spriteName = "";
     public UIAtlas atlas;
-    public float fillAmount = 1f;
 }
 
 public class UI2DSprite : UIWidget
@@ -230,10 +217,6 @@ public abstract class UITweener : MonoBehaviour
     float m_started = -1f;
     int m_direction = 1;
 
-    public float tweenFactor { get { return m_factor; } set { m_factor = Mathf.Clamp01(value); Sample(m_factor, false); } }
-
-    public AnimationOrTween.Direction direction { get { return m_direction < 0 ? AnimationOrTween.Direction.Reverse : AnimationOrTween.Direction.Forward; } }
-
     void OnEnable() { m_started = -1f; }
 
     // Tweens advance in real time.
@@ -262,8 +245,6 @@ public abstract class UITweener : MonoBehaviour
 
     public void PlayForward() { Play(true); }
 
-    public void PlayReverse() { Play(false); }
-
     public void ResetToBeginning()
     {
         m_factor = m_direction > 0 ? 0f : 1f;
@@ -289,7 +270,6 @@ public class TweenPosition : UITweener
 public class UIPlayTween : MonoBehaviour
 {
     public GameObject tweenTarget;
-    public bool includeChildren;
     public AnimationOrTween.DisableCondition disableWhenFinished = AnimationOrTween.DisableCondition.DoNotDisable;
 
     /// <summary>Plays every tween on the target (or this object) from its start.</summary>
@@ -297,7 +277,7 @@ public class UIPlayTween : MonoBehaviour
     {
         GameObject target = tweenTarget ? tweenTarget : gameObject;
         target.SetActive(true);
-        UITweener[] tweens = includeChildren ? target.GetComponentsInChildren<UITweener>(true) : target.GetComponents<UITweener>();
+        UITweener[] tweens = target.GetComponents<UITweener>();
         foreach (UITweener tw in tweens)
         {
             tw.Play(forward);

@@ -26,11 +26,6 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public float startLifetime = 5f;
-        public bool loop = true;
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
-        public void Clear() { }
     }
 
     public class TextMesh : Component
@@ -43,19 +38,11 @@ namespace UnityEngine
         /// <summary>Every parameter set, by name.</summary>
         public readonly Dictionary<string, object> Parameters = new Dictionary<string, object>();
 
-        public float speed = 1f;
-        public string CurrentState { get; private set; }
 
         public void SetBool(string name, bool value) { Parameters[name] = value; }
         public void SetFloat(string name, float value) { Parameters[name] = value; }
         public void SetInteger(string name, int value) { Parameters[name] = value; }
         public void SetTrigger(string name) { Parameters[name] = true; }
-        public void ResetTrigger(string name) { Parameters[name] = false; }
-        public bool GetBool(string name) { return Parameters.TryGetValue(name, out object v) && v is bool b && b; }
-        public float GetFloat(string name) { return Parameters.TryGetValue(name, out object v) && v is float f ? f : 0f; }
-        public int GetInteger(string name) { return Parameters.TryGetValue(name, out object v) && v is int i ? i : 0; }
-        public void Play(string stateName) { CurrentState = stateName; }
-        public void Play(string stateName, int layer, float normalizedTime) { CurrentState = stateName; }
     }
 
     public class Camera : Behaviour
@@ -84,17 +71,6 @@ namespace UnityEngine
         {
             Vector3 c = transform.position;
             return new Vector3(c.x + (p.x - Screen.width / 2f) * UnitsPerPixel, c.y + (p.y - Screen.height / 2f) * UnitsPerPixel, c.z + p.z);
-        }
-
-        public Vector3 WorldToViewportPoint(Vector3 p)
-        {
-            Vector3 s = WorldToScreenPoint(p);
-            return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z);
-        }
-
-        public Vector3 ViewportToWorldPoint(Vector3 p)
-        {
-            return ScreenToWorldPoint(new Vector3(p.x * Screen.width, p.y * Screen.height, p.z));
         }
     }
 }

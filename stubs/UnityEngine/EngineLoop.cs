@@ -9,17 +9,8 @@ namespace UnityEngine
 {
     public static class EngineLoop
     {
-        class PendingInvoke
-        {
-            public MonoBehaviour Target;
-            public string Method;
-            public float Due;
-            public float Repeat;
-        }
-
         static readonly List<MonoBehaviour> s_behaviours = new List<MonoBehaviour>();
         static readonly HashSet<MonoBehaviour> s_tracked = new HashSet<MonoBehaviour>();
-        static readonly List<PendingInvoke> s_invokes = new List<PendingInvoke>();
         static readonly List<(Object obj, float due)> s_destroys = new List<(Object, float)>();
         static readonly List<(string name, bool additive, AsyncOperation op)> s_loads = new List<(string, bool, AsyncOperation)>();
         static readonly Dictionary<string, Action> s_sceneBuilders = new Dictionary<string, Action>();
@@ -93,7 +84,6 @@ namespace UnityEngine
             foreach (GameObject go in GameObject.s_all.ToArray()) go.DestroyNow();
             s_behaviours.Clear();
             s_tracked.Clear();
-            s_invokes.Clear();
             s_destroys.Clear();
             s_loads.Clear();
             s_sceneBuilders.Clear();
@@ -114,21 +104,6 @@ namespace UnityEngine
         }
 
         internal static void ScheduleDestroy(Object obj, float t) { s_destroys.Add((obj, Time.time + t)); }
-
-        internal static void AddInvoke(MonoBehaviour target, string method, float time, float repeat)
-        {
-            s_invokes.Add(new PendingInvoke { Target = target, Method = method, Due = Time.time + time, Repeat = repeat });
-        }
-
-        internal static void CancelInvoke(MonoBehaviour target, string method)
-        {
-            s_invokes.RemoveAll(i => i.Target == target && (method == null || i.Method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour target, string method)
-        {
-            return s_invokes.Any(i => i.Target == target && i.Method == method);
-        }
 
         internal static AsyncOperation LoadLevel(string name, bool additive)
         {
@@ -164,13 +139,6 @@ namespace UnityEngine
             }
 
             foreach (MonoBehaviour b in live) if (b.m_started && Runs(b)) Messages.Send(b, "Update");
-
-            foreach (PendingInvoke i in s_invokes.ToArray())
-            {
-                if (Time.time < i.Due || !s_invokes.Contains(i)) continue;
-                if (i.Repeat > 0f) i.Due += i.Repeat; else s_invokes.Remove(i);
-                if (i.Target && i.Target.isActiveAndEnabled) Messages.Send(i.Target, i.Method);
-            }
 
             RunCoroutines(false);
             foreach (MonoBehaviour b in live) if (b.m_started && Runs(b)) Messages.Send(b, "LateUpdate");

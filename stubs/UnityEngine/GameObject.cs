@@ -170,21 +170,9 @@ namespace UnityEngine
             }
         }
 
-        public static GameObject Find(string name)
-        {
-            return s_all.FirstOrDefault(g => g.activeInHierarchy && g.name == name);
-        }
-
         public static GameObject FindGameObjectWithTag(string tag)
         {
             return s_all.FirstOrDefault(g => g.activeInHierarchy && g.tag == tag);
-        }
-
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return s_all.Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
         }
 
         internal override void DestroyNow()

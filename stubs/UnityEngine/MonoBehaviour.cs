@@ -16,8 +16,6 @@ namespace UnityEngine
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
@@ -29,8 +27,6 @@ namespace UnityEngine
     {
         internal readonly MonoBehaviour m_owner;
         internal readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
-        internal readonly IEnumerator m_routine;
-        internal string m_methodName;
         internal bool m_done;
         object m_wait;
         float m_resumeAt;
@@ -39,7 +35,6 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             m_owner = owner;
-            m_routine = routine;
             m_stack.Push(routine);
         }
 
@@ -119,43 +114,11 @@ namespace UnityEngine
             return co;
         }
 
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-
-        public Coroutine StartCoroutine(string methodName, object value)
+        public void StopAllCoroutines()
         {
-            var routine = (IEnumerator)Messages.Send(this, methodName, value);
-            if (routine == null) return null;
-            Coroutine co = StartCoroutine(routine);
-            co.m_methodName = methodName;
-            return co;
+            foreach (Coroutine c in m_coroutines) c.m_done = true;
+            m_coroutines.Clear();
         }
-
-        public void StopCoroutine(Coroutine routine) { Stop(c => c == routine); }
-
-        public void StopCoroutine(IEnumerator routine) { Stop(c => c.m_routine == routine); }
-
-        public void StopCoroutine(string methodName) { Stop(c => c.m_methodName == methodName); }
-
-        public void StopAllCoroutines() { Stop(c => true); }
-
-        void Stop(Func<Coroutine, bool> which)
-        {
-            foreach (Coroutine c in m_coroutines.Where(which).ToArray())
-            {
-                c.m_done = true;
-                m_coroutines.Remove(c);
-            }
-        }
-
-        public void Invoke(string methodName, float time) { EngineLoop.AddInvoke(this, methodName, time, -1f); }
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineLoop.AddInvoke(this, methodName, time, repeatRate); }
-
-        public void CancelInvoke() { EngineLoop.CancelInvoke(this, null); }
-
-        public void CancelInvoke(string methodName) { EngineLoop.CancelInvoke(this, methodName); }
-
-        public bool IsInvoking(string methodName) { return EngineLoop.IsInvoking(this, methodName); }
 
         public static void print(object message) { Debug.Log(message); }
 
@@ -168,7 +131,6 @@ namespace UnityEngine
         internal override void DestroyNow()
         {
             StopAllCoroutines();
-            EngineLoop.CancelInvoke(this, null);
             base.DestroyNow();
         }
     }

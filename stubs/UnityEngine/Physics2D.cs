@@ -63,12 +63,6 @@ namespace UnityEngine
         protected override Vector2 Size { get { return size; } }
     }
 
-    public class CircleCollider2D : Collider2D
-    {
-        public float radius = 0.5f;
-        protected override Vector2 Size { get { return new Vector2(radius * 2f, radius * 2f); } }
-    }
-
     public class PolygonCollider2D : Collider2D { }
 
     public struct RaycastHit2D

@@ -96,12 +96,6 @@ namespace UnityEngine
             set { localRotation = Quaternion.Euler(value); }
         }
 
-        public Vector3 localEulerAngles
-        {
-            get { return localRotation.eulerAngles; }
-            set { localRotation = Quaternion.Euler(value); }
-        }
-
         public Vector3 TransformPoint(Vector3 p) { return position + Vector3.Scale(lossyScale, p); }
 
         public Vector3 InverseTransformPoint(Vector3 p)
@@ -125,9 +119,5 @@ namespace UnityEngine
         }
 
         public void Translate(Vector3 translation) { position += translation; }
-
-        public void Translate(float x, float y, float z) { position += new Vector3(x, y, z); }
-
-        public void Rotate(Vector3 eulers) { eulerAngles += eulers; }
     }
 }
