@@ -18,6 +18,7 @@ public class SharedMsgUI : UnitySingleton<SharedMsgUI>
     private readonly Queue<Action> waiting = new Queue<Action>();
     private readonly ConcurrentQueue<Action> fromOtherThreads = new ConcurrentQueue<Action>();
     private bool isShowing;
+    private int shownCount;
 
     void Start()
     {
@@ -42,6 +43,7 @@ public class SharedMsgUI : UnitySingleton<SharedMsgUI>
             return;
         }
         isShowing = true;
+        shownCount++;
         show();
     }
 
@@ -99,19 +101,20 @@ public class SharedMsgUI : UnitySingleton<SharedMsgUI>
             YesNoWithTitle.ShowMsg(string.Empty, msg);
             if (autoClose)
             {
-                StartCoroutine(CloseAfter(seconds));
+                StartCoroutine(CloseAfter(seconds, shownCount));
             }
         });
     }
 
-    private IEnumerator CloseAfter(float seconds)
+    private IEnumerator CloseAfter(float seconds, int shown)
     {
         float closeTime = Time.realtimeSinceStartup + seconds;
         while (Time.realtimeSinceStartup < closeTime)
         {
             yield return null;
         }
-        if (YesNoWithTitle.gameObject.activeSelf)
+        // Only the timed message itself is closed, not one shown after it.
+        if (shown == shownCount && YesNoWithTitle.gameObject.activeSelf)
         {
             YesNoWithTitle.CloseButton.OnClick();
         }
