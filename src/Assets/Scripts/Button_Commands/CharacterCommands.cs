@@ -101,13 +101,8 @@ namespace Assets.Scripts.Button_Commands
             {
                 return;
             }
-            if (owned.Level >= 30)
-            {
-                SharedMsgUI.Instance.ShowMsg(DataTableManager.GetString(Purchase.MaxLevelStringId), DataTableManager.GetString(YesNoOption.Yes), null);
-                return;
-            }
             ushort id = owned.ID;
-            Purchase.Ask(owned.NextCost, false, () => UnitySingleton<ServerRequest>.Instance.LevelUpCharacter(id));
+            Purchase.AskLevelUp(owned.Level, owned.NextCost, () => UnitySingleton<ServerRequest>.Instance.LevelUpCharacter(id));
         }
     }
 }

@@ -5,7 +5,7 @@ namespace Assets.Scripts.Button_Commands
     /// </summary>
     internal static class Purchase
     {
-        public const ushort MaxLevelStringId = 5065;
+        private const ushort MaxLevelStringId = 5065;
 
         public static bool CanPay(uint price, bool withJewels)
         {
@@ -32,9 +32,29 @@ namespace Assets.Scripts.Button_Commands
             {
                 return;
             }
-            string money = price + " " + DataTableManager.GetString(withJewels ? StringIdConst.JewelStringId : StringIdConst.GoldCoinStringId);
-            SharedMsgUI.Instance.ShowMsg(string.Format(DataTableManager.GetString(StringIdConst.UseMoneyToBuyStringId), money),
+            Confirm(price + " " + DataTableManager.GetString(withJewels ? StringIdConst.JewelStringId : StringIdConst.GoldCoinStringId), yes);
+        }
+
+        /// <summary>
+        /// Asks whether to spend the cost (a number and its currency's name); yes runs the purchase.
+        /// </summary>
+        public static void Confirm(string cost, EventDelegate.Callback yes)
+        {
+            SharedMsgUI.Instance.ShowMsg(string.Format(DataTableManager.GetString(StringIdConst.UseMoneyToBuyStringId), cost),
                 DataTableManager.GetString(YesNoOption.Yes), DataTableManager.GetString(YesNoOption.No), yes, null);
+        }
+
+        /// <summary>
+        /// A level-up for the next level's coins; level 30 is the cap.
+        /// </summary>
+        public static void AskLevelUp(int level, uint nextCost, EventDelegate.Callback yes)
+        {
+            if (level >= 30)
+            {
+                SharedMsgUI.Instance.ShowMsg(DataTableManager.GetString(MaxLevelStringId), DataTableManager.GetString(YesNoOption.Yes), null);
+                return;
+            }
+            Ask(nextCost, false, yes);
         }
     }
 }

@@ -161,9 +161,7 @@ namespace Assets.Scripts.Button_Commands
                 return;
             }
             ushort which = package;
-            string cost = GameSetting.BuyGiftCost + " " + DataTableManager.GetString(StringIdConst.GiftPointStringId);
-            SharedMsgUI.Instance.ShowMsg(string.Format(DataTableManager.GetString(StringIdConst.UseMoneyToBuyStringId), cost),
-                DataTableManager.GetString(YesNoOption.Yes), DataTableManager.GetString(YesNoOption.No), () => UnitySingleton<ServerRequest>.Instance.BuyGift(which), null);
+            Purchase.Confirm(GameSetting.BuyGiftCost + " " + DataTableManager.GetString(StringIdConst.GiftPointStringId), () => UnitySingleton<ServerRequest>.Instance.BuyGift(which));
         }
     }
 }

@@ -98,13 +98,8 @@ namespace Assets.Scripts.Button_Commands
             {
                 return;
             }
-            if (skateboard.Level >= 30)
-            {
-                SharedMsgUI.Instance.ShowMsg(DataTableManager.GetString(Purchase.MaxLevelStringId), DataTableManager.GetString(YesNoOption.Yes), null);
-                return;
-            }
             ushort id = skateboard.ID;
-            Purchase.Ask(skateboard.NextCost, false, () => UnitySingleton<ServerRequest>.Instance.LevelUpSkateboard(id));
+            Purchase.AskLevelUp(skateboard.Level, skateboard.NextCost, () => UnitySingleton<ServerRequest>.Instance.LevelUpSkateboard(id));
         }
     }
 
