@@ -1,10 +1,7 @@
-using System.Collections.Generic;
 using System.Text;
-using MiniJSON;
 
 /// <summary>
-/// A JSON request on the server link: CmdTypeC.JSon, the UTF-8 text. The reply dispatcher is told
-/// which function's reply to await.
+/// A JSON request on the server link: CmdTypeC.JSon, the UTF-8 text.
 /// </summary>
 public class JSonCmd : INetCmd
 {
@@ -13,12 +10,6 @@ public class JSonCmd : INetCmd
     public JSonCmd(string json)
     {
         content = Encoding.UTF8.GetBytes(json);
-        var request = Json.Deserialize(json) as Dictionary<string, object>;
-        object function;
-        if (request != null && request.TryGetValue("function", out function) && UnitySingleton<ReplyDispatcher>.Instance)
-        {
-            UnitySingleton<ReplyDispatcher>.Instance.Await(function as string);
-        }
     }
 
     public System.Enum Protocol

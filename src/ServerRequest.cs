@@ -33,6 +33,7 @@ public class ServerRequest : UnitySingleton<ServerRequest>, IConnectionObserver
         string json = MiniJsonExtension.ToJson(jsonDictionary);
 
 		_queue.Enqueue(new JSonCmd(json));        
+        UnitySingleton<ReplyDispatcher>.Instance.Await((string)jsonDictionary["function"]);
     }
 
     private void CheckIdleTime()
