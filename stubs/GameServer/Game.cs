@@ -119,6 +119,8 @@ namespace SpeedRunning.GameServer
                 ["Jewel"] = account.Jewel,
                 ["GoldCoin"] = account.GoldCoin,
                 ["GiftPoint"] = account.GiftPoint,
+                ["Ap"] = account.CurrentAp(),
+                ["ApFullTime"] = account.ApFullTime.ToString(Account.TimeFormat),
                 ["Characters"] = user["Characters"].ToJsonString(),
                 ["SkateBoards"] = user["SkateBoards"].ToJsonString(),
                 ["Treasures"] = user["Treasures"].ToJsonString(),
@@ -167,10 +169,7 @@ namespace SpeedRunning.GameServer
                     if (refused != null) return refused;
                     account.GiftPoint += (uint)row["GiftPoints"];
                     if (type == "coin") account.GoldCoin += (uint)row["Goods"]; else account.GainAp((int)row["Goods"]);
-                    JsonObject reply = Bought(account, type);
-                    reply["Ap"] = account.CurrentAp();
-                    reply["ApFullTime"] = account.ApFullTime.ToString(Account.TimeFormat);
-                    return reply;
+                    return Bought(account, type);
                 }
                 case "treasure":
                 {
@@ -211,8 +210,6 @@ namespace SpeedRunning.GameServer
                     JsonObject reply = Bought(account, "skateboard");
                     reply["egg"] = prize;
                     reply["new"] = won;
-                    reply["Ap"] = account.CurrentAp();
-                    reply["ApFullTime"] = account.ApFullTime.ToString(Account.TimeFormat);
                     return reply;
                 }
                 default:
