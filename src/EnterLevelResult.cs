@@ -37,6 +37,8 @@ public class EnterLevelResult : Http.IProcessJsonResult
                 {
                     {"Ap", ap},
                 });
+            // The chosen items are used up or paid for as the level is entered (GoldCoin, Items).
+            UnitySingleton<GameManager>.Instance.UpdatePlayerData(jsonData.ContentDictionary);
             // Resets the begin scene before switching, so the level starts from its start point.
             UnitySingleton<LevelManager>.Instance.ResetBeginScene();
             UnitySingleton<GameManager>.Instance.ChangeToScene(UnitySingleton<GameManager>.Instance.StartLevelName);

@@ -146,11 +146,13 @@ public class CommandTests : PlayerTest
     public void EggPurchaseSummonsThenShowsThePet()
     {
         Game.Click(BtnPurposeType.OpenPetShopUI);
+        Assert.Equal("+1 gift points", Game.UI.SkateboardShopUI.GetComponent<PetShopUI>().GiftPointLabels[0].text);
         Game.Click(BtnPurposeType.BuyPet, null, TagConst.SkateboardShopGroup1);
         Game.Yes();
         Game.FramesUntil(() => Game.UI.IsUIShow(UIType.GetNewPetUI) || Game.UI.IsUIShow(UIType.GetUpgradePetUI));
 
         Assert.Equal(40u, Game.Manager.Jewel);
+        Assert.Equal(1u, Game.Manager.GiftPoint);
         GetNetPetUI shown = Game.UI.IsUIShow(UIType.GetNewPetUI) ? Game.UI.GetNewPetUI.GetComponent<GetNetPetUI>() : Game.UI.GetUpgradePetUI.GetComponent<GetUpgradePetUI>();
         Assert.Equal(Account.SkateBoards[shown.Skateboard.ID], shown.Skateboard.Level);
     }

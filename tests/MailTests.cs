@@ -121,8 +121,8 @@ public class MailTests : IDisposable
     public void RankingListsFriendsByScoreAndARunThatPassesOneShowsTheBadge()
     {
         List<RankData> ranks = Game.Manager.GetRankData();
-        Assert.Equal(new[] { friend.FbId, other.FbId }, ranks.Select(r => r.Fbid));
-        Assert.Equal(new uint[] { 1, 2 }, ranks.Select(r => r.Rank));
+        Assert.Equal(new[] { friend.FbId, other.FbId, player.FbId }, ranks.Select(r => r.Fbid));
+        Assert.Equal(new uint[] { 1, 2, 3 }, ranks.Select(r => r.Rank));
         var rows = Game.Field<FriendRankDisplayer[]>(Menu, "FriendDisplayer");
         Assert.Equal("500", Game.Field<UILabel>(rows[0], "scoreLabel").text);
 
@@ -133,6 +133,19 @@ public class MailTests : IDisposable
         var complete = Game.UI.LevelCompleteUI.GetComponent<LevelCompleteUI>();
         Assert.True(Game.Field<GameObject>(complete, "NewRankGoParent").activeSelf);
         Assert.Equal("2", Game.Field<UILabel>(complete, "RankLabel").text);
+    }
+
+    [Fact]
+    public void InARunTheNextFriendIsTheOneJustAboveThePlayer()
+    {
+        Game.Click(BtnPurposeType.StartRun);
+        Game.UntilScene(GameSetting.StartLevelName);
+        Game.Frames(1);
+        Game.Manager.MainLevelControl.CurrentScore = 50;
+
+        var hud = Game.UI.LevelUI.GetComponent<LevelUIControl>();
+        Assert.Equal("50", Game.Field<UILabel>(hud, "nextRankScoreGapLabel").text);
+        Assert.Equal("2", Game.Field<UILabel>(hud, "nextRankPlayerRank").text);
     }
 }
 

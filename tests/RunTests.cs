@@ -45,6 +45,24 @@ public class RunTests : PlayerTest
     }
 
     [Fact]
+    public void ChosenItemsAreSpentWhereOwnedElsePaidForAsTheLevelIsEntered()
+    {
+        Account.Items[1] = 2;
+        Account.GoldCoin = 1000;
+        Game.Relogin();
+        Game.Manager.SetItemUsing(0, true);
+        Game.Manager.SetItemUsing(1, true);
+        Game.Manager.SetItemUsing(2, true);
+
+        EnterLevel();
+
+        Assert.Equal(200u, Account.GoldCoin);
+        Assert.Equal(1, Account.Items[1]);
+        Assert.Equal(200u, Game.Manager.Money);
+        Assert.Equal(1, Game.Manager.GetItemAmount(1));
+    }
+
+    [Fact]
     public void StartWithNoApShowsNotEnoughHearts()
     {
         Game.Manager.SetAPRestoreTime(Game.Manager.ServerNowTime.AddMinutes(39));
@@ -88,6 +106,12 @@ public class RunTests : PlayerTest
         attribute.charaSkill.CurrentChargeValue = attribute.charaSkill.SkillChargeValue;
         Game.Click(BtnPurposeType.UseCharacterSkill);
         Assert.True(attribute.charaSkill.CurrentChargeValue <= 0f);
+
+        // The boost's pooled effect rides the runner; leaving keeps neither.
+        Game.Frames(2);
+        Level.LeaveStage(0f);
+        Game.UntilScene("StartScreen");
+        Assert.Null(UnityEngine.Object.FindObjectOfType<PlayerControl>());
     }
 
     private static void Hit(int tag)

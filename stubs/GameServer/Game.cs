@@ -19,6 +19,8 @@ namespace SpeedRunning.GameServer
         const uint GiftCost = 100;
         const int MailDays = 7;
         const uint MailGiftPoints = 10;
+        // The coins of the five pre-run items, as the client prices them (GameConfig.ItemPrice).
+        static readonly uint[] ItemPrice = { 300, 500, 500, 800, 1000 };
 
         readonly Settings m_settings;
         readonly List<Account> m_accounts = new List<Account>();
@@ -55,7 +57,7 @@ namespace SpeedRunning.GameServer
                     case "strengthenattributes": return new[] { Strengthen(account, (int)param["kind"]) };
                     case "buy": return new[] { Buy(account, param) };
                     case "updateplayerdata": return new[] { UpdatePlayerData(account, param) };
-                    case "playgame": return new[] { PlayGame(account) };
+                    case "playgame": return new[] { PlayGame(account, param) };
                     case "sendmail": return new[] { SendMail(account, Text(param, "receiver")) };
                     case "receivemail": return new[] { ReceiveMail(account, Text(param, "senderfbid"), (bool)param["sendback"]) };
                     case "receiveallmail": return new[] { ReceiveAllMail(account) };
@@ -151,6 +153,7 @@ namespace SpeedRunning.GameServer
                     if (egg == null) return Error("no egg " + group);
                     JsonObject refused = Charge(account, (uint)egg["DiamondPrice01"], (int)egg["moneyType"] == 1);
                     if (refused != null) return refused;
+                    account.GiftPoint += (uint)egg["GiftPoints01"];
                     var boards = Tables.Rows("Skateboard_C");
                     int id = (int)boards[m_random.Next(boards.Count)]["ID"];
                     account.SkateBoards[id] = account.SkateBoards.TryGetValue(id, out int level) ? Math.Min(level + 1, MaxLevel) : 1;
@@ -308,25 +311,48 @@ namespace SpeedRunning.GameServer
             };
         }
 
-        /// <summary>The scores of the player's friends: every other account signed in to Facebook.</summary>
-        JsonObject FriendScores(Account account)
+        /// <summary>The ranking of the player's friends: every account signed in to Facebook, the player's own included.</summary>
+        JsonObject FriendScores()
         {
             var friends = new JsonObject();
-            foreach (Account friend in m_accounts.Where(a => a != account && a.FbId != ""))
+            foreach (Account friend in m_accounts.Where(a => a.FbId != ""))
             {
                 friends[friend.FbId] = new JsonObject { ["score"] = friend.Score, ["lastusecharacter"] = friend.LastPlayCharacter };
             }
             return new JsonObject { ["function"] = "friendscore", ["friends"] = friends.ToJsonString() };
         }
 
-        /// <summary>Entering a level spends one AP.</summary>
-        static JsonObject PlayGame(Account account)
+        /// <summary>
+        /// Entering a level spends one AP, and each chosen item: an owned one is used up, any other is
+        /// paid for with its coins. The character played is recorded for the ranking.
+        /// </summary>
+        static JsonObject PlayGame(Account account, JsonObject param)
         {
+            JsonArray useItems = param["useitems"].AsArray();
+            uint cost = 0;
+            for (int i = 0; i < useItems.Count; i++)
+            {
+                if ((bool)useItems[i] && account.Items[i] == 0) cost += ItemPrice[i];
+            }
+            if (account.GoldCoin < cost)
+            {
+                return Error("not enough coins");
+            }
             if (!account.SpendAp())
             {
                 return Error("not enough AP");
             }
-            return new JsonObject { ["fulltime"] = account.ApFullTime.ToString(Account.TimeFormat), ["Ap"] = account.Ap };
+            account.GoldCoin -= cost;
+            for (int i = 0; i < useItems.Count; i++)
+            {
+                if ((bool)useItems[i] && account.Items[i] > 0) account.Items[i]--;
+            }
+            account.LastPlayCharacter = (ushort)param["usecharacter"];
+            return new JsonObject
+            {
+                ["fulltime"] = account.ApFullTime.ToString(Account.TimeFormat), ["Ap"] = account.Ap,
+                ["GoldCoin"] = account.GoldCoin, ["Items"] = account.ToUser()["Items"].DeepClone(),
+            };
         }
 
         /// <summary>Opens treasure slot 2 or 3: its Unlock row's coins (unlocktype 0) or jewels (1).</summary>
@@ -519,7 +545,7 @@ namespace SpeedRunning.GameServer
             };
             if (account.FbId != "")
             {
-                replies.Add(FriendScores(account));
+                replies.Add(FriendScores());
             }
             return replies;
         }

@@ -55,7 +55,8 @@ namespace UnityEngine
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-            if (go) go.transform.root.gameObject.m_keepOnLoad = true;
+            // Only a root object is kept, as in Unity.
+            if (go && go.transform.parent == null) go.m_keepOnLoad = true;
         }
 
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
