@@ -100,6 +100,7 @@ public class LevelCompleteUI : MonoBehaviour
         var boosterUse = PlayerPrefs.GetInt("player-useboost") == 1;
         var relayUse = PlayerPrefs.GetInt("player-userelay") == 1;
         UnitySingleton<ServerRequest>.Instance.LevelCompleteUpdate(scoreToSendToS, coinsToSendToS, expToSendToS, boosterUse, relayUse);
+        UnitySingleton<UIManager>.Instance.HideUI(UIType.LevelComplete);
     }
 
     public void OnShareClicked()
@@ -108,6 +109,7 @@ public class LevelCompleteUI : MonoBehaviour
         var boosterUse = PlayerPrefs.GetInt("player-useboost") == 1;
         var relayUse = PlayerPrefs.GetInt("player-userelay") == 1;
         UnitySingleton<ServerRequest>.Instance.LevelCompleteUpdate(scoreToSendToS, coinsToSendToS, expToSendToS, boosterUse, relayUse);
+        UnitySingleton<UIManager>.Instance.HideUI(UIType.LevelComplete);
     }
 
     uint scoreToSendToS;

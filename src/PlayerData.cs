@@ -625,7 +625,7 @@ public class PlayerData
                 break;
             case KEY_TREASURE:
                 {
-                    List<IdLevelData> idList = GetIdLevelDatas(value);
+                    List<IdLevelData> idList = GetIdLevelDatas(value) ?? (value is List<object> ? new List<IdLevelData>() : null);
                     if (idList != null)
                     {
                         m_data.Treasures = new List<Treasure>(idList.Count);

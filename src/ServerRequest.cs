@@ -700,11 +700,11 @@ public class ServerRequest : UnitySingleton<ServerRequest>, IConnectionObserver
         {
             if(RemainMsg)
             {
-                NeedRetry = true;
                 // 無法連線就顯示MsgUI提示我們資料遺失（原本資料會先儲存在佇列中）
                 SharedMsgUI.Instance.AddMsgToMainThread("目前無法連線，請稍候再試", "確定", () =>
                 {
                     _idleTime = 0f;
+                    NeedRetry = true;
                 });
             }
         }

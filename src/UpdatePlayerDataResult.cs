@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Applies the player fields a reply returns (level-ups, treasures, the run's result).
+/// Applies the player fields a reply returns (level-ups, treasures, the run's result); a risen
+/// account level is shown.
 /// </summary>
 public class UpdatePlayerDataResult : Http.IProcessJsonResult
 {
@@ -17,6 +18,11 @@ public class UpdatePlayerDataResult : Http.IProcessJsonResult
             Debug.LogError(error);
             return;
         }
+        var level = UnitySingleton<GameManager>.Instance.Level;
         UnitySingleton<GameManager>.Instance.UpdatePlayerData(jsonData.ContentDictionary);
+        if (UnitySingleton<GameManager>.Instance.Level > level)
+        {
+            UnitySingleton<UIManager>.Instance.ShowUI(UIType.AccountLevelUp);
+        }
     }
 }

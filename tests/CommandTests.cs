@@ -78,6 +78,8 @@ public class CommandTests : PlayerTest
         Game.Yes();
         Game.FramesUntil(() => Game.Manager.GetCharacter(1).Level == 2);
         Assert.Equal(Account.GoldCoin, Game.Manager.Money);
+        Game.Click(BtnPurposeType.OpenCharacterInfoUI, BorderOf(1, 1));
+        Assert.Equal(2, Game.UI.CharacterInfoUI.GetComponent<CharacterBorder>().Character.Level);
 
         Account.Characters[1] = 30;
         Game.Relogin();

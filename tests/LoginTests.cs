@@ -125,11 +125,14 @@ public class LoginTests : IDisposable
         var shared = UnitySingleton<SharedMsgUI>.Instance;
         Game.FramesUntil(() => shared.YesNo.gameObject.activeSelf);
         Assert.Equal("目前無法連線，請稍候再試", shared.YesNo.TextLabel.text);
+        Game.Frames(20);
 
+        // One message for the one failed try; its OK tries again.
         server = new Server(new Settings { Port = port });
         server.Start();
         shared.YesNo.YesOnlyButton.OnClick();
         Game.FramesUntil(() => server.Game.Accounts.Count == 1 && PlayerPrefs.GetString("token-guest") != "");
+        Assert.False(shared.YesNo.gameObject.activeSelf);
     }
 }
 

@@ -218,14 +218,26 @@ public class RunTests : PlayerTest
     {
         EnterLevel();
         Level.CurrentScore = 1234;
+        Level.GainedExp = 1500;
         Level.LeaveStage(0f);
         Game.UntilScene("StartScreen");
         var complete = Game.UI.LevelCompleteUI.GetComponent<LevelCompleteUI>();
         Assert.Equal("1234", Game.Field<UILabel>(complete, "FinalScore").text);
 
         complete.OnComfirmClicked();
+        Assert.False(Game.UI.IsUIShow(UIType.LevelComplete));
         Game.FramesUntil(() => Game.Manager.Score == 1234);
         Assert.Equal(0, PlayerPrefs.GetInt(PlayingResultConst.HasCachedResult));
         Assert.Equal(1234u, Account.Score);
+        Assert.Equal(2, Account.Level);
+        Assert.True(Game.UI.IsUIShow(UIType.AccountLevelUp));
+
+        // The next run's result is its own.
+        EnterLevel();
+        Level.CurrentScore = 2000;
+        Level.LeaveStage(0f);
+        Game.UntilScene("StartScreen");
+        complete.OnComfirmClicked();
+        Game.FramesUntil(() => Account.Score == 2000);
     }
 }

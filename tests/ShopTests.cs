@@ -139,5 +139,10 @@ public class ShopTests : PlayerTest
         Assert.Null(Game.Manager.GetTreasure(5));
         Assert.Equal(5000u - 200 + 300, Game.Manager.Money);
         Assert.Equal(50u - 10 - 20, Game.Manager.Jewel);
+
+        uint money = Game.Manager.Money;
+        request.SellTreasure(3);
+        Game.FramesUntil(() => Game.Manager.Money != money);
+        Assert.Null(Game.Manager.GetTreasure(3));
     }
 }

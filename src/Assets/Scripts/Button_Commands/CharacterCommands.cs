@@ -78,7 +78,7 @@ namespace Assets.Scripts.Button_Commands
             }
             UIManager uiManager = UnitySingleton<UIManager>.Instance;
             uiManager.ShowUI(UIType.CharacterInfo);
-            uiManager.CharacterInfoUI.GetComponent<CharacterBorder>().SetCharacterData(character);
+            uiManager.CharacterInfoUI.GetComponent<CharacterBorder>().SetCharacterData(UnitySingleton<GameManager>.Instance.GetCharacter(character.ID) ?? character);
         }
     }
 
