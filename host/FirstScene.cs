@@ -29,6 +29,96 @@ namespace SpeedRunning.Host
             { "LanguageSettingUI", typeof(LanguageSettingsUI) },
         };
 
+        /// <summary>
+        /// What the scene holds on each screen beside the references it wires: the list containers, rows,
+        /// templates and buttons that the code looks up by type, name, tag or purpose.
+        /// </summary>
+        static readonly Dictionary<string, Action<GameObject>> Holds = new Dictionary<string, Action<GameObject>>
+        {
+            { "SkateboardUI", screen =>
+                {
+                    Add<UIWrapContent>(screen, "WrapContent");
+                    screen.GetComponent<PetUI>().SkateboardPrefab = Row<PetUIModel>(BtnPurposeType.SelectPet, BtnPurposeType.OpenPetInfoUI);
+                } },
+            { "PetWikiUI", screen =>
+                {
+                    Add<UIGrid>(screen, "Grid");
+                    screen.GetComponent<PetWikiUI>().WikiModelPrefab = Row<PetWikiModel>(BtnPurposeType.OpenPetInfoFromWikiUI);
+                } },
+            { "SkateboardInfoUI", screen => Button(screen, BtnPurposeType.LevelUpPet).name = "LevelUpButton" },
+            { "RelaySelectUI", screen => Add<RelayCharacterBorder>(Add<UIWrapContent>(screen, "WrapContent").gameObject, "original") },
+            { "CharacterUI", screen =>
+                {
+                    for (ushort id = 1; id <= 3; id++)
+                    {
+                        var row = Add<CharacterBorder>(screen, "Character" + id);
+                        row.CharacterId = id;
+                        foreach (BtnPurposeType purpose in new[] { BtnPurposeType.SelectCharacter, BtnPurposeType.BuyCharacter, BtnPurposeType.LevelUpCharacter, BtnPurposeType.OpenCharacterInfoUI })
+                        {
+                            Button(row.gameObject, purpose);
+                        }
+                    }
+                } },
+            { "DiamondShopUI", screen =>
+                {
+                    foreach (string tag in TagConst.JewelShopItems)
+                    {
+                        Button(Add<ShopItemModel>(screen, tag).gameObject, BtnPurposeType.BuyJewel).tag = tag;
+                    }
+                } },
+            { "LevelUI", screen =>
+                {
+                    Add<Input_Jump_Receiver>(screen, "JumpArea");
+                    Add<Input_Slider_Receiver>(screen, "SlideArea");
+                } },
+        };
+
+        static GameObject Child(GameObject parent, string name)
+        {
+            var go = new GameObject(name);
+            go.transform.SetParent(parent.transform, false);
+            return go;
+        }
+
+        static T Add<T>(GameObject parent, string name) where T : Component
+        {
+            return Child(parent, name).AddComponent<T>();
+        }
+
+        static UIButton Button(GameObject parent, BtnPurposeType purpose)
+        {
+            Add<BtnPurposeDataHolder>(parent, purpose.ToString()).Purpose = purpose;
+            return parent.transform.Find(purpose.ToString()).GetComponent<UIButton>();
+        }
+
+        /// <summary>A list row prefab with its buttons, wired as the prefab would be.</summary>
+        static GameObject Row<T>(params BtnPurposeType[] purposes) where T : Component
+        {
+            GameObject prefab = EngineLoop.Prefab(typeof(T).Name);
+            prefab.AddComponent<T>();
+            foreach (BtnPurposeType purpose in purposes)
+            {
+                Button(prefab, purpose);
+            }
+            return EngineLoop.Place(prefab);
+        }
+
+        /// <summary>What the prefabs loaded from Resources hold that the code reads: the runner's physics parts, a trigger on each shot.</summary>
+        static void RegisterPrefabs()
+        {
+            EngineLoop.RegisterPrefab("Prefabs/PlayerSetting", prefab =>
+            {
+                prefab.AddComponent<Rigidbody2D>();
+                prefab.AddComponent<PlayerControl>();
+                Child(prefab, "GroundCheck");
+                Child(prefab, "CeilingCheck");
+            });
+            foreach (string shot in new[] { "pet_wind_fly", "pet_water_fly", "pet_fire_fly", "wind_fly", "water_fly", "fire_fly" })
+            {
+                EngineLoop.RegisterPrefab("Prefabs/Effect/" + shot, prefab => prefab.AddComponent<BoxCollider2D>().isTrigger = true);
+            }
+        }
+
         /// <summary>Screens the scene holds shown: their Start hides them.</summary>
         static readonly HashSet<string> ShownAtStart = new HashSet<string> { "DiamondShopUI" };
 
@@ -69,6 +159,7 @@ namespace SpeedRunning.Host
                 }
             };
 
+            RegisterPrefabs();
             var root = new GameObject("GameManager");
             root.AddComponent<GameManager>();
             foreach (Type manager in Managers)
@@ -97,11 +188,11 @@ namespace SpeedRunning.Host
                 GameObject screen = held as GameObject ?? (held as Component)?.gameObject;
                 if (screen == null) continue;
                 screen.SetActive(false);
-                if (Screens.TryGetValue(field.Name, out Type screenType))
-                {
-                    screen.AddComponent(screenType);
-                    EngineLoop.Place(screen, ShownAtStart.Contains(field.Name));
-                }
+                bool screenType = Screens.TryGetValue(field.Name, out Type type);
+                if (screenType) screen.AddComponent(type);
+                bool holds = Holds.TryGetValue(field.Name, out Action<GameObject> hold);
+                if (holds) hold(screen);
+                if (screenType || holds) EngineLoop.Place(screen, ShownAtStart.Contains(field.Name));
             }
             uiRoot.SetActive(true);
             ui.ShowUI(UIType.Login);

@@ -10,7 +10,18 @@ public class CharacterBorder : MonoBehaviour
     [SerializeField]
     private UILabel levelLabel;
 
+    /// <summary>The character a row of the character screen stands for, as the scene sets it (0: set by code).</summary>
+    public ushort CharacterId;
+
     public Character Character { get; private set; }
+
+    void OnEnable()
+    {
+        if (CharacterId != 0)
+        {
+            SetCharacterData(UnitySingleton<GameManager>.Instance.GetCharacter(CharacterId) ?? new Character(CharacterId, 1));
+        }
+    }
 
     public virtual void SetCharacterData(Character character)
     {

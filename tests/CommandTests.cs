@@ -6,11 +6,18 @@ using Xunit;
 
 public class CommandTests : PlayerTest
 {
-    private static CharacterBorder BorderOf(ushort id, int level)
+    /// <summary>The character screen's row for the character, as the screen shows it.</summary>
+    private static CharacterBorder CharacterRow(ushort id)
     {
-        var border = Game.Row<CharacterBorder>();
-        border.SetCharacterData(new Character(id, level));
-        return border;
+        Game.Click(BtnPurposeType.OpenCharacterUI);
+        return Game.UI.CharacterUI.transform.Find("Character" + id).GetComponent<CharacterBorder>();
+    }
+
+    /// <summary>The pet list's row for the pet.</summary>
+    private static PetUIModel PetRow(ushort id)
+    {
+        Game.Click(BtnPurposeType.OpenPetUI);
+        return Game.UI.SkateboardUI.GetComponentsInChildren<PetUIModel>().Single(r => r.Skateboard.ID == id);
     }
 
     private void SetCoins(uint coins)
@@ -41,10 +48,8 @@ public class CommandTests : PlayerTest
         Account.SkateBoards[2] = 1;
         Game.Relogin();
 
-        Game.Click(BtnPurposeType.SelectCharacter, BorderOf(2, 1));
-        var pet = Game.Row<PetUIModel>();
-        pet.SetSkateboardData(Game.Manager.GetSkateboard(2));
-        Game.Click(BtnPurposeType.SelectPet, pet);
+        Game.Click(BtnPurposeType.SelectCharacter, CharacterRow(2));
+        Game.Click(BtnPurposeType.SelectPet, PetRow(2));
 
         Assert.Equal(2, Game.Manager.CurrentCharacter.ID);
         Assert.Equal(2, Game.Manager.CurrentSkateboard.ID);
@@ -54,18 +59,18 @@ public class CommandTests : PlayerTest
     [Fact]
     public void BuyingACharacterChecksItsConditionAndPrice()
     {
-        Game.Click(BtnPurposeType.BuyCharacter, BorderOf(2, 1));
+        Game.Click(BtnPurposeType.BuyCharacter, CharacterRow(2));
         Assert.Equal("Reach account level 2", Game.Shared.YesNo.TextLabel.text);
         Game.Shared.Closed();
 
         Game.Manager.UpdatePlayerData(new System.Collections.Generic.Dictionary<string, object> { { "Level", 2L } });
         SetCoins(100);
-        Game.Click(BtnPurposeType.BuyCharacter, BorderOf(2, 1));
+        Game.Click(BtnPurposeType.BuyCharacter, CharacterRow(2));
         Assert.Equal("Not enough coins.", Game.Shared.YesNo.TextLabel.text);
         Game.Shared.Closed();
 
         SetCoins(2500);
-        Game.Click(BtnPurposeType.BuyCharacter, BorderOf(2, 1));
+        Game.Click(BtnPurposeType.BuyCharacter, CharacterRow(2));
         Game.Yes();
         Game.FramesUntil(() => Game.Manager.GetCharacter(2) != null);
         Assert.Equal(500u, Game.Manager.Money);
@@ -74,23 +79,23 @@ public class CommandTests : PlayerTest
     [Fact]
     public void LevellingUpACharacterCostsItsNextLevelUpToTheCap()
     {
-        Game.Click(BtnPurposeType.LevelUpCharacter, BorderOf(1, 1));
+        Game.Click(BtnPurposeType.LevelUpCharacter, CharacterRow(1));
         Game.Yes();
         Game.FramesUntil(() => Game.Manager.GetCharacter(1).Level == 2);
         Assert.Equal(Account.GoldCoin, Game.Manager.Money);
-        Game.Click(BtnPurposeType.OpenCharacterInfoUI, BorderOf(1, 1));
+        Game.Click(BtnPurposeType.OpenCharacterInfoUI, CharacterRow(1));
         Assert.Equal(2, Game.UI.CharacterInfoUI.GetComponent<CharacterBorder>().Character.Level);
 
         Account.Characters[1] = 30;
         Game.Relogin();
-        Game.Click(BtnPurposeType.LevelUpCharacter, BorderOf(1, 30));
+        Game.Click(BtnPurposeType.LevelUpCharacter, CharacterRow(1));
         Assert.Equal("Max level", Game.Shared.YesNo.TextLabel.text);
     }
 
     [Fact]
     public void CharacterInfoShowsTheClickedCharacter()
     {
-        Game.Click(BtnPurposeType.OpenCharacterInfoUI, BorderOf(2, 3));
+        Game.Click(BtnPurposeType.OpenCharacterInfoUI, CharacterRow(2));
         Assert.True(Game.UI.IsUIShow(UIType.CharacterInfo));
         Assert.Equal(2, Game.UI.CharacterInfoUI.GetComponent<CharacterBorder>().Character.ID);
     }
@@ -102,8 +107,6 @@ public class CommandTests : PlayerTest
         Account.Characters[3] = 1;
         Game.Relogin();
         var screen = Game.UI.RelaySelectUI.GetComponent<RelaySelectUI>();
-        var original = Game.Field<RelayCharacterBorder>(screen, "original");
-        original.transform.SetParent(Game.Field<UIWrapContent>(screen, "WrapContent").transform, false);
         Game.Click(BtnPurposeType.OpenRelaySettingUI);
         Assert.True(Game.UI.IsUIShow(UIType.RelaySelectUI));
 
@@ -118,28 +121,14 @@ public class CommandTests : PlayerTest
         Assert.False(Game.Field<UISprite>(second, "selectedIcon").enabled);
     }
 
-
-    private static PetUIModel PetRow(Skateboard skateboard)
-    {
-        var row = Game.Row<PetUIModel>();
-        row.SetSkateboardData(skateboard);
-        return row;
-    }
-
     [Fact]
     public void PetListShowsTheOwnedPets()
     {
         Account.SkateBoards[2] = 4;
         Game.Relogin();
-        var screen = Game.UI.SkateboardUI.GetComponent<PetUI>();
-        screen.SkateboardPrefab = Game.Row<PetUIModel>().gameObject;
-        var list = new GameObject("List");
-        list.transform.SetParent(screen.transform, false);
-        list.AddComponent<UIWrapContent>();
-
         Game.Click(BtnPurposeType.OpenPetUI);
 
-        var rows = list.GetComponentsInChildren<PetUIModel>();
+        var rows = Game.UI.SkateboardUI.GetComponentsInChildren<PetUIModel>();
         Assert.Equal(new[] { "Lv.1", "Lv.4" }, rows.Select(r => r.LevelLabel.text));
         Assert.Equal(new[] { 1, 2 }, rows.Select(r => (int)r.Skateboard.ID));
     }
@@ -163,8 +152,7 @@ public class CommandTests : PlayerTest
     public void PetInfoShowsThePetAndLevelsItUp()
     {
         var info = Game.UI.SkateboardInfoUI.GetComponent<PetInfoUI>();
-        info.LevelUpButton.gameObject.AddComponent<BtnPurposeDataHolder>();
-        Game.Click(BtnPurposeType.OpenPetInfoUI, PetRow(Game.Manager.GetSkateboard(1)));
+        Game.Click(BtnPurposeType.OpenPetInfoUI, PetRow(1));
         Assert.True(Game.UI.IsUIShow(UIType.SkateboardInfo));
         Assert.Equal("1", info.LevelLabel.text);
 
@@ -177,14 +165,8 @@ public class CommandTests : PlayerTest
     [Fact]
     public void PetWikiListsThePetsAndOpensAnEntry()
     {
-        var wiki = Game.UI.PetWikiUI.GetComponent<PetWikiUI>();
-        wiki.WikiModelPrefab = Game.Row<PetWikiModel>().gameObject;
-        var grid = new GameObject("Grid");
-        grid.transform.SetParent(wiki.transform, false);
-        grid.AddComponent<UIGrid>();
-
         Game.Click(BtnPurposeType.OpenPetWikiUI);
-        PetWikiModel[] entries = grid.GetComponentsInChildren<PetWikiModel>();
+        PetWikiModel[] entries = Game.UI.PetWikiUI.GetComponentsInChildren<PetWikiModel>();
         Assert.Equal(new[] { "Dog", "Cat" }, entries.Select(e => e.PetNameLabel.text));
 
         Game.Click(BtnPurposeType.OpenPetInfoFromWikiUI, entries[1]);

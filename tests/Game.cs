@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using Cynelor.Store;
 using Cynelor.Treenet;
@@ -93,11 +94,16 @@ public static class Game
         Shared.Closed();
     }
 
-    /// <summary>Clicks a button that carries the purpose (and the tag), placed under the row as its screen would.</summary>
+    /// <summary>Clicks the row's own button that carries the purpose; with no row, a button carrying the purpose (and the tag).</summary>
     public static UIButton Click(BtnPurposeType purpose, Component row = null, string tag = null)
     {
+        if (row != null)
+        {
+            UIButton own = row.GetComponentsInChildren<BtnPurposeDataHolder>().Single(b => b.Purpose == purpose).GetComponent<UIButton>();
+            own.OnClick();
+            return own;
+        }
         var go = new GameObject(purpose.ToString());
-        if (row != null) go.transform.SetParent(row.transform, false);
         if (tag != null) go.tag = tag;
         go.AddComponent<BtnPurposeDataHolder>().Purpose = purpose;
         UIButton button = go.GetComponent<UIButton>();

@@ -73,19 +73,30 @@ public class RunTests : PlayerTest
     }
 
     [Fact]
-    public void JumpAndSlideTapsReachTheRunner()
+    public void JumpAndSlideTapsReachTheRunnerAndLeavingCachesTheResult()
     {
+        var errors = new List<string>();
+        Debug.ErrorLogged += errors.Add;
         EnterLevel();
-        var jump = Game.Row<Input_Jump_Receiver>();
-        var slide = Game.Row<Input_Slider_Receiver>();
         Game.Frames(1);
+        GameObject jump = Game.UI.LevelUI.transform.Find("JumpArea").gameObject;
+        GameObject slide = Game.UI.LevelUI.transform.Find("SlideArea").gameObject;
 
-        UICamera.Press(jump.gameObject, true);
-        UICamera.Press(slide.gameObject, true);
+        UICamera.Press(jump, true);
+        UICamera.Press(slide, true);
         Assert.True(Game.Field<bool>(Level.PlayerControl, "jump"));
         Assert.True(Game.Field<bool>(Level.PlayerControl, "slide"));
-        UICamera.Press(slide.gameObject, false);
+        UICamera.Press(slide, false);
         Assert.False(Game.Field<bool>(Level.PlayerControl, "slide"));
+        Game.Frames(10);
+
+        Hud.PauseButtonClick();
+        Hud.LeaveButtonClick();
+        Game.Yes();
+        Game.UntilScene("StartScreen");
+        Debug.ErrorLogged -= errors.Add;
+        Assert.Equal(1, PlayerPrefs.GetInt(PlayingResultConst.HasCachedResult));
+        Assert.Empty(errors);
     }
 
     [Fact]
@@ -134,7 +145,8 @@ public class RunTests : PlayerTest
         Assert.Equal("slime_wind", enemy.MobModel);
         uint score = Level.CurrentScore;
 
-        Hit(1);
+        Level.PlayerControl.PetAttack(1);
+        Game.FramesUntil(() => enemy.CurrentHP < enemy.MaxHP);
         Assert.InRange(enemy.CurrentHP, 1, enemy.MaxHP - 1);
         Assert.True(Level.CurrentScore > score);
         Assert.Equal(enemy.CurrentHP, Game.Field<MultiSpriteProgressBar>(Hud, "enemyHPBar").Value);
@@ -203,14 +215,12 @@ public class RunTests : PlayerTest
 
         Level.CurrentEnergy = 0f;
         Assert.True(Game.Field<GameObject>(Hud, "useItemHintObject").activeSelf);
-        var errors = new List<string>();
-        Debug.ErrorLogged += errors.Add;
         Hud.SendMessage("UseItem");
 
-        // The relay character takes over; moving the first one off needs the PlayerSetting
-        // prefab's Rigidbody2D, which is not rebuilt, so that step is logged as Unity would.
+        // The relay character takes over and the first runner slides off out of physics.
         Assert.Equal(2, Game.Field<Character>(Level.PlayerControl.Attribute, "currentCharacter").ID);
-        Assert.Contains(errors, e => e.Contains("IniRelayCharacter"));
+        Assert.NotSame(first, Level.Player);
+        Assert.True(first.rigidbody2D.isKinematic);
     }
 
     [Fact]

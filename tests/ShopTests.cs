@@ -43,23 +43,9 @@ public class ShopTests : PlayerTest
         Assert.Equal("Not enough jewels.", Game.Shared.YesNo.TextLabel.text);
     }
 
-    private static void JewelShopItems()
-    {
-        for (int i = 0; i < TagConst.JewelShopItems.Count; i++)
-        {
-            var item = Game.Row<ShopItemModel>();
-            item.transform.SetParent(Game.UI.DiamondShopUI.transform, false);
-            var buy = new GameObject("Buy");
-            buy.tag = TagConst.JewelShopItems[i];
-            buy.transform.SetParent(item.transform, false);
-            buy.AddComponent<BtnPurposeDataHolder>().Purpose = BtnPurposeType.BuyJewel;
-        }
-    }
-
     [Fact]
     public void JewelShopShowsTheStoresItems()
     {
-        Game.Relogin(JewelShopItems);
         Game.Click(BtnPurposeType.OpenJewelShopUI);
 
         Assert.True(Game.UI.IsUIShow(UIType.JewelShop));
@@ -70,7 +56,6 @@ public class ShopTests : PlayerTest
     [Fact]
     public void JewelPurchaseIsCancelledAsUnpaid()
     {
-        Game.Relogin(JewelShopItems);
         Game.Click(BtnPurposeType.OpenJewelShopUI);
         var buy = GameObject.FindGameObjectWithTag(TagConst.JewelShopItem2).GetComponent<UIButton>();
 
@@ -83,7 +68,6 @@ public class ShopTests : PlayerTest
     [Fact]
     public void AReportedPaymentIsSentAndItsReceiptRefused()
     {
-        Game.Relogin(JewelShopItems);
         Game.Shared.ShowLoading(true);
         StoreEvents.OnMarketPurchase("jewel_1", "receipt", "signature");
         Game.FramesUntil(() => !Game.Shared.LoadingMask.activeSelf);

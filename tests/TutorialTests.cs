@@ -37,6 +37,11 @@ public class TutorialTests : IDisposable
     [Fact]
     public void NewGuestStartsTheTutorialInItsLevelWithARunner()
     {
+        var errors = new List<string>();
+        Debug.ErrorLogged += errors.Add;
+        Game.Frames(20);
+        Debug.ErrorLogged -= errors.Add;
+        Assert.Empty(errors);
         Assert.True(Manager.IsInTutorial);
         Assert.Equal("TutorialStep_1", Manager.CurrentState.StateName);
         Assert.True(Game.Manager.MainLevelControl.PlayerControl);

@@ -171,7 +171,7 @@ namespace UnityEngine
 
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
-        /// <summary>A file under Resources (any extension) loads as a TextAsset; anything else is a blank placeholder of the asked type.</summary>
+        /// <summary>A file under Resources (any extension) loads as a TextAsset; anything else is a blank placeholder of the asked type (a GameObject holds what the host registered for it).</summary>
         public static Object Load(string path, Type type)
         {
             string dir = Path.GetDirectoryName(Path.Combine(Folder, path));
@@ -182,7 +182,9 @@ namespace UnityEngine
             {
                 return new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileNameWithoutExtension(file) };
             }
-            return Placeholder(Path.GetFileName(path), type);
+            Object placeholder = Placeholder(Path.GetFileName(path), type);
+            if (placeholder is GameObject prefab) EngineLoop.BuildPrefab(path, prefab);
+            return placeholder;
         }
 
         internal static Object Placeholder(string name, Type type)

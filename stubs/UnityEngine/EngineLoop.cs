@@ -14,6 +14,7 @@ namespace UnityEngine
         static readonly List<(Object obj, float due)> s_destroys = new List<(Object, float)>();
         static readonly List<(string name, bool additive, AsyncOperation op)> s_loads = new List<(string, bool, AsyncOperation)>();
         static readonly Dictionary<string, Action> s_sceneBuilders = new Dictionary<string, Action>();
+        static readonly Dictionary<string, Action<GameObject>> s_prefabBuilders = new Dictionary<string, Action<GameObject>>();
         static float s_fixedTime;
 
         /// <summary>The number of the frame being run.</summary>
@@ -27,6 +28,17 @@ namespace UnityEngine
 
         /// <summary>A scene's content is not written: a scene loads blank unless a builder is registered for it.</summary>
         public static void RegisterScene(string name, Action builder) { s_sceneBuilders[name.ToLower()] = builder; }
+
+        /// <summary>A prefab's content is not written either: one loaded from Resources is blank unless a builder says what it holds.</summary>
+        public static void RegisterPrefab(string path, Action<GameObject> builder) { s_prefabBuilders[path.ToLower()] = builder; }
+
+        internal static void BuildPrefab(string path, GameObject prefab)
+        {
+            if (s_prefabBuilders.TryGetValue(path.ToLower(), out Action<GameObject> builder)) builder(prefab);
+        }
+
+        /// <summary>A prefab asset, as a scene references it: never active itself; Instantiate makes scene copies.</summary>
+        public static GameObject Prefab(string name) { return new GameObject(name, false); }
 
         /// <summary>Places a scene object: wires its empty serialized references with blank children, then activates it.</summary>
         public static GameObject Place(GameObject go, bool active = true)
@@ -55,11 +67,23 @@ namespace UnityEngine
                     }
                     else if (IsWirable(ft) && (Object)value == null)
                     {
-                        f.SetValue(c, Blank(c, f.Name, ft, path));
+                        f.SetValue(c, Held(c.transform, f.Name, ft) ?? Blank(c, f.Name, ft, path));
                     }
                 }
             }
             path.Remove(c.GetType());
+        }
+
+        // What the scene holds under the object by the field's name is what the reference points at.
+        static Object Held(Transform under, string name, Type type)
+        {
+            foreach (Transform child in under.Children)
+            {
+                if (child.name == name) return type == typeof(GameObject) ? child.gameObject : (Object)child.GetComponent(type);
+                Object found = Held(child, name, type);
+                if (found) return found;
+            }
+            return null;
         }
 
         static bool IsWirable(Type t)
@@ -81,12 +105,13 @@ namespace UnityEngine
         /// <summary>Clears every object, timer and setting, as a fresh start of the player.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in GameObject.s_all.ToArray()) go.DestroyNow();
+            foreach (GameObject go in GameObject.s_all.ToArray()) if (!go.transform.root.gameObject.m_isAsset) go.DestroyNow();
             s_behaviours.Clear();
             s_tracked.Clear();
             s_destroys.Clear();
             s_loads.Clear();
             s_sceneBuilders.Clear();
+            s_prefabBuilders.Clear();
             SceneLoaded = null;
             BlankPlaced = null;
             Time.Reset();

@@ -15,7 +15,7 @@ namespace UnityEngine
         internal bool m_activeSelf = true;
         internal bool m_keepOnLoad;
         bool m_destroying;
-        readonly bool m_isAsset;
+        internal readonly bool m_isAsset;
         readonly Transform m_transform;
 
         public string tag = "Untagged";
@@ -179,7 +179,10 @@ namespace UnityEngine
         {
             if (m_destroyed || m_destroying) return;
             m_destroying = true;
-            if (activeInHierarchy) Deactivate();
+            // OnDisable runs once: what it does to the object (SetActive, a new parent) cannot wake it again.
+            bool active = activeInHierarchy;
+            m_activeSelf = false;
+            if (active) Deactivate();
             foreach (Transform child in m_transform.Children) child.gameObject.DestroyNow();
             foreach (Component c in m_components.ToArray()) c.DestroyNow();
             m_transform.SetParent(null, false);
