@@ -66,6 +66,11 @@ namespace SpeedRunning.Host
                         Button(Add<ShopItemModel>(screen, tag).gameObject, BtnPurposeType.BuyJewel).tag = tag;
                     }
                 } },
+            { "CoinShopUI", screen => Tagged(screen, BtnPurposeType.BuyCoin, TagConst.CoinShopItems) },
+            { "HeartShopUI", screen => Tagged(screen, BtnPurposeType.BuyAP, TagConst.HeartShopItems) },
+            { "SkateboardShopUI", screen => Tagged(screen, BtnPurposeType.BuyPet, TagConst.SkateboardShopGroups) },
+            { "TreasureShopUI", screen => Tagged(screen, BtnPurposeType.BuyTreasure, TagConst.TreasureShopGroups) },
+            { "GiftLotteryUI", screen => Tagged(screen, BtnPurposeType.BuyGift, TagConst.TreasureShopGroups) },
             { "LevelUI", screen =>
                 {
                     Add<Input_Jump_Receiver>(screen, "JumpArea");
@@ -89,6 +94,15 @@ namespace SpeedRunning.Host
         {
             Add<BtnPurposeDataHolder>(parent, purpose.ToString()).Purpose = purpose;
             return parent.transform.Find(purpose.ToString()).GetComponent<UIButton>();
+        }
+
+        /// <summary>A shop's buttons: one for each entry, its tag naming the entry.</summary>
+        static void Tagged(GameObject screen, BtnPurposeType purpose, List<string> tags)
+        {
+            foreach (string tag in tags)
+            {
+                Button(Child(screen, tag), purpose).tag = tag;
+            }
         }
 
         /// <summary>A list row prefab with its buttons, wired as the prefab would be.</summary>

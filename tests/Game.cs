@@ -94,17 +94,20 @@ public static class Game
         Shared.Closed();
     }
 
-    /// <summary>Clicks the row's own button that carries the purpose; with no row, a button carrying the purpose (and the tag).</summary>
+    /// <summary>
+    /// Clicks the shown button that carries the purpose, in the row or with the tag, as the scene holds it;
+    /// with neither, a button carrying the purpose, as a menu holds it.
+    /// </summary>
     public static UIButton Click(BtnPurposeType purpose, Component row = null, string tag = null)
     {
-        if (row != null)
+        if (row != null || tag != null)
         {
-            UIButton own = row.GetComponentsInChildren<BtnPurposeDataHolder>().Single(b => b.Purpose == purpose).GetComponent<UIButton>();
+            var shown = row != null ? row.GetComponentsInChildren<BtnPurposeDataHolder>() : UnityEngine.Object.FindObjectsOfType<BtnPurposeDataHolder>();
+            UIButton own = shown.Single(b => b.Purpose == purpose && (tag == null || b.tag == tag)).GetComponent<UIButton>();
             own.OnClick();
             return own;
         }
         var go = new GameObject(purpose.ToString());
-        if (tag != null) go.tag = tag;
         go.AddComponent<BtnPurposeDataHolder>().Purpose = purpose;
         UIButton button = go.GetComponent<UIButton>();
         button.OnClick();

@@ -18,6 +18,7 @@ public class ShopTests : PlayerTest
     public void CoinsAreBoughtWithJewelsUnlessThereAreTooFew()
     {
         uint coins = Game.Manager.Money;
+        Game.Click(BtnPurposeType.OpenCoinShopUI);
         Game.Click(BtnPurposeType.BuyCoin, null, TagConst.CoinShopItem2);
         Game.Yes();
         Game.FramesUntil(() => Game.Manager.Money == coins + 4000);
@@ -32,6 +33,7 @@ public class ShopTests : PlayerTest
     [Fact]
     public void ApIsBoughtWithJewelsUnlessThereAreTooFew()
     {
+        Game.Click(BtnPurposeType.OpenHeartShopUI);
         Game.Click(BtnPurposeType.BuyAP, null, TagConst.HeartShopItem3);
         Game.Yes();
         Game.FramesUntil(() => Game.Manager.Ap == 8);
@@ -80,6 +82,7 @@ public class ShopTests : PlayerTest
     public void TreasureShopDrawsATreasureOfTheGroup()
     {
         var notices = RewardNotifyManager.Instance;
+        Game.Click(BtnPurposeType.OpenTreasureShopUI);
         Game.Click(BtnPurposeType.BuyTreasure, null, TagConst.TreasureShopGroup2);
         Game.Yes();
         Game.FramesUntil(() => Game.Manager.Jewel == 30 && RewardNotifyManager.Instance.isActiveAndEnabled);
