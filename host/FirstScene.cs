@@ -92,8 +92,9 @@ namespace SpeedRunning.Host
 
         static UIButton Button(GameObject parent, BtnPurposeType purpose)
         {
-            Add<BtnPurposeDataHolder>(parent, purpose.ToString()).Purpose = purpose;
-            return parent.transform.Find(purpose.ToString()).GetComponent<UIButton>();
+            var holder = Add<BtnPurposeDataHolder>(parent, purpose.ToString());
+            holder.Purpose = purpose;
+            return holder.GetComponent<UIButton>();
         }
 
         /// <summary>A shop's buttons: one for each entry, its tag naming the entry.</summary>

@@ -127,8 +127,7 @@ public class RunTests : PlayerTest
 
     private static void Hit(int tag)
     {
-        var shot = new GameObject("Shot");
-        shot.AddComponent<BoxCollider2D>().isTrigger = true;
+        var shot = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Effect/pet_wind_fly"));
         shot.AddComponent<Projectile>().intTag = tag;
         shot.transform.position = Level.Enemy.transform.position;
         Game.Frames(2);
