@@ -40,7 +40,7 @@ namespace UnityEngine
         /// <summary>A prefab asset, as a scene references it: never active itself; Instantiate makes scene copies.</summary>
         public static GameObject Prefab(string name) { return new GameObject(name, false); }
 
-        /// <summary>Places a scene object: wires its empty serialized references with blank children, then activates it.</summary>
+        /// <summary>Places a scene object: wires its empty serialized references with what is under it by the field's name, else blank children, then activates it.</summary>
         public static GameObject Place(GameObject go, bool active = true)
         {
             go.SetActive(false);
