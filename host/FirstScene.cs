@@ -59,13 +59,7 @@ namespace SpeedRunning.Host
                         }
                     }
                 } },
-            { "DiamondShopUI", screen =>
-                {
-                    foreach (string tag in TagConst.JewelShopItems)
-                    {
-                        Button(Add<ShopItemModel>(screen, tag).gameObject, BtnPurposeType.BuyJewel).tag = tag;
-                    }
-                } },
+            { "DiamondShopUI", screen => Tagged(screen, BtnPurposeType.BuyJewel, TagConst.JewelShopItems, typeof(ShopItemModel)) },
             { "CoinShopUI", screen => Tagged(screen, BtnPurposeType.BuyCoin, TagConst.CoinShopItems) },
             { "HeartShopUI", screen => Tagged(screen, BtnPurposeType.BuyAP, TagConst.HeartShopItems) },
             { "SkateboardShopUI", screen => Tagged(screen, BtnPurposeType.BuyPet, TagConst.SkateboardShopGroups) },
@@ -97,12 +91,14 @@ namespace SpeedRunning.Host
             return holder.GetComponent<UIButton>();
         }
 
-        /// <summary>A shop's buttons: one for each entry, its tag naming the entry.</summary>
-        static void Tagged(GameObject screen, BtnPurposeType purpose, List<string> tags)
+        /// <summary>A shop's entries (each a row of the given type, if any) and their buttons, the button's tag naming the entry.</summary>
+        static void Tagged(GameObject screen, BtnPurposeType purpose, List<string> tags, Type row = null)
         {
             foreach (string tag in tags)
             {
-                Button(Child(screen, tag), purpose).tag = tag;
+                GameObject entry = Child(screen, tag);
+                if (row != null) entry.AddComponent(row);
+                Button(entry, purpose).tag = tag;
             }
         }
 

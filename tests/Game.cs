@@ -76,6 +76,14 @@ public static class Game
         FramesUntil(() => scenes.CurrentSceneName == scene && scenes.CurrentLoadSceneState == SceneManager.LoadSceneState.Normal);
     }
 
+    /// <summary>The start button's tap: the level loads and its first frame runs.</summary>
+    public static void EnterLevel()
+    {
+        Click(BtnPurposeType.StartRun);
+        UntilScene(GameSetting.StartLevelName);
+        Frames(1);
+    }
+
     /// <summary>A guest who played before logs in and reaches the main menu.</summary>
     public static void LoginToMenu(Server server)
     {

@@ -138,9 +138,7 @@ public class MailTests : IDisposable
     [Fact]
     public void InARunTheNextFriendIsTheOneJustAboveThePlayer()
     {
-        Game.Click(BtnPurposeType.StartRun);
-        Game.UntilScene(GameSetting.StartLevelName);
-        Game.Frames(1);
+        Game.EnterLevel();
         Game.Manager.MainLevelControl.CurrentScore = 50;
 
         var hud = Game.UI.LevelUI.GetComponent<LevelUIControl>();

@@ -19,13 +19,6 @@ public class RunTests : PlayerTest
     }
 
 
-    private static void EnterLevel()
-    {
-        Game.Click(BtnPurposeType.StartRun);
-        Game.UntilScene(GameSetting.StartLevelName);
-        Game.Frames(1);
-    }
-
     [Fact]
     public void StartWithApEntersTheLevelAndTheRunBegins()
     {
@@ -33,7 +26,7 @@ public class RunTests : PlayerTest
         Game.Relogin();
         PlayerPrefs.SetInt(PlayerData.KEY_TREASURE1, 4);
 
-        EnterLevel();
+        Game.EnterLevel();
 
         Assert.Equal(4, Account.CurrentAp());
         Assert.Equal(4, Game.Manager.Ap);
@@ -54,7 +47,7 @@ public class RunTests : PlayerTest
         Game.Manager.SetItemUsing(1, true);
         Game.Manager.SetItemUsing(2, true);
 
-        EnterLevel();
+        Game.EnterLevel();
 
         Assert.Equal(200u, Account.GoldCoin);
         Assert.Equal(1, Account.Items[1]);
@@ -77,7 +70,7 @@ public class RunTests : PlayerTest
     {
         var errors = new List<string>();
         Debug.ErrorLogged += errors.Add;
-        EnterLevel();
+        Game.EnterLevel();
         Game.Frames(1);
         GameObject jump = Game.UI.LevelUI.transform.Find("JumpArea").gameObject;
         GameObject slide = Game.UI.LevelUI.transform.Find("SlideArea").gameObject;
@@ -105,7 +98,7 @@ public class RunTests : PlayerTest
         Account.Items[3] = 1;
         Game.Relogin();
         Assert.True(Game.Manager.SetItemUsing(3, true));
-        EnterLevel();
+        Game.EnterLevel();
         PlayerAttribute attribute = Level.PlayerControl.Attribute;
 
         Hud.SendMessage("UseItem");
@@ -138,7 +131,7 @@ public class RunTests : PlayerTest
     [Fact]
     public void EnemySpawnsFromTheTableAndHitsDamageThenKillIt()
     {
-        EnterLevel();
+        Game.EnterLevel();
         Game.FramesUntil(() => Level.Enemy != null);
         NPC enemy = Level.npc;
         Assert.Equal("slime_wind", enemy.MobModel);
@@ -161,7 +154,7 @@ public class RunTests : PlayerTest
     [Fact]
     public void BigAttackUsesTheSameElementRuleAsThePet()
     {
-        EnterLevel();
+        Game.EnterLevel();
         Game.FramesUntil(() => Level.Enemy != null);
         NPC enemy = Level.npc;
         PlayerAttribute attribute = Level.PlayerControl.Attribute;
@@ -175,7 +168,7 @@ public class RunTests : PlayerTest
     [Fact]
     public void PauseResumesAfterTheCountdownAndLeaveEndsTheRun()
     {
-        EnterLevel();
+        Game.EnterLevel();
         Hud.PauseButtonClick();
         Assert.Equal(0f, Time.timeScale);
         Assert.True(Game.Field<GameObject>(Hud, "pauseUI").activeSelf);
@@ -195,7 +188,7 @@ public class RunTests : PlayerTest
     [Fact]
     public void EnergyDrainsToDeath()
     {
-        EnterLevel();
+        Game.EnterLevel();
         Level.CurrentEnergy = 0.01f;
         Game.FramesUntil(() => !Level.IsAlive);
         Game.UntilScene("StartScreen");
@@ -209,7 +202,7 @@ public class RunTests : PlayerTest
         Account.Items[4] = 1;
         Game.Relogin();
         Assert.True(Game.Manager.SetItemUsing(4, true));
-        EnterLevel();
+        Game.EnterLevel();
         GameObject first = Level.Player;
 
         Level.CurrentEnergy = 0f;
@@ -225,7 +218,7 @@ public class RunTests : PlayerTest
     [Fact]
     public void ResultIsShownThenSubmittedAndTheDataUpdated()
     {
-        EnterLevel();
+        Game.EnterLevel();
         Level.CurrentScore = 1234;
         Level.GainedExp = 1500;
         Level.LeaveStage(0f);
@@ -242,7 +235,7 @@ public class RunTests : PlayerTest
         Assert.True(Game.UI.IsUIShow(UIType.AccountLevelUp));
 
         // The next run's result is its own.
-        EnterLevel();
+        Game.EnterLevel();
         Level.CurrentScore = 2000;
         Level.LeaveStage(0f);
         Game.UntilScene("StartScreen");
