@@ -19,8 +19,19 @@ public class CharacterBorder : MonoBehaviour
     {
         if (CharacterId != 0)
         {
-            SetCharacterData(UnitySingleton<GameManager>.Instance.GetCharacter(CharacterId) ?? new Character(CharacterId, 1));
+            CharactersUpdate(null);
+            UnitySingleton<GameManager>.Instance.WatchingValue(PlayerData.KEY_CHARACTER, CharactersUpdate);
         }
+    }
+
+    void OnDisable()
+    {
+        UnitySingleton<GameManager>.Instance.StopWatchingValue(PlayerData.KEY_CHARACTER, CharactersUpdate);
+    }
+
+    private void CharactersUpdate(object value)
+    {
+        SetCharacterData(UnitySingleton<GameManager>.Instance.GetCharacter(CharacterId) ?? new Character(CharacterId, 1));
     }
 
     public virtual void SetCharacterData(Character character)

@@ -88,6 +88,10 @@ public class LevelUIControl : MonoBehaviour
     void OnEnable()
     {
         UnitySingleton<GameManager>.Instance.WatchGameIsPause(Pause);
+        string playerFbId = (string)UnitySingleton<GameManager>.Instance.GetPlayerDataValue(PlayerData.KEY_FBID);
+        rankDataList = UnitySingleton<GameManager>.Instance.GetRankData().FindAll(rank => rank.Fbid != playerFbId);
+        nextScoreRank = rankDataList.Count;
+        if (nextRankDisplay) nextRankDisplay.SetActive(nextScoreRank > 0);
         if (UnitySingleton<GameManager>.Instance.MainLevelControl)
         {
             UnitySingleton<GameManager>.Instance.MainLevelControl.OberverScore(CurrentScoreChange);
@@ -95,9 +99,6 @@ public class LevelUIControl : MonoBehaviour
             UnitySingleton<GameManager>.Instance.MainLevelControl.OberverEnemy(EnemyChange);
         }
 
-        rankDataList = UnitySingleton<GameManager>.Instance.GetRankData();
-        nextScoreRank = rankDataList.Count - 1;
-        if (nextRankDisplay) nextRankDisplay.SetActive(nextScoreRank > 0);
         if (useItemHintObject) useItemHintObject.SetActive(false);
         int[] itemTypeToState = new[] { 0, 1, 2, 5 };
         int usingIndex = 0;

@@ -79,10 +79,12 @@ public class CommandTests : PlayerTest
     [Fact]
     public void LevellingUpACharacterCostsItsNextLevelUpToTheCap()
     {
-        Game.Click(BtnPurposeType.LevelUpCharacter, CharacterRow(1));
+        CharacterBorder row = CharacterRow(1);
+        Game.Click(BtnPurposeType.LevelUpCharacter, row);
         Game.Yes();
         Game.FramesUntil(() => Game.Manager.GetCharacter(1).Level == 2);
         Assert.Equal(Account.GoldCoin, Game.Manager.Money);
+        Assert.Equal("Lv.2", Game.Field<UILabel>(row, "levelLabel").text);
         Game.Click(BtnPurposeType.OpenCharacterInfoUI, CharacterRow(1));
         Assert.Equal(2, Game.UI.CharacterInfoUI.GetComponent<CharacterBorder>().Character.Level);
 

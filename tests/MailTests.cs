@@ -136,14 +136,22 @@ public class MailTests : IDisposable
     }
 
     [Fact]
-    public void InARunTheNextFriendIsTheOneJustAboveThePlayer()
+    public void InARunTheNextFriendIsTheOneJustAboveTheScoreAndNeverThePlayer()
     {
+        player.Score = 300;
+        Game.Relogin();
         Game.EnterLevel();
-        Game.Manager.MainLevelControl.CurrentScore = 50;
-
         var hud = Game.UI.LevelUI.GetComponent<LevelUIControl>();
-        Assert.Equal("50", Game.Field<UILabel>(hud, "nextRankScoreGapLabel").text);
+        var gap = Game.Field<UILabel>(hud, "nextRankScoreGapLabel");
+        Assert.Equal("100", gap.text);
+
+        Game.Manager.MainLevelControl.CurrentScore = 50;
+        Assert.Equal("50", gap.text);
         Assert.Equal("2", Game.Field<UILabel>(hud, "nextRankPlayerRank").text);
+
+        Game.Manager.MainLevelControl.CurrentScore = 150;
+        Assert.Equal("350", gap.text);
+        Assert.Equal("1", Game.Field<UILabel>(hud, "nextRankPlayerRank").text);
     }
 }
 
