@@ -27,6 +27,7 @@ namespace SpeedRunning.Host
             { "PetWikiUI", typeof(PetWikiUI) },
             { "PetInfoFromWikiUI", typeof(PetInfoFromWikiUI) },
             { "LanguageSettingUI", typeof(LanguageSettingsUI) },
+            { "InviteFriendUI", typeof(InviteFriendUI) },
         };
 
         /// <summary>
@@ -44,6 +45,11 @@ namespace SpeedRunning.Host
                 {
                     Add<UIGrid>(screen, "Grid");
                     screen.GetComponent<PetWikiUI>().WikiModelPrefab = Row<PetWikiModel>(BtnPurposeType.OpenPetInfoFromWikiUI);
+                } },
+            { "InviteFriendUI", screen =>
+                {
+                    Add<UIGrid>(screen, "Grid");
+                    screen.GetComponent<InviteFriendUI>().FriendInvitePrefab = Row<FriendInviteDisplayer>();
                 } },
             { "SkateboardInfoUI", screen => Button(screen, BtnPurposeType.LevelUpPet).name = "LevelUpButton" },
             { "RelaySelectUI", screen => Add<RelayCharacterBorder>(Add<UIWrapContent>(screen, "WrapContent").gameObject, "original") },

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -26,6 +27,8 @@ public class FriendInviteDisplayer : MonoBehaviour
     {
         Data = data;
         nameLabel.text = data.Name;
+        List<string> invited = UnitySingleton<GameManager>.Instance.InvitedFriends;
+        inviteButton.isEnabled = invited == null || !invited.Contains(data.FBToken);
     }
 
     private void Invite()

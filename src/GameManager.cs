@@ -151,6 +151,7 @@ public class GameManager : UnitySingleton<GameManager>
     public DateTime RankResetTime { get { return playerData.RankResetTime; } }
     public Dictionary<string, MailData> MailBox { get { return playerData.MailBox; } }
     public Dictionary<string, DateTime> MailSendMark { get { return playerData.MailSendMark; } }
+    public List<string> InvitedFriends { get { return playerData.InvitedFriends; } }
     public string PlayerAccessToken { get { return playerData.PlayerAccessToken; } }
     public string PlayerGUID { get { return playerData.GUID; } }
     public string PlayerQuickID { get { return playerData.QuickID; } }

@@ -39,6 +39,12 @@ public class CommandTests : PlayerTest
         Game.Click(BtnPurposeType.OpenRankUI);
         Assert.False(Game.UI.IsUIShow(UIType.GameSettings));
         Assert.True(Game.UI.MainUI.GetComponent<MainUI>().Page1.activeSelf);
+
+        Environment.SetEnvironmentVariable("SPEEDRUNNING_FACEBOOK_FRIENDS", "fb-amy=Amy");
+        Game.Click(BtnPurposeType.OpenInviteFriendsUI);
+        Assert.True(Game.UI.IsUIShow(UIType.InviteFriend));
+        Assert.Empty(Game.UI.InviteFriendUI.GetComponentsInChildren<FriendInviteDisplayer>());
+        Environment.SetEnvironmentVariable("SPEEDRUNNING_FACEBOOK_FRIENDS", null);
     }
 
     [Fact]

@@ -122,16 +122,6 @@ public static class Game
         return button;
     }
 
-    /// <summary>A row component on a new object, wired and active as its screen would make it.</summary>
-    public static T Row<T>() where T : Component
-    {
-        var go = new GameObject(typeof(T).Name);
-        go.SetActive(false);
-        T row = go.AddComponent<T>();
-        EngineLoop.Place(go);
-        return row;
-    }
-
     /// <summary>A field of the object, private ones included, as the scene would have set it.</summary>
     public static T Field<T>(object owner, string name)
     {

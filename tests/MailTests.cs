@@ -102,19 +102,32 @@ public class MailTests : IDisposable
         Assert.Equal(1, friend.MailBox[player.FbId].Ap);
     }
 
-    [Fact]
-    public void InvitingAFriendDisablesTheButtonAndShowsTheReward()
+    /// <summary>The invite screen's shown rows, opened by its button.</summary>
+    private static FriendInviteDisplayer[] InviteRows()
     {
-        var row = Game.Row<FriendInviteDisplayer>();
-        row.SetData(new FriendInviteData("fb-new-friend", "New friend", ""));
-        var invite = Game.Field<UIButton>(row, "inviteButton");
+        Game.Click(BtnPurposeType.OpenInviteFriendsUI);
+        return Game.UI.InviteFriendUI.GetComponentsInChildren<FriendInviteDisplayer>();
+    }
+
+    [Fact]
+    public void TheInviteScreenListsTheFacebookFriendsAndAnInviteDisablesTheButtonForGood()
+    {
+        Environment.SetEnvironmentVariable("SPEEDRUNNING_FACEBOOK_FRIENDS", "fb-amy=Amy, fb-ben=Ben");
+        FriendInviteDisplayer[] rows = InviteRows();
+        Assert.Equal(new[] { "Amy", "Ben" }, rows.Select(r => Game.Field<UILabel>(r, "nameLabel").text));
+        var invite = Game.Field<UIButton>(rows[1], "inviteButton");
 
         invite.OnClick();
         Game.FramesUntil(() => !invite.isEnabled);
 
-        Assert.Equal(new[] { "fb-new-friend" }, player.InvitedFriends);
+        Assert.Equal(new[] { "fb-ben" }, player.InvitedFriends);
         Game.FramesUntil(() => UnityEngine.Object.FindObjectOfType<RewardNotifyUI>() != null);
         Assert.Equal("AP X 1", UnityEngine.Object.FindObjectOfType<RewardNotifyUI>().TextLabel.text);
+
+        Game.Relogin();
+        rows = InviteRows();
+        Assert.Equal(new[] { true, false }, rows.Select(r => Game.Field<UIButton>(r, "inviteButton").isEnabled));
+        Environment.SetEnvironmentVariable("SPEEDRUNNING_FACEBOOK_FRIENDS", null);
     }
 
     [Fact]
