@@ -154,6 +154,7 @@ public class GameManager : UnitySingleton<GameManager>
     public List<string> InvitedFriends { get { return playerData.InvitedFriends; } }
     public string PlayerAccessToken { get { return playerData.PlayerAccessToken; } }
     public string PlayerGUID { get { return playerData.GUID; } }
+    public string PlayerFBID { get { return playerData.FBID; } }
     public string PlayerQuickID { get { return playerData.QuickID; } }
 
     /// <summary>

@@ -19,8 +19,7 @@ public class InviteFriendUI : MonoBehaviour
 
     private void OnEnable()
     {
-        string playerFbId = (string)UnitySingleton<GameManager>.Instance.GetPlayerDataValue(PlayerData.KEY_FBID);
-        var friends = string.IsNullOrEmpty(playerFbId) ? new List<KeyValuePair<string, string>>() : FacebookFriends.Get();
+        var friends = string.IsNullOrEmpty(UnitySingleton<GameManager>.Instance.PlayerFBID) ? new List<KeyValuePair<string, string>>() : FacebookFriends.Get();
         while (rows.Count < friends.Count)
         {
             var row = (Instantiate(FriendInvitePrefab) as GameObject).GetComponent<FriendInviteDisplayer>();

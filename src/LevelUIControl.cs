@@ -88,7 +88,7 @@ public class LevelUIControl : MonoBehaviour
     void OnEnable()
     {
         UnitySingleton<GameManager>.Instance.WatchGameIsPause(Pause);
-        string playerFbId = (string)UnitySingleton<GameManager>.Instance.GetPlayerDataValue(PlayerData.KEY_FBID);
+        string playerFbId = UnitySingleton<GameManager>.Instance.PlayerFBID;
         rankDataList = UnitySingleton<GameManager>.Instance.GetRankData().FindAll(rank => rank.Fbid != playerFbId);
         nextScoreRank = rankDataList.Count;
         if (nextRankDisplay) nextRankDisplay.SetActive(nextScoreRank > 0);
