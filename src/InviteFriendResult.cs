@@ -41,9 +41,7 @@ public class InviteFriendResult : Http.IProcessJsonResult
             });
 			if(FriendInviteDisplayer.CurrentClickedButton != null)
 				FriendInviteDisplayer.CurrentClickedButton.isEnabled = false;
-            // This assumes the list has at least one entry. An empty list throws here, after the
-            // data has already been updated.
-            Debug.Log(@"invited firends: " + lstFriend[0]);
+            Debug.Log(@"invited firends: " + lstFriend.Count);
         }
 
         object rewardList = jsonData["rewardlist"];

@@ -66,9 +66,9 @@ public class LoginResult : Http.IProcessJsonResult
         if (serverTime != null)
         {
             DateTime serverDateTime = new DateTime();
-            // If parsing fails, the server time stays at DateTime.MinValue and is still passed to
-            // InitServerLoginTime.
-            DateTime.TryParse(serverTime as string, out serverDateTime);
+            // Parsed apart from the device's culture. If parsing fails, the server time stays at
+            // DateTime.MinValue and is still passed to InitServerLoginTime.
+            DateTime.TryParse(serverTime as string, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out serverDateTime);
             UnitySingleton<GameManager>.Instance.InitServerLoginTime(serverDateTime);
         }
 

@@ -262,7 +262,7 @@ public class PlayerData
                 PlayerPrefs.SetString(KEY_SKATEBOARD, _currentSelectSkateboard.ID.ToString());
             }
 
-            SendValueChange(KEY_SKATEBOARD, CurrentSelectSkateboard);
+            SendValueChange(KEY_CURRENTSKATEBOARD, CurrentSelectSkateboard);
         }
     }
 
@@ -595,9 +595,8 @@ public class PlayerData
                     List<IdLevelData> idList = GetIdLevelDatas(value);
                     if (idList != null)
                     {
-                        // The item table is sized 6 once and later updates patch it by index. An
-                        // Id from 6 up to 99 passes the range check but indexes past the list and
-                        // throws.
+                        // The item table is sized 6 once and later updates patch it by index; an
+                        // Id past the table is skipped.
                         if (m_data.Items == null)
                         {
                             m_data.Items = new List<byte>(6);
@@ -605,7 +604,7 @@ public class PlayerData
                         }
                         for (int i = 0; i < idList.Count; i++)
                         {
-                            if (idList[i].Id >= 0 && idList[i].Id < 100)
+                            if (idList[i].Id >= 0 && idList[i].Id < m_data.Items.Count)
                             {
                                 m_data.Items[idList[i].Id] = idList[i].Level;
                             }
@@ -679,9 +678,9 @@ public class PlayerData
                         if (item is Dictionary<string, object>)
                         {
                             var mdata = DataUtility.CreateObject<MailData>(item as Dictionary<string, object>);
-                            // Mail is keyed by sender, so a second mail from the same sender_fbid
-                            // makes Add throw.
-                            m_data.MailBox.Add(mdata.sender_fbid, mdata);
+                            // Mail is keyed by sender; a later mail from the same sender_fbid
+                            // replaces the earlier one.
+                            m_data.MailBox[mdata.sender_fbid] = mdata;
                         }
                     }
                 }
@@ -905,7 +904,7 @@ public class PlayerData
     public void UpdateMyRank()
     {
         //将自己的数值设置进去，需要FB查看自己的排名
-        RankData self = new RankData();
+        RankData self = RankDataList.Find(rank => rank.Fbid == FBID);
 
         if (self == null)
         {
@@ -942,7 +941,7 @@ public class PlayerData
         uint OldRank = 0;
         uint NewRank = 0;
 
-        RankData rankdata = new RankData();
+        RankData rankdata = RankDataList.Find(rank => rank.Fbid == FBID);
         if (rankdata != null)
         {
             OldRank = rankdata.Rank;

@@ -250,7 +250,7 @@ public class ResourceCenter : MonoBehaviour
         if (resource != null)
         {
             //暂且不必CacheLimit
-            resourcesCache.Add(System.IO.Path.GetFileNameWithoutExtension(resourcesPath).ToLower(), new System.WeakReference(resource));
+            resourcesCache[System.IO.Path.GetFileNameWithoutExtension(resourcesPath).ToLower()] = new System.WeakReference(resource);
         }
 
         return resource;
@@ -267,20 +267,20 @@ public class ResourceCenter : MonoBehaviour
         Object resource = Resources.Load(resourcesPath, type);
         // The result is added even when it is null; a weak reference to null reads as not alive
         // and is pruned on the next lookup.
-        resourcesCache.Add(System.IO.Path.GetFileNameWithoutExtension(resourcesPath).ToLower(), new System.WeakReference(resource));
+        resourcesCache[System.IO.Path.GetFileNameWithoutExtension(resourcesPath).ToLower()] = new System.WeakReference(resource);
         return resource;
     }
 
     public static T LoadFromResources<T>(string resourcesPath) where T : UnityEngine.Object
     {
         Object existResource = GetResourceFromCache(resourcesPath);
-        if (existResource != null)
+        if ((existResource as T) != null)
         {
             return existResource as T;
         }
 
         Object resource = Resources.Load<T>(resourcesPath);
-        resourcesCache.Add(System.IO.Path.GetFileNameWithoutExtension(resourcesPath).ToLower(), new System.WeakReference(resource));
+        resourcesCache[System.IO.Path.GetFileNameWithoutExtension(resourcesPath).ToLower()] = new System.WeakReference(resource);
 
         return resource as T;
     }
@@ -495,17 +495,18 @@ public class ResourceCenter : MonoBehaviour
             Object resource = GetResourceFromCache(rName);
 
             List<CallBackTagPair> tempList;
-            // Cached assets are reported straight away, but the file is still requested below, and
-            // the same callbacks run again through SendAsyncLoadCallBack.
+            // Cached assets are reported straight away, and the request is done.
             if (resource != null && asyncLoadRequire.TryGetValue(rName, out tempList))
             {
                 foreach (CallBackTagPair cb in tempList)
                 {
-                    if(cb.CallBack.Target != null && !cb.CallBack.Target.Equals(null))
+                    if(cb.CallBack.Target == null || !cb.CallBack.Target.Equals(null))
                     {
                         cb.CallBack(rName, cb.Tag, resource);
                     }
                 }
+                asyncLoadRequire.Remove(rName);
+                continue;
             }
             
             string filePath = GetFilePath(rName);
@@ -548,11 +549,14 @@ public class ResourceCenter : MonoBehaviour
                     Debug.LogWarning(www.error);
                 }
 
-                // When neither the cache nor the file gives an asset, the entry is never removed,
-                // and the while loop keeps requesting the same name.
+                // When neither the cache nor the file gives an asset, the request is dropped.
                 if (resource != null)
                 {
                     SendAsyncLoadCallBack(rName, resource);
+                }
+                else
+                {
+                    asyncLoadRequire.Remove(rName);
                 }
             }
         }
@@ -568,9 +572,10 @@ public class ResourceCenter : MonoBehaviour
         {
             foreach (CallBackTagPair cb in tempList)
             {
-                // The Equals(null) check also skips callbacks whose target is a destroyed Unity
-                // object, which compares equal to null even though the reference is not.
-                if(cb.CallBack != null && cb.CallBack.Target != null && !cb.CallBack.Target.Equals(null))
+                // The Equals(null) check skips callbacks whose target is a destroyed Unity object,
+                // which compares equal to null even though the reference is not; static callbacks
+                // have no target and run.
+                if(cb.CallBack != null && (cb.CallBack.Target == null || !cb.CallBack.Target.Equals(null)))
                 {
                     cb.CallBack(resourceName, cb.Tag, resource);
                 }
@@ -589,7 +594,7 @@ public class ResourceCenter : MonoBehaviour
     private IEnumerator AsyncLoadShearedAssetBundle_Corutine(string resourceName,System.Action<string,int> callBack,int tag)
     {
         yield return StartCoroutine(AsyncLoadShearedAssetBundle_Corutine(resourceName));
-        if(callBack != null && callBack.Target != null && !callBack.Target.Equals(null))
+        if(callBack != null && (callBack.Target == null || !callBack.Target.Equals(null)))
         {
             callBack(resourceName, tag);
         }

@@ -91,9 +91,14 @@ public class ServerRequest : UnitySingleton<ServerRequest>, IConnectionObserver
                     _readyCmd = _readyCmd ?? _queue.Dequeue();
                     TreenetService.Instance.Send(_readyCmd);
                     CanSendNext = false;
+                    _idleTime = 0f;
 
                     // Loading遮罩
                     SharedMsgUI.Instance.ShowLoading(true);
+                }
+                else
+                {
+                    CheckIdleTime();
                 }
             }
         }

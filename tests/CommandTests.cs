@@ -53,9 +53,12 @@ public class CommandTests : PlayerTest
         Account.Characters[2] = 1;
         Account.SkateBoards[2] = 1;
         Game.Relogin();
+        var petListHeard = new System.Collections.Generic.List<object>();
+        Game.Manager.WatchingValue("SkateBoards", petListHeard.Add);
 
         Game.Click(BtnPurposeType.SelectCharacter, CharacterRow(2));
         Game.Click(BtnPurposeType.SelectPet, PetRow(2));
+        Assert.All(petListHeard, heard => Assert.IsType<System.Collections.Generic.List<Skateboard>>(heard));
 
         Assert.Equal(2, Game.Manager.CurrentCharacter.ID);
         Assert.Equal(2, Game.Manager.CurrentSkateboard.ID);

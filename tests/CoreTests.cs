@@ -52,8 +52,12 @@ public class CoreTests
         var gm = Game.Manager;
         gm.UpdatePlayerData(new Dictionary<string, object>
         {
+            { "Items", new List<object>
+                {
+                    new Dictionary<string, object> { { "Id", 1L }, { "Level", 2L } },
+                    new Dictionary<string, object> { { "Id", 7L }, { "Level", 1L } },
+                } },
             { "GoldCoin", 800L },
-            { "Items", new List<object> { new Dictionary<string, object> { { "Id", 1L }, { "Level", 2L } } } },
         });
 
         Assert.True(gm.SetItemUsing(0, true));    // 300
@@ -124,6 +128,20 @@ public class CoreTests
         Assert.Equal(2, gm.CurrentRelayCharacter.ID);
         Assert.Single(relayHeard);
         Assert.Empty(mainHeard);
+    }
+
+    [Fact]
+    public void CachedAssetsAreLoadedAgainOnceDestroyedOrWhenAnotherTypeIsAsked()
+    {
+        UnityEngine.Object clip = ResourceCenter.Load("Sound/hit");
+        UnityEngine.Object.DestroyImmediate(clip);
+        UnityEngine.Object again = ResourceCenter.Load("Sound/hit");
+        Assert.True(again != null);
+
+        Sprite sprite = ResourceCenter.LoadFromResources<Sprite>("Sprites/Gift/hit");
+        Assert.True(sprite != null);
+        Assert.Same(sprite, ResourceCenter.LoadFromResources<Sprite>("Sprites/Gift/hit"));
+        GC.KeepAlive(clip);
     }
 
     [Fact]

@@ -128,6 +128,10 @@ public class MailTests : IDisposable
         rows = InviteRows();
         Assert.Equal(new[] { true, false }, rows.Select(r => Game.Field<UIButton>(r, "inviteButton").isEnabled));
         Environment.SetEnvironmentVariable("SPEEDRUNNING_FACEBOOK_FRIENDS", null);
+
+        // A reply whose invited list is empty still applies the claimed rewards.
+        new InviteFriendResult().ProcessResult(new JsonHelper(MiniJSON.Json.Deserialize("{\"invitedfriendslist\":\"[]\",\"rewardgot\":2}")));
+        Assert.Equal((byte)2, Game.Manager.GetPlayerDataValue("InviteReward"));
     }
 
     [Fact]
@@ -149,6 +153,18 @@ public class MailTests : IDisposable
     }
 
     [Fact]
+    public void ThePlayersOwnEntryTakesTheNewScoreAndGivesTheOldRank()
+    {
+        Game.Manager.UpdatePlayerData(new Dictionary<string, object> { { "Score", 300L } });
+        Game.Manager.UpdateMyRank();
+
+        List<RankData> ranks = Game.Manager.GetRankData();
+        Assert.Equal(new[] { friend.FbId, player.FbId, other.FbId }, ranks.Select(r => r.Fbid));
+        Assert.Equal(300u, ranks[1].Score);
+        Assert.Equal(2u, Game.Manager.CheckPlayerRank(700).OldRank);
+    }
+
+    [Fact]
     public void InARunTheNextFriendIsTheOneJustAboveTheScoreAndNeverThePlayer()
     {
         player.Score = 300;
@@ -165,6 +181,7 @@ public class MailTests : IDisposable
         Game.Manager.MainLevelControl.CurrentScore = 150;
         Assert.Equal("350", gap.text);
         Assert.Equal("1", Game.Field<UILabel>(hud, "nextRankPlayerRank").text);
+
     }
 }
 
@@ -181,6 +198,20 @@ public class MailRuleTests
         Assert.False(new MailData { valid_date = DateTime.UtcNow.AddMinutes(1) }.IsDelete());
         Assert.True(new MailData { valid_date = DateTime.UtcNow.AddMinutes(-1) }.IsDelete());
         Assert.True(new MailData { valid_date = DateTime.UtcNow.AddMinutes(1), delete = true }.IsDelete());
+    }
+
+    [Fact]
+    public void TwoMailsFromOneSenderKeepOneAndTheRestOfTheUpdateApplies()
+    {
+        Func<string, object> mail = sender => new Dictionary<string, object> { { "sender_fbid", sender }, { "valid_date", DateTime.UtcNow.AddDays(1).ToString("o") } };
+        Game.Manager.UpdatePlayerData(new Dictionary<string, object>
+        {
+            { "MailBox", new List<object> { mail("fb1"), mail("fb1"), mail("fb2") } },
+            { "GoldCoin", 7L },
+        });
+
+        Assert.Equal(new[] { "fb1", "fb2" }, Game.Manager.MailBox.Keys);
+        Assert.Equal(7u, Game.Manager.Money);
     }
 
     [Fact]
