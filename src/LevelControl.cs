@@ -460,7 +460,7 @@ public class LevelControl : MonoBehaviour
 		}
 		
 		//获得分数
-		currentScore += (uint)((Player.transform.position.x - lastDistance) * GameSetting.DistanceScore);
+		CurrentScore += (uint)Mathf.Max(0f, (Player.transform.position.x - lastDistance) * GameSetting.DistanceScore);
 		lastDistance = Player.transform.position.x;
 
 		GainedExp = GainedExp + (float)currentLVData.PlayerLvValue * Time.deltaTime;
@@ -878,7 +878,7 @@ public class LevelControl : MonoBehaviour
 				{
 					// Example: a comboCounter of 50 gives comboBonus 0.05, adding 5% of PetAtk or
 					// CharaAtk to each later hit.
-					comboBonus = comboCounter * 0.001f;	//每个气球增加0.1%的额外伤害加成
+					comboBonus = ++comboCounter * 0.001f;	//每个气球增加0.1%的额外伤害加成
 					// Random.Range with int bounds excludes the max, so element is 1, 2 or 3, the
 					// same codes GainOrb uses for Wind, Water and Fire.
 					int element = UnityEngine.Random.Range(0, 3) + 1;
@@ -925,7 +925,7 @@ public class LevelControl : MonoBehaviour
 			case Orb.OrbType.Fire:
 				if (Enemy)
 				{
-					comboBonus = comboCounter * 0.001f;	//每个气球增加0.1%的额外伤害加成
+					comboBonus = ++comboCounter * 0.001f;	//每个气球增加0.1%的额外伤害加成
 					int element = 0;
 					switch(type)
 					{

@@ -72,7 +72,7 @@ public class LevelUIControl : MonoBehaviour
         if (enemyHPBar)
         {
             enemyHPBarTween = enemyHPBar.GetComponent<TweenMultiSpriteProgressBar>();
-            if (enemyHPBarTween) enemyHPBar.enabled = false;
+            if (enemyHPBarTween) enemyHPBarTween.enabled = false;
         }
         if (unpauseCountDown)
         {
@@ -166,6 +166,7 @@ public class LevelUIControl : MonoBehaviour
         if (UnitySingleton<GameManager>.Instance.MainLevelControl)
         {
             UnitySingleton<GameManager>.Instance.MainLevelControl.StopOberverScore(CurrentScoreChange);
+            UnitySingleton<GameManager>.Instance.MainLevelControl.StopOberverEnemy(EnemyChange);
         }
     }
 

@@ -124,7 +124,7 @@ public class PlatformerCharacter2D : MonoBehaviour
         
 				bool newGrounded = Physics2D.OverlapCircle (groundCheck.position, groundedRadius, whatIsGround);
 				// JustGround fires only on the step the player lands, not on every grounded step.
-				if (newGrounded && grounded != newGrounded) {
+				if (newGrounded && grounded != newGrounded && control) {
 						control.JustGround ();
 				}
 				grounded = newGrounded;
@@ -235,7 +235,7 @@ public class PlatformerCharacter2D : MonoBehaviour
 		void OnTriggerEnter2D (Collider2D other)
 		{
 				// A dead player ignores every trigger.
-				if (control.IsDead) {
+				if (control && control.IsDead) {
 						return;
 				}else if (other.tag == "Collectable") {
 						Collectable collable = other.gameObject.GetComponent<Collectable> ();
@@ -281,10 +281,10 @@ public class PlatformerCharacter2D : MonoBehaviour
 						rigidbody2D.velocity = new Vector2 (rigidbody2D.velocity.x, vy);
 						
 						//not collided with spring again
-						if (control.StandCollider) {
+						if (control && control.StandCollider) {
 								control.StandCollider.isTrigger = true;
 						}
-						if (control.SlideCollider) {
+						if (control && control.SlideCollider) {
 								control.SlideCollider.isTrigger = true;
 						}
 						m_isSpringing = true;
@@ -305,10 +305,10 @@ public class PlatformerCharacter2D : MonoBehaviour
         
 				if (m_isSpringing && other.gameObject.layer == LayerMask.NameToLayer ("Floor")) {
 						m_isSpringing = false;
-						if (control.StandCollider) {
+						if (control && control.StandCollider) {
 								control.StandCollider.isTrigger = false;
 						}
-						if (control.SlideCollider) {
+						if (control && control.SlideCollider) {
 								control.SlideCollider.isTrigger = false;
 						}
 				}

@@ -447,6 +447,8 @@ public class PlayerAttribute
 			}
 		}
 		ReflashValue(BuffEffectTypes.SpeedBonus);
+		ReflashValue(BuffEffectTypes.AttributeBonus);
+		ReflashValue(BuffEffectTypes.EXPBonus);
 	}
 
 	private Skill petSkill;
@@ -741,6 +743,10 @@ public class PlayerAttribute
 		foreach (BuffEffect buff in buffList)
 		{
 			buffs.Remove(buff);
+			if (buff is TriggerBuff)
+			{
+				triggerBuffs.Remove(buff as TriggerBuff);
+			}
 			if (!list.Contains(buff.EffectType))
 			{
 				list.Add(buff.EffectType);
@@ -895,8 +901,8 @@ public class PlayerAttribute
 				break;
 			case BuffEffectTypes.SpecificSkillChargeBonus:
 				{
-					// These totals are never reset to zero before summing, so each refresh adds
-					// the current buffs again on top of the earlier total.
+					CharaSkillChargeBonus = 0f;
+					PetSkillChargeBonus = 0f;
 					foreach (BuffEffect buff2 in buffs)
 					{
 						if (buff2.EffectType != BuffEffectTypes.SpecificSkillChargeBonus || !buff2.IsFunctional)
@@ -916,6 +922,8 @@ public class PlayerAttribute
 				}
 			case BuffEffectTypes.SpecificSkillEffctTimeBonus:
 				{
+					CharaSkillTimeBonus = 0f;
+					PetSkillTimeBonus = 0f;
 					foreach (BuffEffect buff3 in buffs)
 					{
 						if (buff3.EffectType != BuffEffectTypes.SpecificSkillEffctTimeBonus || !buff3.IsFunctional)

@@ -196,6 +196,11 @@ public class PlayerControl : MonoBehaviour
                     petPOSTrans.transform.localPosition = Vector3.MoveTowards(petPOSTrans.transform.localPosition, petbaseLocalPos, (Mathf.Abs(rigidbody2D.velocity.y) + 4.5f) * Time.deltaTime);
                 }
             }
+            else
+            {
+                updateAction -= PetAttackUpdate;
+                character.PetAttack(false);
+            }
         }
     }
     #endregion

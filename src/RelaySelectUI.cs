@@ -56,7 +56,8 @@ public class RelaySelectUI : MonoBehaviour
 
     void OnDisable()
     {
-
+        UnitySingleton<GameManager>.Instance.StopWatchingValue("relaycharacter", RelaySettingChange);
+        UnitySingleton<GameManager>.Instance.StopWatchingValue("Characters", RelaySettingChange);
     }
     #endregion
 
@@ -136,10 +137,10 @@ public class RelaySelectUI : MonoBehaviour
 
     void OnInitializeItem(GameObject go, int wrapIndex, int realIndex)
     {
-        // Rows past the character count are left alone; an index past the end gets null data.
+        // Rows past the character count are left alone; an index outside the list gets null data.
         if (wrapIndex < ownCharData.Count)
         {
-            var setChar = realIndex < ownCharData.Count ? ownCharData[realIndex] : null;
+            var setChar = realIndex >= 0 && realIndex < ownCharData.Count ? ownCharData[realIndex] : null;
             characters[wrapIndex].SetCharacterData(setChar);
         }
     }

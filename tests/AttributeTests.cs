@@ -45,4 +45,26 @@ public class AttributeTests
         Assert.Equal(0.4f, runner.StrengthenItemTimeRateBonus);
         Assert.Equal(1f, runner.CoinBonusRate);
     }
+
+    [Fact]
+    public void ARemovedTriggerBuffNoLongerFires()
+    {
+        PlayerAttribute runner = Runner();
+        object source = new object();
+        runner.AddBuff(new TriggerBuff(source, BuffEffectTypes.CoinBonus, false, BuffTriggerTypes.TriggerJump, 1f, 2f, 0.5f, LastingTypes.Forever, 5f));
+        runner.RemoveBuffFromSource(source);
+
+        runner.UpdateBuffTrigger(BuffTriggerTypes.TriggerJump, 1f);
+        Assert.Equal(0f, runner.CoinBonusRate);
+    }
+
+    [Fact]
+    public void ARelayCharacterBringsItsOwnHpAndDefence()
+    {
+        PlayerAttribute runner = Runner();
+        runner.ChangeCharacter(new Character(2, 5));
+
+        Assert.Equal(120f, runner.HP);
+        Assert.Equal(14, runner.Def);
+    }
 }

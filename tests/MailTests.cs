@@ -182,6 +182,11 @@ public class MailTests : IDisposable
         Assert.Equal("350", gap.text);
         Assert.Equal("1", Game.Field<UILabel>(hud, "nextRankPlayerRank").text);
 
+        // The runner covers two units: the distance score reaches the HUD.
+        Game.Manager.MainLevelControl.Player.transform.position += new Vector3(2f, 0f, 0f);
+        Game.Frames(1);
+        Assert.Equal(208u, Game.Manager.MainLevelControl.CurrentScore);
+        Assert.Equal((500 - Game.Manager.MainLevelControl.CurrentScore).ToString(), gap.text);
     }
 }
 
