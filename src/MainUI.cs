@@ -487,9 +487,9 @@ public class MainUI : MonoBehaviour {
         // next rank reset timer
         if (NextRankResetTimeLabel)
         {
-            // If the reset time has already passed, the TimeSpan is negative and the countdown
-            // shows negative parts.
+            // Once the reset time has passed, the countdown stays at zero until the page refreshes.
             TimeSpan ts = nextRankResetTime - UnitySingleton<GameManager>.Instance.ServerNowTime;
+            if (ts < TimeSpan.Zero) ts = TimeSpan.Zero;
             NextRankResetTimeLabel.text = string.Format(DataTableManager.GetString(RANK_RESET_REST_TIME), ts.Days, ts.Hours, ts.Minutes, ts.Seconds);
         }
 
@@ -1213,9 +1213,9 @@ public class MainUI : MonoBehaviour {
     /// <param name="rankData">Rank data.</param>
     IEnumerator nextPage(List<RankData> rankData) {
         currentPage ++;
-        // The next page is only kept if a whole overlapping window fits. With 100 entries, page 1
-        // is allowed because 2 × 45 = 90 ≤ 100, but page 2 is not because 135 > 100.
-        if ((currentPage + 1) * (displayLimit - columnsPerPage) > rankData.Count) {
+        // The next page is only kept if it shows entries past the previous page. With 100 entries,
+        // page 2 starts at 90 and shows 95 to 99; page 3 would start at 135 and is refused.
+        if (currentPage * (displayLimit - columnsPerPage) + columnsPerPage >= rankData.Count) {
             currentPage --;
         }
         if (lastPage == currentPage) {

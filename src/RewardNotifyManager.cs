@@ -80,9 +80,7 @@ public class RewardNotifyManager : MonoBehaviour
     {
         if(mNotifyUI.gameObject.activeInHierarchy)
         {
-            // Queued messages are stored without their callback, so a delayed pop-up runs no yes
-            // action.
-            MsgStruct msgStruct = new MsgStruct(title,iconType,treasureRare,iconName,msg,null);
+            MsgStruct msgStruct = new MsgStruct(title,iconType,treasureRare,iconName,msg,yesCallback);
             _queue.Enqueue(msgStruct);
             return;
         }

@@ -223,7 +223,7 @@ public class UIManager : UnitySingleton<UIManager>
     {
         // Listeners whose targets were destroyed are pruned before invoking, so a stale callback
         // does not hit a destroyed object.
-        HelpTools.RemoveNullAction(genericPressEvent);
+        genericPressEvent = HelpTools.RemoveNullAction(genericPressEvent);
 
         if (genericPressEvent != null)
         {
@@ -264,6 +264,7 @@ public class UIManager : UnitySingleton<UIManager>
 
     public void ShowTutorialButtonMask()
     {
+        if (skipWait != null) StopCoroutine(skipWait);
         TutorialDialogueUI.gameObject.SetActive(true);
         TutorialDialogueUI.HideAllSprite();
         TutorialDialogueUI.DisableSkipButton();
@@ -274,6 +275,7 @@ public class UIManager : UnitySingleton<UIManager>
     /// </summary>
     public void ShowTutorialDialogue(string text)
     {
+        if (skipWait != null) StopCoroutine(skipWait);
         TutorialDialogueUI.gameObject.SetActive(true);
         TutorialDialogueUI.SetDialogueText(text);
         TutorialDialogueUI.DisableSkipButton();
@@ -284,10 +286,10 @@ public class UIManager : UnitySingleton<UIManager>
     /// </summary>
     public void ShowTutorialDialogue(string text, float waitForSecondsToSkip)
     {
-        // The start time is shared, so a second call restarts the wait for both running
-        // coroutines.
+        // An earlier wait is stopped, so only the newest dialogue enables its skip button.
         showDialogueTime = Time.realtimeSinceStartup;
-        StartCoroutine(showTutorialDialogue(text, waitForSecondsToSkip));
+        if (skipWait != null) StopCoroutine(skipWait);
+        skipWait = StartCoroutine(showTutorialDialogue(text, waitForSecondsToSkip));
     }
     IEnumerator showTutorialDialogue(string text, float seconds)
     {
@@ -303,6 +305,7 @@ public class UIManager : UnitySingleton<UIManager>
         TutorialDialogueUI.EnableSkipButton();
     }
     private float showDialogueTime;
+    private Coroutine skipWait;
 
     /// <summary>
     /// 關閉教學對話框

@@ -144,6 +144,28 @@ public class CoreTests
         GC.KeepAlive(clip);
     }
 
+    private class PressListener : MonoBehaviour
+    {
+        public int Presses;
+
+        public void Heard(bool pressed)
+        {
+            Presses++;
+        }
+    }
+
+    [Fact]
+    public void APressReachesNoListenerWhoseObjectIsDestroyed()
+    {
+        var go = new GameObject("Listener");
+        PressListener listener = go.AddComponent<PressListener>();
+        Game.UI.AddGenericPress(listener.Heard);
+        UnityEngine.Object.DestroyImmediate(go);
+
+        UICamera.Press(null, true);
+        Assert.Equal(0, listener.Presses);
+    }
+
     [Fact]
     public void MessagesShowOneAtATime()
     {

@@ -146,7 +146,8 @@ public class MenuTests : PlayerTest
         var notices = RewardNotifyManager.Instance;
         var ui = Game.Field<RewardNotifyUI>(notices, "mNotifyUI");
         notices.Show("first", RewardNotifyUI.IconType.Gift, 0, "gift_ap", "one", null);
-        notices.Show("second", RewardNotifyUI.IconType.Treasure, 2, "treasure_3", "two", null);
+        bool secondConfirmed = false;
+        notices.Show("second", RewardNotifyUI.IconType.Treasure, 2, "treasure_3", "two", () => secondConfirmed = true);
         Game.Frames(1);
         Assert.Equal("first", ui.TitleLabel.text);
 
@@ -154,5 +155,7 @@ public class MenuTests : PlayerTest
         Game.Frames(1);
         Assert.True(ui.gameObject.activeSelf);
         Assert.Equal("second", ui.TitleLabel.text);
+        ui.YesOnlyButton.OnClick();
+        Assert.True(secondConfirmed);
     }
 }
