@@ -14,8 +14,8 @@ public class BuyRandomEffectItemResult : Http.IProcessJsonResult
 
     public void ProcessResult(JsonHelper jsonData)
     {
-        object temp1 = jsonData["error"];
-        if (temp1 == null)
+        object error = jsonData["error"];
+        if (error == null)
         {
             GameManager gameManager = UnitySingleton<GameManager>.Instance;
             gameManager.UpdatePlayerData(new Dictionary<string, object>
@@ -26,6 +26,6 @@ public class BuyRandomEffectItemResult : Http.IProcessJsonResult
             UnitySingleton<UIManager>.Instance.ReflashUI(UIType.Main);
         }
         else
-            Debug.Log(temp1);
+            Debug.Log(error);
     }
 }

@@ -20,23 +20,23 @@ public class BuyResult : Http.IProcessJsonResult
 
     public void ProcessResult(JsonHelper jsonData)
     {
-        object temp1 = jsonData["error"];
+        object error = jsonData["error"];
         // An error reply changes nothing locally. Only a non-empty string error is logged.
-        if (temp1 != null)
+        if (error != null)
         {
-            if (!string.IsNullOrEmpty(temp1 as string))
+            if (!string.IsNullOrEmpty(error as string))
             {
-                Debug.LogError(temp1 as string);
+                Debug.LogError(error as string);
             }
 
             return;
         }
 
-        temp1 = jsonData["type"];
+        object typeValue = jsonData["type"];
 
-        if (temp1 != null)
+        if (typeValue != null)
         {
-            string type = (string) temp1;
+            string type = (string) typeValue;
 
             // An empty type leaves GiftPoint unchanged and the GiftLottery screen open, because
             // both steps below come after this return.
@@ -144,7 +144,7 @@ public class BuyResult : Http.IProcessJsonResult
 						{"GiftPoint", jsonData["GiftPoint"]},
                     });
                     SharedMsgUI.Instance.Closed();
-                    SharedMsgUI.Instance.ShowMsg(DataTableManager.GetString(5309), 2.0f);
+                    SharedMsgUI.Instance.ShowMsg(DataTableManager.GetString(StringIdConst.BuySuccessStringId), 2.0f);
                     break;
                 case "ap":
                     UnitySingleton<GameManager>.Instance.UpdatePlayerData(new Dictionary<string, object>
@@ -155,18 +155,18 @@ public class BuyResult : Http.IProcessJsonResult
 		                {"GiftPoint", jsonData["GiftPoint"]},
                     });
                     SharedMsgUI.Instance.Closed();
-                    SharedMsgUI.Instance.ShowMsg(DataTableManager.GetString(5309), 2.0f);
+                    SharedMsgUI.Instance.ShowMsg(DataTableManager.GetString(StringIdConst.BuySuccessStringId), 2.0f);
                     break;
             }
 
             // GiftPoint is applied again for every type, so draw branches that do not list it
             // still pick up the value.
-            temp1 = jsonData["GiftPoint"];
-            if (temp1 != null)
+            object giftPoint = jsonData["GiftPoint"];
+            if (giftPoint != null)
             {
                 UnitySingleton<GameManager>.Instance.UpdatePlayerData(new Dictionary<string, object>
                     {
-                        {"GiftPoint", temp1},
+                        {"GiftPoint", giftPoint},
                     });
             }
 
@@ -182,8 +182,7 @@ public class BuyResult : Http.IProcessJsonResult
         var treasure = UnitySingleton<GameManager>.Instance.GetTreasure((ushort) Convert.ToUInt32(args));
         if (treasure != null)
         {
-            var num = 1;
-            string name = DataTableManager.GetString(treasure.TreasureNAME) + " X " + num;
+            string name = DataTableManager.GetString(treasure.TreasureNAME) + " X 1";
             RewardNotifyManager.Instance.Show("Treasure", RewardNotifyUI.IconType.Treasure,
                 treasure.Rare, treasure.Icon, name, null);
         }
@@ -221,7 +220,7 @@ public class BuyResult : Http.IProcessJsonResult
 
     private void AfterGetGoldCoinAnimation(object args)
     {
-        string coinText = DataTableManager.GetString(5158);
+        string coinText = DataTableManager.GetString(StringIdConst.GoldCoinStringId);
         // The same format string as the other rewards, filled with the currency name and amount.
         // It throws if the amount is not an unsigned integer string.
         string msg = string.Format(DataTableManager.GetString(GetInfoStringId), coinText, uint.Parse(args as string));
@@ -231,7 +230,7 @@ public class BuyResult : Http.IProcessJsonResult
 
     private void AfterGetJewelAnimation(object args)
     {
-        string jewelText = DataTableManager.GetString(5159);
+        string jewelText = DataTableManager.GetString(StringIdConst.JewelStringId);
         string msg = string.Format(DataTableManager.GetString(GetInfoStringId), jewelText, uint.Parse(args as string));
         RewardNotifyManager.Instance.Show(DataTableManager.GetString(CongratulationStringId), RewardNotifyUI.IconType.Gift,
                 0, "store_jewel_07", msg, null);
@@ -239,7 +238,7 @@ public class BuyResult : Http.IProcessJsonResult
 
     private void AfterGetApAnimation(object args)
     {
-        string apText = DataTableManager.GetString(5311);
+        string apText = DataTableManager.GetString(StringIdConst.ApStringId);
         // The stamina amount is parsed as a ushort, so a value above 65535 throws here.
         string msg = string.Format(DataTableManager.GetString(GetInfoStringId), apText, ushort.Parse(args as string));
         RewardNotifyManager.Instance.Show(DataTableManager.GetString(CongratulationStringId), RewardNotifyUI.IconType.Gift,

@@ -13,12 +13,12 @@ public class EnterLevelResult : Http.IProcessJsonResult
         // The enter-level state is finished before the error check, so it is released even when
         // the server rejects the request.
         UnitySingleton<ServerRequest>.Instance.FinishEnterLevel();
-        object temp1 = jsonData["error"];
-        if (temp1 != null)
+        object error = jsonData["error"];
+        if (error != null)
         {
-            if (!string.IsNullOrEmpty(temp1 as string))
+            if (!string.IsNullOrEmpty(error as string))
             {
-                Debug.LogError(temp1 as string);
+                Debug.LogError(error as string);
             }
 
             return;
@@ -26,12 +26,12 @@ public class EnterLevelResult : Http.IProcessJsonResult
 
         object fullTime = jsonData["fulltime"];
         object ap = jsonData["Ap"];
-        DateTime temp;
+        DateTime apFullTime;
         // The scene changes only when "fulltime" parses as a date. Without it the player stays
         // put, even if Ap is present.
-        if (fullTime != null && DateTime.TryParse(fullTime as string, out temp))
+        if (fullTime != null && DateTime.TryParse(fullTime as string, out apFullTime))
         {
-            UnitySingleton<GameManager>.Instance.SetAPRestoreTime(temp);
+            UnitySingleton<GameManager>.Instance.SetAPRestoreTime(apFullTime);
             if(ap != null)
                 UnitySingleton<GameManager>.Instance.UpdatePlayerData(new Dictionary<string, object>
                 {

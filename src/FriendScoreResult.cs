@@ -13,12 +13,12 @@ public class FriendScoreResult : Http.IProcessJsonResult
 
     public void ProcessResult(JsonHelper jsonData)
     {
-        object temp1 = jsonData["error"];
-        if (temp1 != null)
+        object error = jsonData["error"];
+        if (error != null)
         {
-            if (!string.IsNullOrEmpty(temp1 as string))
+            if (!string.IsNullOrEmpty(error as string))
             {
-                Debug.LogError(temp1 as string);
+                Debug.LogError(error as string);
             }
 
             return;

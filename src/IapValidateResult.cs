@@ -31,7 +31,7 @@ public class IapValidateResult : Http.IProcessJsonResult
         {
             // Shows the success message and then calls Closed, so this order decides what stays on
             // screen.
-            SharedMsgUI.Instance.ShowMsg(DataTableManager.GetString(5309), 2.0f);
+            SharedMsgUI.Instance.ShowMsg(DataTableManager.GetString(StringIdConst.BuySuccessStringId), 2.0f);
             SharedMsgUI.Instance.Closed();
             GameManager gameManager = UnitySingleton<GameManager>.Instance;
             gameManager.UpdatePlayerData(new Dictionary<string, object>
@@ -52,7 +52,7 @@ public class IapValidateResult : Http.IProcessJsonResult
                 if (treasureData != null)
                 {
                     string msg = string.Format(DataTableManager.GetString(IapGiftStringId), DataTableManager.GetString(treasureData.TreasureNAME), storeData.GiftitemNumber);
-                    SharedMsgUI.Instance.ShowMsg(msg, DataTableManager.GetString(5068), null);
+                    SharedMsgUI.Instance.ShowMsg(msg, DataTableManager.GetString(StringIdConst.YesStringId), null);
                 }
             }
         }

@@ -14,19 +14,19 @@ public class InviteFriendResult : Http.IProcessJsonResult
 
     public void ProcessResult(JsonHelper jsonData)
     {
-        object temp1 = jsonData["error"];
-        if (temp1 != null)
+        object error = jsonData["error"];
+        if (error != null)
         {
-            if (!string.IsNullOrEmpty(temp1 as string))
+            if (!string.IsNullOrEmpty(error as string))
             {
-                Debug.LogError(temp1 as string);
+                Debug.LogError(error as string);
             }
             return;
         }
 
-        object temp2 = jsonData["result"];
+        object result = jsonData["result"];
         // An explicit false result stops the rest. A missing result counts as success.
-        if (temp2 != null && !((bool)temp2))
+        if (result != null && !((bool)result))
         {
             return;
         }
@@ -96,20 +96,20 @@ public class InviteFriendResult : Http.IProcessJsonResult
 						break;
 					//金幣
 					case 4:
-						rewardName = DataTableManager.GetString(5158);
+						rewardName = DataTableManager.GetString(StringIdConst.GoldCoinStringId);
 						break;
 					//鑽石
 					case 5:
-						rewardName = DataTableManager.GetString(5159);
+						rewardName = DataTableManager.GetString(StringIdConst.JewelStringId);
 						break;
 					//體力
 					case 6:
-						rewardName = DataTableManager.GetString(5311);
+						rewardName = DataTableManager.GetString(StringIdConst.ApStringId);
 						break;
 				}
 
 				string name = rewardName + " X " + data.FriendGiftNumber;
-				RewardNotifyManager.Instance.Show(DataTableManager.GetString(5085), RewardNotifyUI.IconType.Gift,
+				RewardNotifyManager.Instance.Show(DataTableManager.GetString(StringIdConst.CongradulationStringId), RewardNotifyUI.IconType.Gift,
 					0, data.IconID, name, null);
 			}
 		}

@@ -116,10 +116,10 @@ public class LoginResult : Http.IProcessJsonResult
             }
         }
 
-        object temp2 = jsonData["newuser"];
+        object newUser = jsonData["newuser"];
         // A missing newuser flag counts as an existing user, who goes to StartScreen instead of
         // the tutorial.
-        bool isNewUser = temp2 != null ? (bool)temp2 : false;
+        bool isNewUser = newUser != null ? (bool)newUser : false;
         if (isNewUser)
             UnitySingleton<TutorialManager>.Instance.StartTutorial();
         else

@@ -27,7 +27,7 @@ public class ReceiveAllMailResult : Http.IProcessJsonResult
                 {"MailSendMark", Json.Deserialize(jsonData["sendmark"] as string)},
             });
 			// The message is shown before the screens are redrawn.
-			SharedMsgUI.Instance.ShowMsg(DataTableManager.GetString(5228), "OK", null);
+			SharedMsgUI.Instance.ShowMsg(DataTableManager.GetString(StringIdConst.AllMailReceivedMessage), "OK", null);
 			UnitySingleton<UIManager>.Instance.ReflashUI(UIType.MailBox);
             UnitySingleton<UIManager>.Instance.ReflashUI(UIType.Main);
 		}

@@ -13,11 +13,11 @@ public class StrengthenAttributeResult : Http.IProcessJsonResult
 
     public void ProcessResult(JsonHelper jsonData)
     {
-        object temp1 = jsonData["error"];
+        object error = jsonData["error"];
         // The lock is released before the error check, so a failed upgrade still allows the next
         // request.
         ServerRequest.StrengthenAttributeLock = false;
-        if (temp1 == null)
+        if (error == null)
         {
             string levelName = string.Empty;
             byte kind = System.Convert.ToByte(jsonData["kind"]);
@@ -45,11 +45,11 @@ public class StrengthenAttributeResult : Http.IProcessJsonResult
                 {levelName, jsonData["level"]},
             });
             UnitySingleton<UIManager>.Instance.ReflashUI(UIType.Main);
-			SharedMsgUI.Instance.ShowMsg(DataTableManager.GetString(5064), 1, true);
+			SharedMsgUI.Instance.ShowMsg(DataTableManager.GetString(StringIdConst.LevelUpSuccess), 1, true);
         }
         else
         {
-            Debug.Log(temp1);
+            Debug.Log(error);
         }
     }
 }
