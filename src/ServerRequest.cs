@@ -56,14 +56,14 @@ public class ServerRequest : UnitySingleton<ServerRequest>, IConnectionObserver
 
     private void Start()
     {
-        var Config = new ClientConfig()
+        var config = new ClientConfig()
         {
 			Address = TreenetService.Instance.Address,
 			Port = TreenetService.Instance.Port,
 			BufferSize = TreenetService.Instance.BufferSize
         };
 
-		TreenetService.Instance.Setup(Config);
+		TreenetService.Instance.Setup(config);
 		TreenetService.Instance.Register(this);
 		NeedRetry = true;
 		CanSendNext = true;
@@ -228,9 +228,9 @@ public class ServerRequest : UnitySingleton<ServerRequest>, IConnectionObserver
     {
         if (GameManager.Instance.APRestoreTime > GameManager.Instance.ServerNowTime)//checkAP
         {
-            var TimeDie25 = GameManager.Instance.APRestoreTime - GameManager.Instance.ServerNowTime;
-            int SecAddAP = (int)((2400d - (float)TimeDie25.TotalSeconds) / 480d);
-            if (SecAddAP <= 0)
+            var apRestoreTimeLeft = GameManager.Instance.APRestoreTime - GameManager.Instance.ServerNowTime;
+            int restoredAp = (int)((2400d - apRestoreTimeLeft.TotalSeconds) / 480d);
+            if (restoredAp <= 0)
             {
                 SharedMsgUI.Instance.ShowNotEnoughHeart();
                 return;
@@ -629,10 +629,10 @@ public class ServerRequest : UnitySingleton<ServerRequest>, IConnectionObserver
     {
         if (md == null) return;
 
-        DateTime dt_mark;
-        if (GameManager.Instance.MailSendMark.TryGetValue(md.sender_fbid, out dt_mark))
+        DateTime sendMark;
+        if (GameManager.Instance.MailSendMark.TryGetValue(md.sender_fbid, out sendMark))
         {
-            if (DateTime.UtcNow <= dt_mark)
+            if (DateTime.UtcNow <= sendMark)
             {
                 var tag = "receivemail";
                 var _data = new Dictionary<string, object>();
@@ -646,18 +646,18 @@ public class ServerRequest : UnitySingleton<ServerRequest>, IConnectionObserver
             }
         }
 
-        cach_mail_sender_guid = md.sender_fbid;
+        cachedMailSenderFbid = md.sender_fbid;
         string time = string.Empty;
-        SharedMsgUI.Instance.ShowMsg(string.Format(DataTableManager.GetString(5233), time), "Yes", "No", ReceiveMailCheckedYes, ReceiveMailCheckedNo);
+        SharedMsgUI.Instance.ShowMsg(string.Format(DataTableManager.GetString(StringIdConst.CheckSendMailMessage), time), "Yes", "No", ReceiveMailCheckedYes, ReceiveMailCheckedNo);
     }
-    private string cach_mail_sender_guid;
+    private string cachedMailSenderFbid;
     private void ReceiveMailCheckedYes()
     {
-        ReceiveMail(cach_mail_sender_guid, true);
+        ReceiveMail(cachedMailSenderFbid, true);
     }
     private void ReceiveMailCheckedNo()
     {
-        ReceiveMail(cach_mail_sender_guid, false);
+        ReceiveMail(cachedMailSenderFbid, false);
     }
     private void ReceiveMail(string sender_fbid, bool sendBack)
     {
