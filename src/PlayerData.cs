@@ -96,7 +96,7 @@ public class PlayerData
         IniTestRankData();
     }
 
-    #region Filed
+    #region Fields
 
     /// <summary>
     /// 用户唯一标识
@@ -184,7 +184,7 @@ public class PlayerData
 
     public ushort LastUseCharacter { get { return m_data.LastUseCharacter; } }
 
-    #region SelectCharacter  1
+    #region SelectCharacter
     private Character _currentSelectCharacter;
     public Character CurrentSelectCharacter
     {
@@ -237,7 +237,7 @@ public class PlayerData
         SetDataValue(KEY_CURRENTCHARACTER, characterId);
     }
     #endregion
-    #region  SelectSkateboard
+    #region SelectSkateboard
     private Skateboard _currentSelectSkateboard;
     public Skateboard CurrentSelectSkateboard
     {
@@ -250,7 +250,7 @@ public class PlayerData
                 string ID = PlayerPrefs.GetString(KEY_SKATEBOARD, "1");
                 ushort skateboardID;
                 ushort.TryParse(ID, out skateboardID);
-                _currentSelectSkateboard = GetSkateboard(skateboardID) ?? GetSkateboard(1); ;
+                _currentSelectSkateboard = GetSkateboard(skateboardID) ?? GetSkateboard(1);
             }
             return _currentSelectSkateboard;
         }
@@ -280,7 +280,7 @@ public class PlayerData
     }
     #endregion
 
-    #region  SelectRelayCharacter 2
+    #region SelectRelayCharacter
     private Character _currentRelayCharacter;
     public Character CurrentRelayCharacter
     {
@@ -551,7 +551,7 @@ public class PlayerData
                         m_data.Characters = new List<Character>(idList.Count);
                         foreach (var item in idList)
                         {
-                            m_data.Characters.Add(new Character((ushort)item.Id, item.Level));
+                            m_data.Characters.Add(new Character(item.Id, item.Level));
                         }
                     }
                     if (CurrentSelectCharacter != null)
@@ -581,7 +581,7 @@ public class PlayerData
                         m_data.SkateBoards = new List<Skateboard>(idList.Count);
                         foreach (var item in idList)
                         {
-                            m_data.SkateBoards.Add(new Skateboard((ushort)item.Id, item.Level));
+                            m_data.SkateBoards.Add(new Skateboard(item.Id, item.Level));
                         }
                     }
                     if (CurrentSelectSkateboard != null)
@@ -630,7 +630,7 @@ public class PlayerData
                         m_data.Treasures = new List<Treasure>(idList.Count);
                         foreach (var item in idList)
                         {
-                            m_data.Treasures.Add(new Treasure((ushort)item.Id, item.Level));
+                            m_data.Treasures.Add(new Treasure(item.Id, item.Level));
                         }
                     }
                 }
@@ -677,10 +677,10 @@ public class PlayerData
                     {
                         if (item is Dictionary<string, object>)
                         {
-                            var mdata = DataUtility.CreateObject<MailData>(item as Dictionary<string, object>);
+                            var mail = DataUtility.CreateObject<MailData>(item as Dictionary<string, object>);
                             // Mail is keyed by sender; a later mail from the same sender_fbid
                             // replaces the earlier one.
-                            m_data.MailBox[mdata.sender_fbid] = mdata;
+                            m_data.MailBox[mail.sender_fbid] = mail;
                         }
                     }
                 }
@@ -691,9 +691,9 @@ public class PlayerData
                     // from MailSendMark no longer see updates; duplicate keys keep their first
                     // value.
                     m_data.MailSendMark = new Dictionary<string, DateTime>();
-                    var sendArray = value as Dictionary<string, object>;
-                    if (sendArray == null) { break; }
-                    foreach (var item in value as Dictionary<string, object>)
+                    var sendMarks = value as Dictionary<string, object>;
+                    if (sendMarks == null) { break; }
+                    foreach (var item in sendMarks)
                     {
                         if (!m_data.MailSendMark.ContainsKey(item.Key))
                         {
@@ -737,11 +737,11 @@ public class PlayerData
 
     private void SendValueChange(string key, object value)
     {
-        Action<object> value_action = null;
-        if (valueChangeCallBack.TryGetValue(key, out value_action) &&
-            value_action != null)
+        Action<object> callBack = null;
+        if (valueChangeCallBack.TryGetValue(key, out callBack) &&
+            callBack != null)
         {
-            value_action(value);
+            callBack(value);
         }
     }
 
@@ -893,9 +893,6 @@ public class PlayerData
         {
             RankDataList[(int)i].Rank = i + 1;
         }
-
-        return;
-
     }
 
     /// <summary>
@@ -938,36 +935,34 @@ public class PlayerData
             return r2.Score.CompareTo(r.Score);
         });
 
-        uint OldRank = 0;
-        uint NewRank = 0;
+        uint oldRank = 0;
+        uint newRank = 0;
 
         RankData rankdata = RankDataList.Find(rank => rank.Fbid == FBID);
         if (rankdata != null)
         {
-            OldRank = rankdata.Rank;
+            oldRank = rankdata.Rank;
         }
 
         for (uint i = 0; i < RankDataList.Count; ++i)
         {
             if (newScore >= RankDataList[(int)i].Score)
             {
-                NewRank = i + 1;
+                newRank = i + 1;
                 break;
             }
         }
 
-        if (NewRank == 0 && RankDataList.Count != 0)
+        if (newRank == 0 && RankDataList.Count != 0)
         {
-            NewRank = (uint)RankDataList.Count;
+            newRank = (uint)RankDataList.Count;
         }
 
-        RankCompareStruct temp = new RankCompareStruct()
+        return new RankCompareStruct()
         {
-            NewRank = NewRank,
-            OldRank = OldRank
+            NewRank = newRank,
+            OldRank = oldRank
         };
-
-        return temp;
     }
 
     #endregion
