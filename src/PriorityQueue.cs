@@ -43,10 +43,10 @@ internal class PriorityQueue<T>
             return default(T);
         }
 
-		T itemTemp = _list[_list.Keys[0]];
+		T item = _list[_list.Keys[0]];
 		_list.RemoveAt(0);
 
-		return itemTemp;
+		return item;
 	}
 
 	/// <summary>
@@ -59,9 +59,9 @@ internal class PriorityQueue<T>
         {
             return default(T);
         }
-		T itemTemp = _list.Values[index];
+		T item = _list.Values[index];
 		_list.RemoveAt(index);
-        return itemTemp;
+        return item;
 	}
 
     public T Front
@@ -89,8 +89,7 @@ internal class PriorityQueue<T>
         {
             return default(T);
         }
-        T itemTemp = _list.Values[index];
-        return itemTemp;
+        return _list.Values[index];
     }
 
 	/// <summary>
@@ -105,9 +104,9 @@ internal class PriorityQueue<T>
             return;
         }
 
-		T itemTemp = _list.Values[index];
+		T item = _list.Values[index];
 		_list.RemoveAt(index);
-		Enqueue(itemTemp, priority);
+		Enqueue(item, priority);
 	}
 
 	/// <summary>
@@ -119,8 +118,7 @@ internal class PriorityQueue<T>
         {
             return null;
         }
-		Pair<int> itemKey = _list.Keys[index];
-		return itemKey;
+		return _list.Keys[index];
 	}
 
 	public int Count

@@ -31,9 +31,6 @@ public class RankData
 		// An entry with a null or empty fbid is treated as the local player's own entry.
 		if ( string.IsNullOrEmpty( mfbid ) )
 		{ isSelf = true; }
-		
-		else
-		{ }
 	}
 	
 	public string ImgURL { get { return imgUrl; } }

@@ -240,10 +240,10 @@ public class ResourceCenter : MonoBehaviour
         //当加载Sprite时出现Bug,Resources.Load返回的不是Sprite而是Texture2D
 		if (resource is Texture)
         {
-            Object spriteTemp = Resources.Load(resourcesPath, typeof(Sprite));
-            if (spriteTemp != null)
+            Object sprite = Resources.Load(resourcesPath, typeof(Sprite));
+            if (sprite != null)
             {
-                resource = spriteTemp;
+                resource = sprite;
             }
         }
 
@@ -313,27 +313,27 @@ public class ResourceCenter : MonoBehaviour
     {
         if (string.IsNullOrEmpty(resourceName)) return;
 
-        AssetBundle assetTemp = LoadLocalAssetBundle(resourceName);
+        AssetBundle bundle = LoadLocalAssetBundle(resourceName);
 
-        if (assetTemp != null && assetTemp.mainAsset != null)
+        if (bundle != null && bundle.mainAsset != null)
         {
             if (!resourcesCache.ContainsKey(resourceName.ToLower()))
             {
-                resourcesCache.Add(resourceName.ToLower(), new System.WeakReference(assetTemp.mainAsset));
+                resourcesCache.Add(resourceName.ToLower(), new System.WeakReference(bundle.mainAsset));
             }
-            UnityEngine.Object[] materialArray = assetTemp.LoadAll(typeof(Material));
-            foreach (Material mati in materialArray)
+            UnityEngine.Object[] materialArray = bundle.LoadAll(typeof(Material));
+            foreach (Material material in materialArray)
             {
-                if (mati.shader)
+                if (material.shader)
                 {
                     // Looking each shader up again by name binds materials from the bundle to the
                     // shaders loaded in this runtime.
-                    mati.shader = Shader.Find(mati.shader.name);
+                    material.shader = Shader.Find(material.shader.name);
                 }
             }
             // Unloading with false frees the bundle's compressed data but keeps the assets already
             // taken from it.
-            assetTemp.Unload(false);
+            bundle.Unload(false);
         }
     }
 
@@ -377,7 +377,7 @@ public class ResourceCenter : MonoBehaviour
         return LoadFromResources(resourceName);
     }
 
-    public static void LoadShearedAssetBundle(string resourceName)
+    public static void LoadSharedAssetBundle(string resourceName)
     {
     }
 
@@ -386,20 +386,16 @@ public class ResourceCenter : MonoBehaviour
     /// </summary>
     public static string LoadText(string resourcePath)
     {
-        string str;
-        TextAsset assetTemp = null;
-        assetTemp = Resources.Load(resourcePath) as TextAsset;
+        TextAsset textAsset = Resources.Load(resourcePath) as TextAsset;
 
-        if (assetTemp != null)
+        if (textAsset != null)
         {
-            str = assetTemp.text;
+            return textAsset.text;
         }
         else
         {
-            str = string.Empty;
+            return string.Empty;
         }
-
-        return str;
     }
 
     private static string LoadLocalText(string resourceName)
@@ -446,17 +442,17 @@ public class ResourceCenter : MonoBehaviour
         resourceName = resourceName.ToLower();
 		CallBackTagPair callBackPair = new CallBackTagPair(callBack, tag);
 
-        List<CallBackTagPair> tempList;
-        if (!asyncLoadRequire.TryGetValue(resourceName, out tempList))
+        List<CallBackTagPair> callBacks;
+        if (!asyncLoadRequire.TryGetValue(resourceName, out callBacks))
         {
-            tempList = new List<CallBackTagPair>();
-            tempList.Add(callBackPair);
-            asyncLoadRequire.Add(resourceName, tempList);
+            callBacks = new List<CallBackTagPair>();
+            callBacks.Add(callBackPair);
+            asyncLoadRequire.Add(resourceName, callBacks);
         }
 
-        if (!tempList.Contains(callBackPair))
+        if (!callBacks.Contains(callBackPair))
         {
-            tempList.Add(callBackPair);
+            callBacks.Add(callBackPair);
         }
         if (!asyncLoading)
         {
@@ -494,11 +490,11 @@ public class ResourceCenter : MonoBehaviour
             }
             Object resource = GetResourceFromCache(rName);
 
-            List<CallBackTagPair> tempList;
+            List<CallBackTagPair> callBacks;
             // Cached assets are reported straight away, and the request is done.
-            if (resource != null && asyncLoadRequire.TryGetValue(rName, out tempList))
+            if (resource != null && asyncLoadRequire.TryGetValue(rName, out callBacks))
             {
-                foreach (CallBackTagPair cb in tempList)
+                foreach (CallBackTagPair cb in callBacks)
                 {
                     if(cb.CallBack.Target == null || !cb.CallBack.Target.Equals(null))
                     {
@@ -534,11 +530,11 @@ public class ResourceCenter : MonoBehaviour
                         }
 
                         UnityEngine.Object[] materialArray = www.assetBundle.LoadAll(typeof(Material));
-                        foreach (Material mati in materialArray)
+                        foreach (Material material in materialArray)
                         {
-                            if (mati.shader)
+                            if (material.shader)
                             {
-                                mati.shader = Shader.Find(mati.shader.name);
+                                material.shader = Shader.Find(material.shader.name);
                             }
                         }
                         www.assetBundle.Unload(false);
@@ -567,10 +563,10 @@ public class ResourceCenter : MonoBehaviour
     private void SendAsyncLoadCallBack(string resourceName, Object resource)
     {
         resourceName = resourceName.ToLower();
-        List<CallBackTagPair> tempList;
-        if (asyncLoadRequire.TryGetValue(resourceName, out tempList))
+        List<CallBackTagPair> callBacks;
+        if (asyncLoadRequire.TryGetValue(resourceName, out callBacks))
         {
-            foreach (CallBackTagPair cb in tempList)
+            foreach (CallBackTagPair cb in callBacks)
             {
                 // The Equals(null) check skips callbacks whose target is a destroyed Unity object,
                 // which compares equal to null even though the reference is not; static callbacks
@@ -586,21 +582,21 @@ public class ResourceCenter : MonoBehaviour
 
     #endregion
     #region Asynchronise Method (Web Resource)
-    public static Coroutine AsyncLoadShearedAssetBundle(string resourceName, System.Action<string,int> callBack,int tag)
+    public static Coroutine AsyncLoadSharedAssetBundle(string resourceName, System.Action<string,int> callBack,int tag)
     {
         return null;
     }
 
-    private IEnumerator AsyncLoadShearedAssetBundle_Corutine(string resourceName,System.Action<string,int> callBack,int tag)
+    private IEnumerator AsyncLoadSharedAssetBundle_Coroutine(string resourceName,System.Action<string,int> callBack,int tag)
     {
-        yield return StartCoroutine(AsyncLoadShearedAssetBundle_Corutine(resourceName));
+        yield return StartCoroutine(AsyncLoadSharedAssetBundle_Coroutine(resourceName));
         if(callBack != null && (callBack.Target == null || !callBack.Target.Equals(null)))
         {
             callBack(resourceName, tag);
         }
     }
 
-    public static IEnumerator AsyncLoadShearedAssetBundle_Corutine(string resourceName)
+    public static IEnumerator AsyncLoadSharedAssetBundle_Coroutine(string resourceName)
     {
         yield return null;
     }
@@ -658,9 +654,7 @@ public class ResourceCenter : MonoBehaviour
         {
             // Plain concatenation, so RelatedPath must begin with a separator. For example,
             // RelatedPath "/a/b.unity3d" gives "<persistent>/GameFile/a/b.unity3d".
-            string path = LocalGameFilePath + fileInfo.RelatedPath;
-			return path; 
-           
+            return LocalGameFilePath + fileInfo.RelatedPath;
         }
 
         // Callers treat an empty result as not found.
@@ -786,10 +780,10 @@ public class ResourceCenter : MonoBehaviour
     /// </summary>
     public static void RemoveSceneAssetBundle(string name)
     {
-        AssetBundle temp;
-        if (_sceneAsset.TryGetValue(name.ToLower(), out temp))
+        AssetBundle bundle;
+        if (_sceneAsset.TryGetValue(name.ToLower(), out bundle))
         {
-            temp.Unload(true);
+            bundle.Unload(true);
             _sceneAsset.Remove(name.ToLower());
         }
     }
