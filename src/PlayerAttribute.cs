@@ -1,12 +1,13 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 public class PlayerAttribute
 {
 	public PlayerAttribute()
 	{
-		buffs = new System.Collections.Generic.List<BuffEffect>();
-		skills = new System.Collections.Generic.List<Skill>();
-		triggerBuffs = new System.Collections.Generic.List<TriggerBuff>();
+		buffs = new List<BuffEffect>();
+		skills = new List<Skill>();
+		triggerBuffs = new List<TriggerBuff>();
 		currentCharacter = new Character();
 		currentSkateboard = new Skateboard();
 		currentTreasure = new Treasure[0];
@@ -18,9 +19,9 @@ public class PlayerAttribute
 
 	public PlayerAttribute(Character character, Skateboard skateboard, Treasure[] treasures)
 	{
-		buffs = new System.Collections.Generic.List<BuffEffect>();
-		skills = new System.Collections.Generic.List<Skill>();
-		triggerBuffs = new System.Collections.Generic.List<TriggerBuff>();
+		buffs = new List<BuffEffect>();
+		skills = new List<Skill>();
+		triggerBuffs = new List<TriggerBuff>();
 		currentCharacter = character;
 		currentSkateboard = skateboard;
 		currentTreasure = treasures;
@@ -58,11 +59,11 @@ public class PlayerAttribute
 		}
 		// Passive skills are applied here, before the bonus refresh below, so their buffs count
 		// toward the starting HP, attack, defence and speed.
-		foreach (Skill skill2 in skills)
+		foreach (Skill skill in skills)
 		{
-			if (skill2.SkillContinueType != SkillContinueTypes.Stack)
+			if (skill.SkillContinueType != SkillContinueTypes.Stack)
 			{
-				SkillTriggered(skill2);
+				SkillTriggered(skill);
 			}
 		}
 		// Non-stack skills have already fired once above, so only Stack skills stay in the list to
@@ -397,7 +398,7 @@ public class PlayerAttribute
 
 	public void ChangeCharacter(Character character)
 	{
-		System.Collections.Generic.List<BuffEffect> list = new System.Collections.Generic.List<BuffEffect>();
+		List<BuffEffect> list = new List<BuffEffect>();
 		// Only buffs from the outgoing character that are not Forever are dropped. Trigger buffs
 		// are also removed from triggerBuffs so they stop listening for triggers.
 		foreach (BuffEffect buffEffect in buffs.FindAll((BuffEffect bf) => bf.Source == currentCharacter))
@@ -463,11 +464,11 @@ public class PlayerAttribute
 
 	private Treasure[] currentTreasure;
 
-	private System.Collections.Generic.List<BuffEffect> buffs;
+	private List<BuffEffect> buffs;
 
-	private System.Collections.Generic.List<TriggerBuff> triggerBuffs;
+	private List<TriggerBuff> triggerBuffs;
 
-	private System.Collections.Generic.List<Skill> skills;
+	private List<Skill> skills;
 
 	public void RegeisterEffectChange(System.Action<BuffEffect, bool, bool> callBack)
 	{
@@ -491,7 +492,7 @@ public class PlayerAttribute
 			// removed by this nested call, so they act on a single tick only.
 			UpdateBuff(LastingTypes.Instance, 1f);
 		}
-		System.Collections.Generic.List<BuffEffect> list = null;
+		List<BuffEffect> list = null;
 		foreach (BuffEffect buff in buffs)
 		{
 			if (buff.LastType == type)
@@ -502,7 +503,7 @@ public class PlayerAttribute
 				{
 					if (list == null)
 					{
-						list = new System.Collections.Generic.List<BuffEffect>();
+						list = new List<BuffEffect>();
 					}
 					list.Add(buff);
 				}
@@ -513,7 +514,7 @@ public class PlayerAttribute
 					{
 						if (list == null)
 						{
-							list = new System.Collections.Generic.List<BuffEffect>();
+							list = new List<BuffEffect>();
 						}
 						list.Add(buff);
 					}
@@ -556,7 +557,7 @@ public class PlayerAttribute
 
 	public void UpdateBuffTrigger(BuffTriggerTypes type, bool triggered)
 	{
-		UpdateBuffTrigger(type, (float)(triggered ? 1 : -1));
+		UpdateBuffTrigger(type, triggered ? 1f : -1f);
 	}
 
 	public void UpdateBuffTrigger(BuffTriggerTypes type, float deltaValue)
@@ -583,16 +584,16 @@ public class PlayerAttribute
 		{
 			if (buff.IsFunctional && UnitySingleton<GameManager>.Instance.MainLevelControl)
 			{
-				float num = deltaTime;
+				float valueScale = deltaTime;
 				// Instance buffs give their full value once, not a value scaled by frame time.
 				if (buff.LastType == LastingTypes.Instance)
 				{
-					num = 1f;
+					valueScale = 1f;
 				}
 				switch (buff.EffectType)
 				{
 					case BuffEffectTypes.ExtraExp:
-						UnitySingleton<GameManager>.Instance.MainLevelControl.GainedExp += System.Convert.ToUInt32(Mathf.Ceil(buff.EffectValue2 * num));
+						UnitySingleton<GameManager>.Instance.MainLevelControl.GainedExp += System.Convert.ToUInt32(Mathf.Ceil(buff.EffectValue2 * valueScale));
 						break;
 					case BuffEffectTypes.RegenHP:
 						// When EffectValue1 is 1 the regen is a flat amount per unit of delta. Any
@@ -600,18 +601,18 @@ public class PlayerAttribute
 						// MaxEnergy 100 restores 2 per second.
 						if (Mathf.Approximately(buff.EffectValue1, 1f))
 						{
-							UnitySingleton<GameManager>.Instance.MainLevelControl.CurrentEnergy += buff.EffectValue2 * num;
+							UnitySingleton<GameManager>.Instance.MainLevelControl.CurrentEnergy += buff.EffectValue2 * valueScale;
 						}
 						else
 						{
-							UnitySingleton<GameManager>.Instance.MainLevelControl.CurrentEnergy += UnitySingleton<GameManager>.Instance.MainLevelControl.MaxEnergy * (buff.EffectValue2 * num);
+							UnitySingleton<GameManager>.Instance.MainLevelControl.CurrentEnergy += UnitySingleton<GameManager>.Instance.MainLevelControl.MaxEnergy * (buff.EffectValue2 * valueScale);
 						}
 						break;
 					case BuffEffectTypes.ExtraCoin:
-						UnitySingleton<GameManager>.Instance.MainLevelControl.CollectedCoins += System.Convert.ToUInt32(Mathf.Ceil(buff.EffectValue2 * num));
+						UnitySingleton<GameManager>.Instance.MainLevelControl.CollectedCoins += System.Convert.ToUInt32(Mathf.Ceil(buff.EffectValue2 * valueScale));
 						break;
 					case BuffEffectTypes.ExtraScore:
-						UnitySingleton<GameManager>.Instance.MainLevelControl.CurrentScore += System.Convert.ToUInt32(Mathf.Ceil(buff.EffectValue2 * num));
+						UnitySingleton<GameManager>.Instance.MainLevelControl.CurrentScore += System.Convert.ToUInt32(Mathf.Ceil(buff.EffectValue2 * valueScale));
 						break;
 					case BuffEffectTypes.TriggerHighSprint:
 						GainHighSprint();
@@ -685,8 +686,7 @@ public class PlayerAttribute
 					break;
 				case BuffTriggerTypes.UsingTreasure:
 					{
-						Treasure[] array = currentTreasure;
-						foreach (Treasure treasure in array)
+						foreach (Treasure treasure in currentTreasure)
 						{
 							if (treasure != null)
 							{
@@ -708,14 +708,14 @@ public class PlayerAttribute
 
 	public void RemoveBuff(BuffEffectTypes buffType, bool removeAll)
 	{
-		System.Collections.Generic.List<BuffEffect> list;
+		List<BuffEffect> list;
 		if (removeAll)
 		{
 			list = buffs.FindAll((BuffEffect eff) => eff.EffectType == buffType);
 		}
 		else
 		{
-			list = new System.Collections.Generic.List<BuffEffect>();
+			list = new List<BuffEffect>();
 			// When only one buff is removed, the first match is taken, skipping trigger buffs that
 			// are not currently functional.
 			BuffEffect buffEffect = buffs.Find((BuffEffect eff) => eff.EffectType == buffType && (!(eff is TriggerBuff) || (eff as TriggerBuff).IsFunctional));
@@ -729,17 +729,17 @@ public class PlayerAttribute
 
 	public void RemoveBuffFromSource(object source)
 	{
-		System.Collections.Generic.List<BuffEffect> list = buffs.FindAll((BuffEffect eff) => eff.Source == source);
+		List<BuffEffect> list = buffs.FindAll((BuffEffect eff) => eff.Source == source);
 		RemoveBuff(list);
 	}
 
-	private void RemoveBuff(System.Collections.Generic.List<BuffEffect> buffList)
+	private void RemoveBuff(List<BuffEffect> buffList)
 	{
 		if (buffList == null)
 		{
 			return;
 		}
-		System.Collections.Generic.List<BuffEffectTypes> list = new System.Collections.Generic.List<BuffEffectTypes>();
+		List<BuffEffectTypes> list = new List<BuffEffectTypes>();
 		foreach (BuffEffect buff in buffList)
 		{
 			buffs.Remove(buff);
@@ -800,7 +800,7 @@ public class PlayerAttribute
 			case BuffEffectTypes.Sprint:
 			case BuffEffectTypes.HighSprint:
 				{
-					System.Collections.Generic.List<BuffEffect> list = buffs.FindAll(delegate(BuffEffect bf)
+					List<BuffEffect> list = buffs.FindAll(delegate(BuffEffect bf)
 					{
 						return (bf.EffectType == BuffEffectTypes.Sprint || bf.EffectType == BuffEffectTypes.HighSprint || bf.EffectType == BuffEffectTypes.SpeedBonus) && bf.IsFunctional;
 					});
@@ -817,7 +817,7 @@ public class PlayerAttribute
 					// flat amount when EffectValue1 is 1, or otherwise add it to a shared
 					// multiplier. For example, RunSpeed 10, a sprint of 2 and a rate buff of 0.5
 					// give (10 + 2) * 1.5 = 18.
-					float num = 1f;
+					float speedRate = 1f;
 					foreach (BuffEffect item in list)
 					{
 						switch (item.EffectType)
@@ -832,10 +832,10 @@ public class PlayerAttribute
 						}
 						else
 						{
-							num += item.EffectValue2;
+							speedRate += item.EffectValue2;
 						}
 					}
-					Speed *= num;
+					Speed *= speedRate;
 					break;
 				}
 			case BuffEffectTypes.ItemTimeBonus:
@@ -903,19 +903,19 @@ public class PlayerAttribute
 				{
 					CharaSkillChargeBonus = 0f;
 					PetSkillChargeBonus = 0f;
-					foreach (BuffEffect buff2 in buffs)
+					foreach (BuffEffect buff in buffs)
 					{
-						if (buff2.EffectType != BuffEffectTypes.SpecificSkillChargeBonus || !buff2.IsFunctional)
+						if (buff.EffectType != BuffEffectTypes.SpecificSkillChargeBonus || !buff.IsFunctional)
 						{
 							continue;
 						}
-						if (Mathf.Approximately(buff2.EffectValue1, 1f))
+						if (Mathf.Approximately(buff.EffectValue1, 1f))
 						{
-							CharaSkillChargeBonus += buff2.EffectValue2;
+							CharaSkillChargeBonus += buff.EffectValue2;
 						}
-						else if (Mathf.Approximately(buff2.EffectValue1, 2f))
+						else if (Mathf.Approximately(buff.EffectValue1, 2f))
 						{
-							PetSkillChargeBonus += buff2.EffectValue2;
+							PetSkillChargeBonus += buff.EffectValue2;
 						}
 					}
 					break;
@@ -924,19 +924,19 @@ public class PlayerAttribute
 				{
 					CharaSkillTimeBonus = 0f;
 					PetSkillTimeBonus = 0f;
-					foreach (BuffEffect buff3 in buffs)
+					foreach (BuffEffect buff in buffs)
 					{
-						if (buff3.EffectType != BuffEffectTypes.SpecificSkillEffctTimeBonus || !buff3.IsFunctional)
+						if (buff.EffectType != BuffEffectTypes.SpecificSkillEffctTimeBonus || !buff.IsFunctional)
 						{
 							continue;
 						}
-						if (Mathf.Approximately(buff3.EffectValue1, 1f))
+						if (Mathf.Approximately(buff.EffectValue1, 1f))
 						{
-							CharaSkillTimeBonus += buff3.EffectValue2;
+							CharaSkillTimeBonus += buff.EffectValue2;
 						}
-						else if (Mathf.Approximately(buff3.EffectValue1, 2f))
+						else if (Mathf.Approximately(buff.EffectValue1, 2f))
 						{
-							PetSkillTimeBonus += buff3.EffectValue2;
+							PetSkillTimeBonus += buff.EffectValue2;
 						}
 					}
 					break;
@@ -944,11 +944,11 @@ public class PlayerAttribute
 			case BuffEffectTypes.Enlarge:
 				{
 					SizeChangeValue = 1f;
-					foreach (BuffEffect buff4 in buffs)
+					foreach (BuffEffect buff in buffs)
 					{
-						if (buff4.EffectType == BuffEffectTypes.Enlarge && buff4.IsFunctional)
+						if (buff.EffectType == BuffEffectTypes.Enlarge && buff.IsFunctional)
 						{
-							SizeChangeValue += buff4.EffectValue1;
+							SizeChangeValue += buff.EffectValue1;
 						}
 					}
 					break;
@@ -961,61 +961,61 @@ public class PlayerAttribute
 					HP = currentCharacter.Energy;
 					atkBonus = 0;
 					Def = currentCharacter.Def;
-					foreach (BuffEffect buff5 in buffs)
+					foreach (BuffEffect buff in buffs)
 					{
-						if (buff5.EffectType != BuffEffectTypes.AttributeBonus || !buff5.IsFunctional)
+						if (buff.EffectType != BuffEffectTypes.AttributeBonus || !buff.IsFunctional)
 						{
 							continue;
 						}
-						if (Mathf.Approximately(buff5.EffectValue1, 1f))
+						if (Mathf.Approximately(buff.EffectValue1, 1f))
 						{
-							HP += buff5.EffectValue2;
+							HP += buff.EffectValue2;
 						}
-						else if (Mathf.Approximately(buff5.EffectValue1, 2f))
+						else if (Mathf.Approximately(buff.EffectValue1, 2f))
 						{
-							atkBonus += Mathf.RoundToInt(buff5.EffectValue2);
+							atkBonus += Mathf.RoundToInt(buff.EffectValue2);
 						}
-						else if (Mathf.Approximately(buff5.EffectValue1, 3f))
+						else if (Mathf.Approximately(buff.EffectValue1, 3f))
 						{
-							Def += Mathf.RoundToInt(buff5.EffectValue2);
+							Def += Mathf.RoundToInt(buff.EffectValue2);
 						}
 					}
 					break;
 				}
 			case BuffEffectTypes.CharaEleBonus:
 				{
-					_charaEleBonus[0] = (_charaEleBonus[1] = (_charaEleBonus[2] = 0f));
-					int num2;
-					foreach (BuffEffect buff6 in buffs)
+					_charaEleBonus[0] = _charaEleBonus[1] = _charaEleBonus[2] = 0f;
+					int slot;
+					foreach (BuffEffect buff in buffs)
 					{
-						if (buff6.EffectType != BuffEffectTypes.CharaEleBonus || !buff6.IsFunctional)
+						if (buff.EffectType != BuffEffectTypes.CharaEleBonus || !buff.IsFunctional)
 						{
 							continue;
 						}
 						// EffectValue1 is 1-based, so 1 to 3 map to slots 0 to 2. Values outside
 						// that range fail the bound check and are skipped.
-						num2 = (int)buff6.EffectValue1 - 1;
-						if (HelpTools.ArrayBoundCheck(_charaEleBonus, num2))
+						slot = (int)buff.EffectValue1 - 1;
+						if (HelpTools.ArrayBoundCheck(_charaEleBonus, slot))
 						{
-							_charaEleBonus[num2] += buff6.EffectValue2;
+							_charaEleBonus[slot] += buff.EffectValue2;
 						}
 					}
 					break;
 				}
 			case BuffEffectTypes.PetEleBonus:
 				{
-					_petEleBonus[0] = (_petEleBonus[1] = (_petEleBonus[2] = 0f));
-					int num2;
-					foreach (BuffEffect buff7 in buffs)
+					_petEleBonus[0] = _petEleBonus[1] = _petEleBonus[2] = 0f;
+					int slot;
+					foreach (BuffEffect buff in buffs)
 					{
-						if (buff7.EffectType != BuffEffectTypes.PetEleBonus || !buff7.IsFunctional)
+						if (buff.EffectType != BuffEffectTypes.PetEleBonus || !buff.IsFunctional)
 						{
 							continue;
 						}
-						num2 = (int)buff7.EffectValue1 - 1;
-						if (HelpTools.ArrayBoundCheck(_petEleBonus, num2))
+						slot = (int)buff.EffectValue1 - 1;
+						if (HelpTools.ArrayBoundCheck(_petEleBonus, slot))
 						{
-							_petEleBonus[num2] += buff7.EffectValue2;
+							_petEleBonus[slot] += buff.EffectValue2;
 						}
 					}
 					break;
@@ -1025,13 +1025,13 @@ public class PlayerAttribute
 				break;
 			case BuffEffectTypes.SpecileBackground:
 				{
-					foreach (BuffEffect buff8 in buffs)
+					foreach (BuffEffect buff in buffs)
 					{
-						if (buff8.EffectType == BuffEffectTypes.SpecileBackground && buff8.IsFunctional)
+						if (buff.EffectType == BuffEffectTypes.SpecileBackground && buff.IsFunctional)
 						{
 							// Only the first functional background buff is applied. With none
 							// left, EffectBackgroundID keeps its last value.
-							EffectBackgroundID = (ushort)buff8.EffectValue1;
+							EffectBackgroundID = (ushort)buff.EffectValue1;
 							break;
 						}
 					}
