@@ -229,7 +229,7 @@ public class LevelControl : MonoBehaviour
 	private Dictionary<string, EffectInfo<SkillObject>> SkillEffectObjects = new Dictionary<string, EffectInfo<SkillObject>>();
 	private GameObject HighSpeedEffect;
 
-	int enemyMask = 1 << 12;
+	int enemyMask = 1 << LayerConst.ENEMY_LAYER;
 	RaycastHit2D[] hit = new RaycastHit2D[1];
 
 	bool isSlidePressed;
@@ -361,13 +361,13 @@ public class LevelControl : MonoBehaviour
 		SetBigCharaGameObject();
 
 		InfinityFloor = new GameObject("InfinityFloor");
-		BoxCollider2D iFloor = InfinityFloor.AddComponent<BoxCollider2D>();
-		iFloor.size = new Vector2(10, 1);
+		BoxCollider2D floorCollider = InfinityFloor.AddComponent<BoxCollider2D>();
+		floorCollider.size = new Vector2(10, 1);
 		InfinityFloor.transform.parent = m_LevelCamera.transform;
 		InfinityFloor.transform.localPosition = new Vector3(0, -3.15f, 0);
 		// Layer 10 and inactive until TriggerInfinityFloor; it follows the camera so the floor is
 		// always under the view.
-		InfinityFloor.layer = 10;
+		InfinityFloor.layer = LayerConst.FLOOR_LAYER;
 		InfinityFloor.SetActive(false);
 
 
@@ -426,7 +426,7 @@ public class LevelControl : MonoBehaviour
 				}
 				Enemy.rigidbody2D.isKinematic = true;
 				Enemy.rigidbody2D.fixedAngle = true;
-				Enemy.layer = 12;
+				Enemy.layer = LayerConst.ENEMY_LAYER;
 
 				//搜索所有在发射中的宠物弹道，使之失焦
 				if (Projectile.enabledList != null)
@@ -732,7 +732,7 @@ public class LevelControl : MonoBehaviour
 	public void CheckPosition()
 	{
 		//防止超出遮罩层1000米
-		if (PlayerControl.transform.position.x > 90000)
+		if (PlayerControl.transform.position.x > GameSetting.X_LIMIT)
 		{
 			float distance = -PlayerControl.transform.position.x;
 			PlayerControl.transform.Translate(new Vector3(distance, 0, 0));
@@ -969,8 +969,8 @@ public class LevelControl : MonoBehaviour
 			CurrentEnergy += (baseValue + mainAttribute.HPRestoreBonus) * (1 + mainAttribute.HPRestoreBonusRate);
 		}else
 		{
-			float buff = baseValue * MaxEnergy;
-			CurrentEnergy += (buff + mainAttribute.HPRestoreBonus) * (1 + mainAttribute.HPRestoreBonusRate);
+			float energy = baseValue * MaxEnergy;
+			CurrentEnergy += (energy + mainAttribute.HPRestoreBonus) * (1 + mainAttribute.HPRestoreBonusRate);
 		}
 	}
 
@@ -1014,26 +1014,26 @@ public class LevelControl : MonoBehaviour
 		{
 			lifetime = pogo.particleSystem.startLifetime;
 		}
-		Projectile ppsc = pogo.GetComponent<Projectile>();
-		if (ppsc)
+		Projectile projectile = pogo.GetComponent<Projectile>();
+		if (projectile)
 		{
 			// Pet bullets stop now and return to the pool after their particle lifetime, so the
 			// trail can fade. Big attacks only lose their collider so they can't hit twice;
 			// BigAttackEffectEnd recycles them.
-			if (ppsc.intTag <= 3)
+			if (projectile.intTag <= 3)
 			{
-				ppsc.Stop();
-			}else if (ppsc.collider2D)
+				projectile.Stop();
+			}else if (projectile.collider2D)
 			{
-				ppsc.collider2D.enabled = false;
+				projectile.collider2D.enabled = false;
 			}
-			tag = ppsc.intTag;
+			tag = projectile.intTag;
 		}else
 		{
-			TriggerEnter2DReceiver ter = pogo.GetComponent<TriggerEnter2DReceiver>();
-			if (ter)
+			TriggerEnter2DReceiver triggerReceiver = pogo.GetComponent<TriggerEnter2DReceiver>();
+			if (triggerReceiver)
 			{
-				tag = ter.Tag;
+				tag = triggerReceiver.Tag;
 			}
 		}
 		if (tag == 0)
@@ -1042,7 +1042,7 @@ public class LevelControl : MonoBehaviour
 		}
 		ProjectileObjectHit(npcc, tag, hitPos, pogo.transform.right);
 		//是否回池
-		if (ppsc && ppsc.intTag <= 3)
+		if (projectile && projectile.intTag <= 3)
 		{
 			EffectPool.RecycleInstance(pogo, lifetime);
 		}
@@ -1169,12 +1169,12 @@ public class LevelControl : MonoBehaviour
 			bigCharaGO = Instantiate(bigCharaGO) as GameObject;
 			bigCharaGO.transform.parent = bigCharaRoot.transform;
 			bigCharaGO.transform.localScale = Vector3.one;
-			AnimationEventReceiver aer = bigCharaGO.GetComponent<AnimationEventReceiver>();
-			if (!aer)
+			AnimationEventReceiver eventReceiver = bigCharaGO.GetComponent<AnimationEventReceiver>();
+			if (!eventReceiver)
 			{
-				aer = bigCharaGO.AddComponent<AnimationEventReceiver>();
+				eventReceiver = bigCharaGO.AddComponent<AnimationEventReceiver>();
 			}
-			aer.RegisterEvent(AnimationClipTag);
+			eventReceiver.RegisterEvent(AnimationClipTag);
 			bigCharaGO.SetActive(false);
 			bigCharaAnim = bigCharaGO.GetComponent<Animator>();
 		}
@@ -1207,38 +1207,38 @@ public class LevelControl : MonoBehaviour
 				{
 					return;
 				}
-				Projectile ppsc = effectGO.GetComponent<Projectile>();
-				if (!ppsc)
+				Projectile projectile = effectGO.GetComponent<Projectile>();
+				if (!projectile)
 				{
-					ppsc = effectGO.AddComponent<Projectile>();
-					ppsc.DurationType = DurationTypes.Time;
+					projectile = effectGO.AddComponent<Projectile>();
+					projectile.DurationType = DurationTypes.Time;
 					// An effect prefab without a Projectile gets one that expires after 1.5 s.
-					ppsc.duration = 1.5f;
+					projectile.duration = 1.5f;
 				}
-				if (ppsc.DurationType == DurationTypes.Speed)
+				if (projectile.DurationType == DurationTypes.Speed)
 				{
 					// Distance-limited projectiles need a positive speed, or they would never
 					// travel their distance and end.
-					ppsc.moveSpeed = Mathf.Max(ppsc.moveSpeed, 1);
+					projectile.moveSpeed = Mathf.Max(projectile.moveSpeed, 1);
 				}
-				if (ppsc.collider2D)
+				if (projectile.collider2D)
 				{
-					ppsc.collider2D.enabled = true;
+					projectile.collider2D.enabled = true;
 				}
 				NGUITools.SetLayer(effectGO, 13);
 				// Element 1-3 maps to tag 4-6 so hit handling treats it as a character attack.
-				ppsc.intTag = element + 3;
-				ppsc.MoveSpace = Space.Self;
-				ppsc.transform.parent = Camera.main.transform;
-				if (ppsc.renderer)
+				projectile.intTag = element + 3;
+				projectile.MoveSpace = Space.Self;
+				projectile.transform.parent = Camera.main.transform;
+				if (projectile.renderer)
 				{
 					// Offsets the path by the gap between the pivot and the render centre, so the
 					// visible sprite travels the line, not the pivot.
-					Vector3 offset = ppsc.transform.position - ppsc.renderer.bounds.center;
-					ppsc.StartMove(Camera.main.transform.InverseTransformPoint(bigCharaGO.transform.position) + offset, bigEffectEndLoaclPos + offset, BigAttackEffectEnd);
+					Vector3 offset = projectile.transform.position - projectile.renderer.bounds.center;
+					projectile.StartMove(Camera.main.transform.InverseTransformPoint(bigCharaGO.transform.position) + offset, bigEffectEndLoaclPos + offset, BigAttackEffectEnd);
 				}else
 				{
-					ppsc.StartMove(Camera.main.transform.InverseTransformPoint(bigCharaGO.transform.position), bigEffectEndLoaclPos, BigAttackEffectEnd);
+					projectile.StartMove(Camera.main.transform.InverseTransformPoint(bigCharaGO.transform.position), bigEffectEndLoaclPos, BigAttackEffectEnd);
 				}
 				break;
 			case "end":
@@ -1422,11 +1422,11 @@ public class LevelControl : MonoBehaviour
 					if (!go.collider2D)
 					{
 						BoxCollider2D c = go.AddComponent<BoxCollider2D>();
-						Bounds wb = HelpMathTool.GetWorldRenderBound(go);
-						c.center = go.transform.InverseTransformPoint(wb.center);
+						Bounds worldBounds = HelpMathTool.GetWorldRenderBound(go);
+						c.center = go.transform.InverseTransformPoint(worldBounds.center);
 						// Collider size is divided by lossyScale because the collider is sized in
 						// local space while the render bounds are in world space.
-						c.size = new Vector2(wb.size.x / go.transform.lossyScale.x, wb.size.y / go.transform.lossyScale.y);
+						c.size = new Vector2(worldBounds.size.x / go.transform.lossyScale.x, worldBounds.size.y / go.transform.lossyScale.y);
 					}
 					so = go.AddComponent<FunctionalSkillObject>();
 					(so as FunctionalSkillObject).FunctionType = FunctionalSkillObject.FunctionTypes.DestroyObstacle;

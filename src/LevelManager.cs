@@ -227,9 +227,9 @@ public class LevelManager : UnitySingleton<LevelManager>
             }
             else 
             {
-                // With no Goal the level counts as 46 units long from the root.
-                GoalPosition = m_currentLevelRootPos.x + 46;
-                CurrentLevelLength = 46;
+                // With no Goal the level counts as LEVEL_LENGTH (46) units long from the root.
+                GoalPosition = m_currentLevelRootPos.x + GameSetting.LEVEL_LENGTH;
+                CurrentLevelLength = GameSetting.LEVEL_LENGTH;
             }
         }
     }
@@ -271,37 +271,36 @@ public class LevelManager : UnitySingleton<LevelManager>
             return ((ObstacleDebutData)d).ID == 1;
         });
 
-        foreach (ObstacleDebutData temp in data)
+        foreach (ObstacleDebutData row in data)
         {
             // Only the first row for each backgroundID is used; later rows with the same
             // background are skipped.
-            if (!ObstacleMap.ContainsKey(temp.backgroundID))
+            if (!ObstacleMap.ContainsKey(row.backgroundID))
             {
-                Dictionary<string, string> tempDic = new Dictionary<string, string>();
+                Dictionary<string, string> obstacleNames = new Dictionary<string, string>();
 
-                FieldInfo[] tempFields = typeof(ObstacleDebutData).GetFields();
-                foreach (FieldInfo item in tempFields)
+                foreach (FieldInfo field in typeof(ObstacleDebutData).GetFields())
                 {
-                    if (item.Name == "ID")
+                    if (field.Name == "ID")
                         continue;
-                    if (item.Name == "backgroundID")
+                    if (field.Name == "backgroundID")
                         continue;
 
-                    string id = typeof(ObstacleDebutData).GetField(item.Name).GetValue(defaultData) as string;
-                    string value = typeof(ObstacleDebutData).GetField(item.Name).GetValue(temp) as string;
+                    string id = field.GetValue(defaultData) as string;
+                    string value = field.GetValue(row) as string;
 
                     // Fields that are blank in the ID 1 row get no entry, and a repeated ID keeps
                     // its first value.
                     if (string.IsNullOrEmpty(id))
                         continue;
 
-                    if (!tempDic.ContainsKey(id))
+                    if (!obstacleNames.ContainsKey(id))
                     {
-                        tempDic.Add(id, value);
+                        obstacleNames.Add(id, value);
                     }
                 }
 
-                ObstacleMap.Add(temp.backgroundID, tempDic);
+                ObstacleMap.Add(row.backgroundID, obstacleNames);
             }
         }
     }

@@ -493,22 +493,22 @@ public class PlayerControl : MonoBehaviour
         //玩家撞到障礙物時
         Attribute.UpdateBuffTrigger(BuffTriggerTypes.HitObstacle, 1f);
         //玩家扣血處理
-        float Eng = 0;
+        float damage = 0;
         if(UnitySingleton<GameManager>.Instance.MainLevelControl && UnitySingleton<GameManager>.Instance.MainLevelControl.npc != null)
         {
-            Eng = GameFormula.DamagValue(UnitySingleton<GameManager>.Instance.MainLevelControl.npc.MobLV, UnitySingleton<GameManager>.Instance.MainLevelControl.npc.Atk, Attribute.CharaLV, (uint)Attribute.Def);
+            damage = GameFormula.DamagValue(UnitySingleton<GameManager>.Instance.MainLevelControl.npc.MobLV, UnitySingleton<GameManager>.Instance.MainLevelControl.npc.Atk, Attribute.CharaLV, (uint)Attribute.Def);
         }
 
         // Attribute.Bumped may change the energy damage through ref before it is subtracted, and
         // its result decides between taking damage and knocking the obstacle away.
-        BumpedResultType bumps = Attribute.Bumped(ref Eng);
-        switch(bumps)
+        BumpedResultType bumpedResult = Attribute.Bumped(ref damage);
+        switch(bumpedResult)
         {
         case BumpedResultType.Damage:
             character.Damaged();
             if(UnitySingleton<GameManager>.Instance.MainLevelControl)
             {
-                UnitySingleton<GameManager>.Instance.MainLevelControl.CurrentEnergy -= Eng;
+                UnitySingleton<GameManager>.Instance.MainLevelControl.CurrentEnergy -= damage;
             }
             break;
         case BumpedResultType.Destroy:
@@ -516,23 +516,23 @@ public class PlayerControl : MonoBehaviour
             ObstacleRoot obstacleRoot = target.GetComponent<ObstacleRoot>();
             if(obstacleRoot != null && obstacleRoot.Root != null)
             {
-                GameObject gObj = obstacleRoot.Root;
+                GameObject obstacle = obstacleRoot.Root;
                 // Every collider under the obstacle root is disabled, including inactive ones, so
                 // the flying obstacle cannot be hit again before it is destroyed two seconds
                 // later.
-                Collider2D[] colliders = gObj.GetComponentsInChildren<Collider2D>(true);
+                Collider2D[] colliders = obstacle.GetComponentsInChildren<Collider2D>(true);
                 foreach(Collider2D collider in colliders)
                 {
                     collider.enabled = false;
                 }
-                if(gObj.rigidbody2D == null)
-                    gObj.AddComponent<Rigidbody2D>();
-                gObj.rigidbody2D.gravityScale = 0.5f;
+                if(obstacle.rigidbody2D == null)
+                    obstacle.AddComponent<Rigidbody2D>();
+                obstacle.rigidbody2D.gravityScale = 0.5f;
                 // The impulse follows the player's horizontal speed, with a random upward part
                 // between 0 and 80% of that speed, all scaled by 6.
-                gObj.rigidbody2D.AddForceAtPosition(new Vector2(rigidbody2D.velocity.x, Random.Range(0f, rigidbody2D.velocity.x * 0.8f)) * 6f, transform.position, ForceMode2D.Impulse);
+                obstacle.rigidbody2D.AddForceAtPosition(new Vector2(rigidbody2D.velocity.x, Random.Range(0f, rigidbody2D.velocity.x * 0.8f)) * 6f, transform.position, ForceMode2D.Impulse);
 
-                Destroy(gObj, 2f);
+                Destroy(obstacle, 2f);
             }
             break;
         }
@@ -579,24 +579,24 @@ public class PlayerControl : MonoBehaviour
         if(attackType < 1 || attackType > 3)
             return;
 
-        GameObject pet_attack = null;
+        GameObject petAttack = null;
 
         if(UnitySingleton<GameManager>.Instance.MainLevelControl.EffectPool)
-            pet_attack = UnitySingleton<GameManager>.Instance.MainLevelControl.EffectPool.GetGameObjectInstance(Attribute.PetAttackEffect[attackType - 1]);
+            petAttack = UnitySingleton<GameManager>.Instance.MainLevelControl.EffectPool.GetGameObjectInstance(Attribute.PetAttackEffect[attackType - 1]);
 
-        if(!pet_attack)
+        if(!petAttack)
             return;
 
-        Projectile projectile = pet_attack.GetComponent<Projectile>();
+        Projectile projectile = petAttack.GetComponent<Projectile>();
         if(!projectile)
-            projectile = pet_attack.AddComponent<Projectile>();
+            projectile = petAttack.AddComponent<Projectile>();
         if(projectile.DurationType == DurationTypes.AlwaysOne)
         {
             // A projectile with the AlwaysOne duration type must move at least 2 faster than the
             // player, or it would fall behind the runner.
             projectile.moveSpeed = Mathf.Max(projectile.moveSpeed, Attribute.Speed + 2.0f);
         }
-        pet_attack.layer = 13;
+        petAttack.layer = LayerConst.PROJECTILE_LAYER;
         projectile.intTag = attackType;
 
         if(petPOSTrans)
