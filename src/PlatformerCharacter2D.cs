@@ -238,8 +238,8 @@ public class PlatformerCharacter2D : MonoBehaviour
 				if (control && control.IsDead) {
 						return;
 				}else if (other.tag == "Collectable") {
-						Collectable collable = other.gameObject.GetComponent<Collectable> ();
-						collable.TriggerEffect ();
+						Collectable collectable = other.gameObject.GetComponent<Collectable> ();
+						collectable.TriggerEffect ();
 						
 						// A collectable under a parent is recycled through that parent, so the
 						// whole group goes back to the pool.

@@ -219,8 +219,8 @@ public class Skateboard
 		get
 		{
 			// Levels past the table read the last entry. Level 35 uses index 30.
-			int val = Mathf.Min(_costList.Count - 1,Level);
-			return _costList[val];
+			int index = Mathf.Min(_costList.Count - 1,Level);
+			return _costList[index];
 		}
 	}
 	public uint NextCost
@@ -229,8 +229,8 @@ public class Skateboard
 		{
 			// At the top level this returns the current cost again. Level 30 gives min(30, 31) =
 			// 30.
-			int val = Mathf.Min(_costList.Count - 1,Level + 1);
-			return _costList[val];
+			int index = Mathf.Min(_costList.Count - 1,Level + 1);
+			return _costList[index];
 		}
 	}
 	
@@ -239,8 +239,8 @@ public class Skateboard
 	{
 		get
 		{
-			int val = Mathf.Min(_skillIdList.Count - 1,Level);
-			return _skillIdList[val];
+			int index = Mathf.Min(_skillIdList.Count - 1,Level);
+			return _skillIdList[index];
 		}
 	}
 	
@@ -248,8 +248,8 @@ public class Skateboard
 	{
 		get
 		{
-			int val = Mathf.Min(_skillIdList.Count - 1,Level);
-			return DataTableManager.GetData(EnumDataTables.Skill, _skillIdList[val]) as SkillData;
+			int index = Mathf.Min(_skillIdList.Count - 1,Level);
+			return DataTableManager.GetData(EnumDataTables.Skill, _skillIdList[index]) as SkillData;
 		}
 	}
 	
@@ -257,8 +257,8 @@ public class Skateboard
 	{
 		get
 		{
-			int val = Mathf.Min(_skillIdList.Count - 1,Level + 1);
-			return DataTableManager.GetData(EnumDataTables.Skill, _skillIdList[val]) as SkillData;
+			int index = Mathf.Min(_skillIdList.Count - 1,Level + 1);
+			return DataTableManager.GetData(EnumDataTables.Skill, _skillIdList[index]) as SkillData;
 		}
 	}
 	
@@ -319,8 +319,8 @@ public class Skateboard
 		get
 		{
 			// Clamped at both ends, so a negative Level reads the index-0 placeholder, which is 0.
-			int val = Mathf.Max(0, Mathf.Min(Level, _atkList.Count - 1));
-			return _atkList[val];
+			int index = Mathf.Max(0, Mathf.Min(Level, _atkList.Count - 1));
+			return _atkList[index];
 		}
 	}
 	
@@ -329,8 +329,8 @@ public class Skateboard
 	{
 		get
 		{
-			int val = Mathf.Min(_atkList.Count - 1, Level + 1);
-			return _atkList[val];
+			int index = Mathf.Min(_atkList.Count - 1, Level + 1);
+			return _atkList[index];
 		}
 	}
 	

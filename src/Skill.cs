@@ -82,7 +82,7 @@ public class Skill
 	public BuffEffect[] GetBuffEffect()
 	{
 		List<BuffEffect> list = new List<BuffEffect>();
-		bool overr = SkillOverrideType == 1;
+		bool isOverride = SkillOverrideType == 1;
 		LastingTypes lastingType = LastingTypes.Time;
 		// A zero duration means the buff is not timed. It lasts for the character's life when
 		// SkillContinueType is 1, and forever otherwise.
@@ -96,38 +96,38 @@ public class Skill
 		}
 		
 		if ( EffectFollow && !string.IsNullOrEmpty( SkillGameObject ) )
-		{ list.Add( new BuffEffect( this, ( DestroyObstacle ? BuffEffectTypes.CreateDestroyerSkillObject : BuffEffectTypes.CreateSkillObject ), SkillGameObject, overr, SkillMoveTypevalue01, SkillMoveTypevalue02, lastingType, SkillDuration ) ); }
+		{ list.Add( new BuffEffect( this, ( DestroyObstacle ? BuffEffectTypes.CreateDestroyerSkillObject : BuffEffectTypes.CreateSkillObject ), SkillGameObject, isOverride, SkillMoveTypevalue01, SkillMoveTypevalue02, lastingType, SkillDuration ) ); }
 		
-		// Only move types 2 and 3 build the three effect slots. Other skills return just the
+		// Only move triggerTypes 2 and 3 build the three effect slots. Other skills return just the
 		// follow object, if there is one.
 		if ( SkillMoveType2 != 2 && SkillMoveType2 != 3 )
 		{ return list.ToArray(); }
 		
-		byte[] types = { SkillTriggerType01, SkillTriggerType02, SkillTriggerType03 };
-		short[] type1Values = { SkillTriggerValue01, SkillTriggerValue02, SkillTriggerValue03 };
-		byte[] types2 = { SkillEffectType01, SkillEffectType02, SkillEffectType03 };
-		float[] type1XValues = { SkillValue01_1, SkillValue02_1, SkillValue03_1 };
-		float[] type1YValues = { SkillValue01_2, SkillValue02_2, SkillValue03_2 };
-		BuffTriggerTypes type;
+		byte[] triggerTypes = { SkillTriggerType01, SkillTriggerType02, SkillTriggerType03 };
+		short[] triggerValues = { SkillTriggerValue01, SkillTriggerValue02, SkillTriggerValue03 };
+		byte[] effectTypes = { SkillEffectType01, SkillEffectType02, SkillEffectType03 };
+		float[] effectValues1 = { SkillValue01_1, SkillValue02_1, SkillValue03_1 };
+		float[] effectValues2 = { SkillValue01_2, SkillValue02_2, SkillValue03_2 };
+		BuffTriggerTypes triggerType;
 		
-		for ( int i = 0; i < types2.Length; ++ i )
+		for ( int i = 0; i < effectTypes.Length; ++ i )
 		{
 			// Slots whose effect type is 0 or not a defined BuffEffectTypes value are skipped.
-			if ( types2[i] == 0 ) continue;
-			if ( !Enum.IsDefined( typeof( BuffEffectTypes ), types2[i] ) ) continue;
+			if ( effectTypes[i] == 0 ) continue;
+			if ( !Enum.IsDefined( typeof( BuffEffectTypes ), effectTypes[i] ) ) continue;
 			
-			type = BuffTriggerTypes.Instance;
+			triggerType = BuffTriggerTypes.Instance;
 			
 			// A trigger byte that is not a defined value falls back to Instance. The slot then
 			// becomes a plain buff that uses the loop effect.
-			if ( Enum.IsDefined( typeof( BuffTriggerTypes ), types[i] ) )
-			{ type = (BuffTriggerTypes)(types[i]); }
+			if ( Enum.IsDefined( typeof( BuffTriggerTypes ), triggerTypes[i] ) )
+			{ triggerType = (BuffTriggerTypes)(triggerTypes[i]); }
 			
-			if ( type != BuffTriggerTypes.Instance )
-			{ list.Add( new TriggerBuff( this, (BuffEffectTypes)types2[i], overr, type, type1Values[i], type1XValues[i], type1YValues[i], lastingType, SkillDuration ) ); }
+			if ( triggerType != BuffTriggerTypes.Instance )
+			{ list.Add( new TriggerBuff( this, (BuffEffectTypes)effectTypes[i], isOverride, triggerType, triggerValues[i], effectValues1[i], effectValues2[i], lastingType, SkillDuration ) ); }
 			
 			else
-			{ list.Add( new BuffEffect( this, (BuffEffectTypes)types2[i], SkillLoopEffect, overr, type1XValues[i], type1YValues[i], lastingType, SkillDuration ) ); }
+			{ list.Add( new BuffEffect( this, (BuffEffectTypes)effectTypes[i], SkillLoopEffect, isOverride, effectValues1[i], effectValues2[i], lastingType, SkillDuration ) ); }
 		}
 		
 		return list.ToArray();
