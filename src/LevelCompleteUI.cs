@@ -45,25 +45,25 @@ public class LevelCompleteUI : MonoBehaviour
 	// Use this for initialization
 	void OnEnable () 
     {
-        scoreToSendToS = Convert.ToUInt32(PlayerPrefs.GetString("player-score"));
-        coinsToSendToS = Convert.ToUInt32(PlayerPrefs.GetString("player-gainedexp"));
-        expToSendToS = Convert.ToUInt32(PlayerPrefs.GetString("player-collectedcoins"));
+        scoreToSend = Convert.ToUInt32(PlayerPrefs.GetString("player-score"));
+        coinsToSend = Convert.ToUInt32(PlayerPrefs.GetString("player-gainedexp"));
+        expToSend = Convert.ToUInt32(PlayerPrefs.GetString("player-collectedcoins"));
 
-        FinalScore.text = scoreToSendToS.ToString();
-        CollectedCoins.text = coinsToSendToS.ToString();
-        GainedExp.text = expToSendToS.ToString();
+        FinalScore.text = scoreToSend.ToString();
+        CollectedCoins.text = coinsToSend.ToString();
+        GainedExp.text = expToSend.ToString();
 
         GameResultLabel.text = DataTableManager.GetString(GameResultStringId);
         BonusLabel.text = DataTableManager.GetString(LevelBonusStringId);
         GainedCoinsLabel.text = DataTableManager.GetString(GainedCoinsStringId);
         GainedExpLabel.text = DataTableManager.GetString(GainedExpStringId);
-        ConfirmLabel.text = DataTableManager.GetString(5068);
+        ConfirmLabel.text = DataTableManager.GetString(StringIdConst.YesStringId);
         BragLabel.text = DataTableManager.GetString(BragStringId);
 
-        PlayerData.RankCompareStruct newRankDetail = UnitySingleton<GameManager>.Instance.CheckPlayerRank(scoreToSendToS);
+        PlayerData.RankCompareStruct newRankDetail = UnitySingleton<GameManager>.Instance.CheckPlayerRank(scoreToSend);
 
         NewRankGoParent.SetActive(false);
-        if (scoreToSendToS > UnitySingleton<GameManager>.Instance.Score)
+        if (scoreToSend > UnitySingleton<GameManager>.Instance.Score)
         {
             if (newRankDetail.NewRank <= 3 && newRankDetail.NewRank > 0)
             {
@@ -99,7 +99,7 @@ public class LevelCompleteUI : MonoBehaviour
         // server side request
         var boosterUse = PlayerPrefs.GetInt("player-useboost") == 1;
         var relayUse = PlayerPrefs.GetInt("player-userelay") == 1;
-        UnitySingleton<ServerRequest>.Instance.LevelCompleteUpdate(scoreToSendToS, coinsToSendToS, expToSendToS, boosterUse, relayUse);
+        UnitySingleton<ServerRequest>.Instance.LevelCompleteUpdate(scoreToSend, coinsToSend, expToSend, boosterUse, relayUse);
         UnitySingleton<UIManager>.Instance.HideUI(UIType.LevelComplete);
     }
 
@@ -108,11 +108,11 @@ public class LevelCompleteUI : MonoBehaviour
         ShareButtonClicked = true;
         var boosterUse = PlayerPrefs.GetInt("player-useboost") == 1;
         var relayUse = PlayerPrefs.GetInt("player-userelay") == 1;
-        UnitySingleton<ServerRequest>.Instance.LevelCompleteUpdate(scoreToSendToS, coinsToSendToS, expToSendToS, boosterUse, relayUse);
+        UnitySingleton<ServerRequest>.Instance.LevelCompleteUpdate(scoreToSend, coinsToSend, expToSend, boosterUse, relayUse);
         UnitySingleton<UIManager>.Instance.HideUI(UIType.LevelComplete);
     }
 
-    uint scoreToSendToS;
-    uint coinsToSendToS;
-    uint expToSendToS;
+    uint scoreToSend;
+    uint coinsToSend;
+    uint expToSend;
 }

@@ -349,8 +349,8 @@ public class LevelUIControl : MonoBehaviour
     {
         SharedMsgUI.Instance.ShowMsg(
             DataTableManager.GetString(LevelUIControl.LeaveGameHint), 
-            DataTableManager.GetString(5068), 
-            DataTableManager.GetString(5067), 
+            DataTableManager.GetString(StringIdConst.YesStringId), 
+            DataTableManager.GetString(StringIdConst.NoStringId), 
             LeaveComfirm, null);
     }
 

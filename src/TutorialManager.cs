@@ -391,8 +391,8 @@ public class TutorialManager : UnitySingleton<TutorialManager>
 
     public void LeaveButtonClick()
     {
-        SharedMsgUI.Instance.ShowMsg(LeaveGameHint, DataTableManager.GetString(5068),
-            DataTableManager.GetString(5067), LeaveComfirm, null);
+        SharedMsgUI.Instance.ShowMsg(LeaveGameHint, DataTableManager.GetString(StringIdConst.YesStringId),
+            DataTableManager.GetString(StringIdConst.NoStringId), LeaveComfirm, null);
     }
 
     /// <summary>
