@@ -522,7 +522,7 @@ public class Character
 			{
 				checkType = 1;
 			}
-			return (HumanConditionType)(ushort)checkType;
+			return (HumanConditionType)checkType;
 		}
 	}
 	

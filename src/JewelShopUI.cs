@@ -15,7 +15,7 @@ public class JewelShopUI : MonoBehaviour
 
     static void onUnexpectedErrorInStore(string message)
     {
-        var btnText = DataTableManager.GetString(5068);
+        var btnText = DataTableManager.GetString(StringIdConst.YesStringId);
         SharedMsgUI.Instance.ShowMsg(message, btnText, null);
     }
 

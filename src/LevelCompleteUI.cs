@@ -45,9 +45,9 @@ public class LevelCompleteUI : MonoBehaviour
 	// Use this for initialization
 	void OnEnable () 
     {
-        scoreToSend = Convert.ToUInt32(PlayerPrefs.GetString("player-score"));
-        coinsToSend = Convert.ToUInt32(PlayerPrefs.GetString("player-gainedexp"));
-        expToSend = Convert.ToUInt32(PlayerPrefs.GetString("player-collectedcoins"));
+        scoreToSend = Convert.ToUInt32(PlayerPrefs.GetString(PlayingResultConst.Score));
+        coinsToSend = Convert.ToUInt32(PlayerPrefs.GetString(PlayingResultConst.CollectedCoins));
+        expToSend = Convert.ToUInt32(PlayerPrefs.GetString(PlayingResultConst.GainedExp));
 
         FinalScore.text = scoreToSend.ToString();
         CollectedCoins.text = coinsToSend.ToString();
@@ -97,8 +97,8 @@ public class LevelCompleteUI : MonoBehaviour
     public void OnComfirmClicked()
     {
         // server side request
-        var boosterUse = PlayerPrefs.GetInt("player-useboost") == 1;
-        var relayUse = PlayerPrefs.GetInt("player-userelay") == 1;
+        var boosterUse = PlayerPrefs.GetInt(PlayingResultConst.UseBoost) == 1;
+        var relayUse = PlayerPrefs.GetInt(PlayingResultConst.UseRelay) == 1;
         UnitySingleton<ServerRequest>.Instance.LevelCompleteUpdate(scoreToSend, coinsToSend, expToSend, boosterUse, relayUse);
         UnitySingleton<UIManager>.Instance.HideUI(UIType.LevelComplete);
     }
@@ -106,8 +106,8 @@ public class LevelCompleteUI : MonoBehaviour
     public void OnShareClicked()
     {
         ShareButtonClicked = true;
-        var boosterUse = PlayerPrefs.GetInt("player-useboost") == 1;
-        var relayUse = PlayerPrefs.GetInt("player-userelay") == 1;
+        var boosterUse = PlayerPrefs.GetInt(PlayingResultConst.UseBoost) == 1;
+        var relayUse = PlayerPrefs.GetInt(PlayingResultConst.UseRelay) == 1;
         UnitySingleton<ServerRequest>.Instance.LevelCompleteUpdate(scoreToSend, coinsToSend, expToSend, boosterUse, relayUse);
         UnitySingleton<UIManager>.Instance.HideUI(UIType.LevelComplete);
     }

@@ -599,20 +599,20 @@ public class LevelControl : MonoBehaviour
 		}else
 		{
 			// Marks that a result is cached for the next scene to read.
-			PlayerPrefs.SetInt("player-cachedresult", 1);
+			PlayerPrefs.SetInt(PlayingResultConst.HasCachedResult, 1);
 			
-			PlayerPrefs.SetString("player-score", currentScore.ToString());
+			PlayerPrefs.SetString(PlayingResultConst.Score, currentScore.ToString());
 			
-			PlayerPrefs.SetString("player-gainedexp", collectedCoins.ToString());
+			PlayerPrefs.SetString(PlayingResultConst.CollectedCoins, collectedCoins.ToString());
 
 			// The flat bonus is applied before the rate, e.g. (100 + 10) * 1.2 = 132.
 			GainedExp += mainAttribute.EXPBonus;
 			GainedExp += GainedExp * mainAttribute.EXPBonusRate;
-			PlayerPrefs.SetString("player-collectedcoins", ((uint)GainedExp).ToString());
+			PlayerPrefs.SetString(PlayingResultConst.GainedExp, ((uint)GainedExp).ToString());
 
-			PlayerPrefs.SetInt("player-useboost", useBoost?1:0);
+			PlayerPrefs.SetInt(PlayingResultConst.UseBoost, useBoost?1:0);
 
-			PlayerPrefs.SetInt("player-userelay", useRelay?1:0);
+			PlayerPrefs.SetInt(PlayingResultConst.UseRelay, useRelay?1:0);
 		}
 		
 		

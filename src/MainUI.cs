@@ -417,7 +417,7 @@ public class MainUI : MonoBehaviour {
 	/// </summary>
 	void OnEnable() {
         // 是否已通关,弹出通关结果
-        int complete = PlayerPrefs.GetInt("player-cachedresult");
+        int complete = PlayerPrefs.GetInt(PlayingResultConst.HasCachedResult);
         QuickIdLabel.text = "ID: " + GameManager.Instance.PlayerQuickID;
         // A result that was cached and shown as finished brings up the level-complete screen when
         // the menu opens.
@@ -1148,7 +1148,7 @@ public class MainUI : MonoBehaviour {
 		if (GameManager.Instance.GotDailyReward) {
 			// 显示每日领取 
 			string tips = DataTableManager.GetString(DAILY_REWARD);
-            SharedMsgUI.Instance.ShowMsg(string.Empty, tips, DataTableManager.GetString(5068), (EventDelegate.Callback)null);
+            SharedMsgUI.Instance.ShowMsg(string.Empty, tips, DataTableManager.GetString(StringIdConst.YesStringId), (EventDelegate.Callback)null);
             // The daily reward flag is cleared after the message is shown, so it appears only once
             // per reward.
             GameManager.Instance.InitDailyReward(false);

@@ -11,8 +11,8 @@ public class RelayCharacterBorder : CharacterBorder
     [SerializeField]
     private UISprite normalIcon = null;
 
-    private const int tempSelectingString = 5055;
-    private const int tempNormalString = 5056;
+    private const int SelectingStringId = 5055;
+    private const int NormalStringId = 5056;
 
     public void Awake()
     {
@@ -58,7 +58,7 @@ public class RelayCharacterBorder : CharacterBorder
             setButton.isEnabled = !(Character.ID == relayCharacter.ID);
 
         if (btnLabel)
-            btnLabel.text = Character.ID == relayCharacter.ID ? DataTableManager.GetString(tempSelectingString) : DataTableManager.GetString(tempNormalString);
+            btnLabel.text = Character.ID == relayCharacter.ID ? DataTableManager.GetString(SelectingStringId) : DataTableManager.GetString(NormalStringId);
     }
 
     /// <summary>

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 using System.Linq;
 
 /// <summary>
@@ -14,8 +15,8 @@ public class RelaySelectUI : MonoBehaviour
     RelayCharacterBorder original;
     [SerializeField]
     UIWrapContent WrapContent;
-    System.Collections.Generic.List<RelayCharacterBorder> characters = new System.Collections.Generic.List<RelayCharacterBorder>();
-    System.Collections.Generic.List<Character> ownCharData;
+    List<RelayCharacterBorder> characters = new List<RelayCharacterBorder>();
+    List<Character> ownCharData;
 
  
     const int ItemMaxViewCount = 5;
@@ -61,15 +62,15 @@ public class RelaySelectUI : MonoBehaviour
     }
     #endregion
 
-    #region Public Fuction
+    #region Public Function
 
     void ReflashContent()
     {
         ownCharData = (UnitySingleton<GameManager>
             .Instance
-            .GetPlayerDataValue("Characters") as System.Collections.Generic.List<Character>);
+            .GetPlayerDataValue("Characters") as List<Character>);
         // A copy is taken so removing and sorting do not change the player's own list.
-        ownCharData = new System.Collections.Generic.List<Character>(ownCharData);
+        ownCharData = new List<Character>(ownCharData);
 
         // With one or no character there is nobody to relay to, so the screen closes.
         if (ownCharData.Count <= 1 && gameObject.activeInHierarchy)

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Cynelor.Store;
 
@@ -14,7 +15,7 @@ namespace Assets.Scripts.Button_Commands
         public const byte HeartShop = 3;
         public const byte TreasureShop = 5;
 
-        public static StoreData Of(UIButton button, System.Collections.Generic.List<string> tags, byte storeType)
+        public static StoreData Of(UIButton button, List<string> tags, byte storeType)
         {
             int index = button != null ? tags.IndexOf(button.tag) : -1;
             if (index < 0)
@@ -33,7 +34,7 @@ namespace Assets.Scripts.Button_Commands
     {
         private readonly StoreData entry;
 
-        protected BuyWithJewelsCmd(UIButton button, System.Collections.Generic.List<string> tags, byte storeType)
+        protected BuyWithJewelsCmd(UIButton button, List<string> tags, byte storeType)
         {
             entry = ShopEntry.Of(button, tags, storeType);
         }
