@@ -463,7 +463,7 @@ public class LevelControl : MonoBehaviour
 		CurrentScore += (uint)Mathf.Max(0f, (Player.transform.position.x - lastDistance) * GameSetting.DistanceScore);
 		lastDistance = Player.transform.position.x;
 
-		GainedExp = GainedExp + (float)currentLVData.PlayerLvValue * Time.deltaTime;
+		GainedExp = GainedExp + currentLVData.PlayerLvValue * Time.deltaTime;
 	}
 
 	public void OnDestroy()
@@ -887,7 +887,7 @@ public class LevelControl : MonoBehaviour
 				break;
 			case CollectionTypes.Coin:
 				// Rounds up after the rate, e.g. (2 + 1 + 0) * (1 + 0.5) = 4.5 gives 5 coins.
-				CollectedCoins += (uint)Math.Ceiling((float)(currentLVData.PlayerLvMoney + abilityCoin.AbilityValue01 + mainAttribute.CoinBonus) * (1 + mainAttribute.CoinBonusRate));
+				CollectedCoins += (uint)Math.Ceiling((currentLVData.PlayerLvMoney + abilityCoin.AbilityValue01 + mainAttribute.CoinBonus) * (1 + mainAttribute.CoinBonusRate));
 				break;
 			case CollectionTypes.Coin_Special:
 				if (values.Length > 0)
