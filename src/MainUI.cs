@@ -860,23 +860,23 @@ public class MainUI : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// ES the xs change.
+	/// Redraws the EXP bar and its label.
 	/// </summary>
 	/// <param name="obj">Object.</param>
 	public void EXPChange(object obj) {
 		if (EXPBar) {
 			byte level = GameManager.Instance.Level;
 			uint exp = GameManager.Instance.Exp;
-			LVData dataLV1 = DataTableManager.GetData(EnumDataTables.LV, level) as LVData;
+			LVData levelData = DataTableManager.GetData(EnumDataTables.LV, level) as LVData;
 			// The bar fills between the experience total of the previous level and that of this
 			// level. If either row is missing or the span is zero, it shows as full.
-			LVData dataLV2 = DataTableManager.GetData(EnumDataTables.LV, level - 1) as LVData;
-			if (dataLV1 != null && dataLV2 != null) {
-				uint totalEXP = dataLV1.PlayerExp - dataLV2.PlayerExp;
+			LVData previousLevelData = DataTableManager.GetData(EnumDataTables.LV, level - 1) as LVData;
+			if (levelData != null && previousLevelData != null) {
+				uint totalEXP = levelData.PlayerExp - previousLevelData.PlayerExp;
 				if (totalEXP != 0) {
 					// Both values are unsigned. If exp is below the previous level's total, the
 					// subtraction wraps around and the bar gets a very large value.
-					EXPBar.value = (exp - dataLV2.PlayerExp) / (float)totalEXP;
+					EXPBar.value = (exp - previousLevelData.PlayerExp) / (float)totalEXP;
 				} else {
 					EXPBar.value = 1f;
 				}
