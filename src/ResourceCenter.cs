@@ -490,18 +490,10 @@ public class ResourceCenter : MonoBehaviour
             }
             Object resource = GetResourceFromCache(rName);
 
-            List<CallBackTagPair> callBacks;
             // Cached assets are reported straight away, and the request is done.
-            if (resource != null && asyncLoadRequire.TryGetValue(rName, out callBacks))
+            if (resource != null)
             {
-                foreach (CallBackTagPair cb in callBacks)
-                {
-                    if(cb.CallBack.Target == null || !cb.CallBack.Target.Equals(null))
-                    {
-                        cb.CallBack(rName, cb.Tag, resource);
-                    }
-                }
-                asyncLoadRequire.Remove(rName);
+                SendAsyncLoadCallBack(rName, resource);
                 continue;
             }
             
