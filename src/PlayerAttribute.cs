@@ -399,17 +399,13 @@ public class PlayerAttribute
 	public void ChangeCharacter(Character character)
 	{
 		List<BuffEffect> list = new List<BuffEffect>();
-		// Only buffs from the outgoing character that are not Forever are dropped. Trigger buffs
-		// are also removed from triggerBuffs so they stop listening for triggers.
+		// Only buffs from the outgoing character that are not Forever are dropped; RemoveBuff also
+		// takes trigger buffs out of triggerBuffs, so they stop listening for triggers.
 		foreach (BuffEffect buffEffect in buffs.FindAll((BuffEffect bf) => bf.Source == currentCharacter))
 		{
 			if (buffEffect.LastType != LastingTypes.Forever)
 			{
 				list.Add(buffEffect);
-				if (buffEffect is TriggerBuff)
-				{
-					triggerBuffs.Remove(buffEffect as TriggerBuff);
-				}
 			}
 		}
 		RemoveBuff(list);
